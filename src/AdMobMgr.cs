@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// No members yet.
+/// </summary>
+public class AdMobMgr : MonoBehaviour
+{
+    
+
+}

@@ -1,0 +1,79 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class ChargeUnit : BaseUnit
+{
+    /// <summary>
+    /// 开始冲锋的距离
+    /// </summary>
+    [Tooltip("开始冲锋的距离")]
+    public float chargeRange;
+    /// <summary>
+    /// 速度
+    /// </summary>
+    [Tooltip("速度")]
+    public float chargeSpeed;
+    public AudioClip chargeSound;
+
+
+    private bool isCharge;
+    public override void moveForward()
+    {
+        // Once charging, the unit stops taking grid steps.
+        if (isCharge) {
+        
+            return;
+        }
+        base.moveForward();
+    }
+
+    public override void Attack()
+    {
+        // A unit under TRA skips its charge attack.
+        if (buffMgr.IsBuffExist(BuffTemplate.BuffType.TRA))
+        {
+            return;
+        }
+        tryAttack();
+        Charge();
+    }
+    /// <summary>
+    /// 检查是否进入攻击状态
+    /// </summary>
+    public override bool CheckAttackCondition()
+    {
+        // This uses world Y, unlike the base checks that use local Y. A chargeRange of 3 triggers
+        // below y = -3.
+        return transform.position.y < -chargeRange;
+    }
+
+    public override bool PreCheckAttackCondition()
+    {
+        return CheckAttackCondition();
+    }
+
+    void Charge()
+    {
+        SoundManager.instance.PlayAt(transform.position, chargeSound);
+
+        this.animationController.GetComponent<MeshRenderer>().sortingOrder = ((int)(SortingLayerIndex.Mobs + 2));
+        //只执行下移动
+        StartCoroutine(_charge());
+        // The flag is never cleared, so the charge runs until the unit is removed.
+        isCharge = true;
+    }
+
+    IEnumerator _charge()
+    {
+        while (true)
+        {
+            // The speed is per frame, not per second, so the charge gets faster with higher frame
+            // rates.
+            this.transform.position += new Vector3(0, -chargeSpeed, 0);
+
+            yield return null;
+        }
+    }
+
+}

@@ -1,0 +1,268 @@
+using System;
+using I2.Loc;
+using UI;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// 控制敌人介绍界面
+/// <para>具体的逻辑在Start里面单独实现。Start是一个简单的function，呼出窗口、隐藏窗口，添加事件。</para>
+/// </summary>
+public class NewEnemyTipsCtr : MonoBehaviour
+{
+    /// <summary>
+    /// Indexed by enemy ID, so its order must match the Index values in the language packages.
+    /// </summary>
+    public Sprite[] sprites;
+
+    //怪兽的名字、信息、攻击力、hp等信息
+    public TextRef EnemyText;
+
+    //怪兽的icon
+    public Image EnemyNickIcon;
+    /// <summary>
+    /// One package per language ID, in the order used by GetLanPackage.
+    /// </summary>
+    public NewEnemeyEnLanPackage m_newEnemeyEnLanPackage;
+    public NewEnemyZhLanPackage m_newEnemeyZhLanPackage;
+    public NewEnemyZhFanLanPackage m_newEnemyZhFanLanPackage;
+    public NewEnemyFaLanPackage newEnemyFaLanPackage;
+    public NewEnemyDeLanPackage newEnemyDeLanPackage;
+    public NewEnemyXiBanYaLanPackage newEnemyXiBanYaLanPackage;
+    public NewEnemyPuTaoYaLanPackage newEnemyPuTaoYaLanPackage;
+    public NewEnemyTuerQiLanPackage newEnemyTuerQiLanPackage;
+    public NewEnemyRussianLanPackage newEnemyRussianLanPackage;
+
+    private Button confirmBtn;
+    public GameObject newEnemyTipsGameObject;
+    private Image newEnemyTipsIcon;
+    /// <summary>
+    /// Last instance to run Awake wins; there is no guard against duplicates.
+    /// </summary>
+    public static NewEnemyTipsCtr Instance;
+
+    /// <summary>
+    /// 弹出的次数
+    /// </summary>
+    private int times = 0;
+
+    private void Awake()
+    {
+        Instance = this;
+        // Expects a child "GameObject" with a grandchild "Confirm"; renaming either one breaks
+        // Awake.
+        confirmBtn = transform.Find("GameObject").gameObject.transform.Find("Confirm")
+            .GetComponent<Button>();
+    }
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        newEnemyTipsGameObject.SetActive(false);
+        newEnemyTipsIcon = newEnemyTipsGameObject.transform.GetChild(0).GetComponent<Image>();
+        confirmBtn.onClick.AddListener(() =>
+        {
+            AudioManager.Instance.Play(0);
+            CloseNewEnemyWindow();
+            SolbeLor.Singleton<EscapeKeyCtr>.Instance.PopOut();
+        });
+        // Closing here increments times, so the first Open picks index 1 modulo the sprite count,
+        // not 0.
+        CloseNewEnemyWindow();
+    }
+
+    private void Update()
+    {
+    }
+
+    /// <summary>
+    /// 随便打开一个
+    /// </summary>
+    private void Open()
+    {
+        // Throws DivideByZeroException if sprites is empty.
+        OpenNewEnemyWindow(times % sprites.Length);
+    }
+
+    /// <summary>
+    /// 打开敌人介绍界面
+    /// </summary>
+    /// <param name="enemyID">怪兽种类</param>
+    public void OpenNewEnemyWindow(int enemyID)
+    {
+        // Waits until play is under way, no tutorial is running, and the level is not 0 before
+        // showing.
+        StartCoroutine(NewEnemyDescIsReady(enemyID));
+    }
+
+    /// <summary>
+    /// Retries every frame by starting a new coroutine rather than looping; the StopCoroutine call
+    /// with a new enumerator does not stop anything.
+    /// </summary>
+    private System.Collections.IEnumerator NewEnemyDescIsReady(int id)
+    {
+        if (SolbeLor.Singleton<GameStateViewer>.Instance.gameState == GameState.Gaming
+            && !TutorialManager.Instance.HasTutorialThisLevel
+            && GameContext.Instance.GetUserProfiles().curGameLevelIndex != 0)
+        {
+            OpenNewEnemyDesc(id);
+            StopCoroutine(NewEnemyDescIsReady(id));
+        }
+        else
+        {
+            yield return null;
+            StartCoroutine(NewEnemyDescIsReady(id));
+        }
+    }
+
+    private void OpenNewEnemyDesc(int enemyID)
+    {
+        // Delayed 0.3 s so the window is raised and time is paused after other UI has settled.
+        Invoke(nameof(SetTipsAsLastSibling), 0.3f);
+        transform.Find("Panel").gameObject.SetActive(true);
+        transform.Find("GameObject").gameObject.SetActive(true);
+
+        SolbeLor.Singleton<EscapeKeyCtr>.Instance.AddDirections(() =>
+        {
+            AudioManager.Instance.Play(0);
+            CloseNewEnemyWindow();
+        });
+        SetNewEnemyInfo(enemyID);
+        // The small tips object is hidden while the full window is open.
+        newEnemyTipsGameObject.SetActive(false);
+    }
+
+    /// <summary>
+    /// 将这个窗口设置到独占鳌头
+    /// </summary>
+    private void SetTipsAsLastSibling()
+    {
+        transform.SetAsLastSibling();
+        // Pauses gameplay; CloseNewEnemyWindow sets timeScale back to 1.
+        Time.timeScale = 0f;
+    }
+
+    /// <summary>
+    /// 关闭窗口
+    /// </summary>
+    public void CloseNewEnemyWindow()
+    {
+        transform.Find("GameObject").gameObject.SetActive(false);
+        transform.Find("Panel").gameObject.SetActive(false);
+        
+        Time.timeScale = 1f;
+        // Counts closes, not opens, and Open uses it to pick the next enemy.
+        times++;
+    }
+
+    private void SetNewEnemyInfo(int enemyID)
+    {
+        //遍历语言包，获取国家对应的内容
+        var targetLanPackage = GetLanPackage();
+        // Read by reflection: every package must have a public field named "dataArray" holding
+        // items with the properties used below.
+        var dataArray = (Array) targetLanPackage.GetType().GetField("dataArray").GetValue(targetLanPackage);
+        int i = 0;
+        object enemyInfo;
+        Type enemyTips;
+        int index;
+        // No bound check: if no entry's Index matches enemyID, GetValue goes out of range and
+        // throws.
+        while (true)
+        {
+            enemyInfo = dataArray.GetValue(i);
+            enemyTips = enemyInfo.GetType();
+            //词条ID
+            index = (int) enemyTips.GetProperty("Index").GetValue(enemyInfo);
+            //找到对应的ID就break
+            if (index == enemyID) break;
+            i++;
+        }
+
+        //赋词条
+
+        EnemyText.enemyName.text = enemyTips.GetProperty("Item").GetValue(enemyInfo).ToString();
+        // Package text stores line breaks as a literal backslash-n, which is turned into real
+        // newlines here.
+        EnemyText.enemyDesc.text = enemyTips.GetProperty("Desc").GetValue(enemyInfo).ToString().Replace("\\n","\n");
+        EnemyText.enemyAttlevel.text = enemyTips.GetProperty("Attlevel").GetValue(enemyInfo).ToString();
+        EnemyText.enemyHplevel.text = enemyTips.GetProperty("Hplevel").GetValue(enemyInfo).ToString();
+
+        //赋字体
+        var FontMethod = enemyTips.GetMethod("GetFont");
+        //赋字体大小
+        var FontSizeMethod = enemyTips.GetMethod("GetFontSize");
+        //找到字体信息
+        object[] paras = {enemyTips.GetProperty("Namefontinfo").GetValue(enemyInfo).ToString()};
+        //找到字体信息
+        object[] paras1 = {enemyTips.GetProperty("Descfontinfo").GetValue(enemyInfo).ToString()};
+        //找到字体信息
+        object[] paras2 = {enemyTips.GetProperty("Attandhpfontinfo").GetValue(enemyInfo).ToString()};
+        // Each font info string goes through the entry's own GetFont and GetFontSize; the attack
+        // and HP texts share the third one.
+        object FontInfo = FontMethod.Invoke(enemyInfo, paras);
+        object FontInfo1 = FontMethod.Invoke(enemyInfo, paras1);
+        object FontInfo2 = FontMethod.Invoke(enemyInfo, paras2);
+        //找到字体大小信息
+        object size = FontSizeMethod.Invoke(enemyInfo, paras);
+        object size1 = FontSizeMethod.Invoke(enemyInfo, paras1);
+        object size2 = FontSizeMethod.Invoke(enemyInfo, paras2);
+        EnemyText.enemyName.font = StaticTextLanguagePackageManager.Instance.GetFont(FontInfo.ToString());
+        // The unboxing cast needs GetFontSize to return int exactly.
+        EnemyText.enemyName.fontSize = (int) size;
+        EnemyText.enemyDesc.font = StaticTextLanguagePackageManager.Instance.GetFont(FontInfo1.ToString());
+        EnemyText.enemyDesc.fontSize = (int) size1;
+        EnemyText.enemyAttlevel.font = StaticTextLanguagePackageManager.Instance.GetFont(FontInfo2.ToString());
+        EnemyText.enemyAttlevel.fontSize = (int) size2;
+        EnemyText.enemyHplevel.font = StaticTextLanguagePackageManager.Instance.GetFont(FontInfo2.ToString());
+        EnemyText.enemyHplevel.fontSize = (int) size2;
+
+        //曝光怪兽图片
+        EnemyNickIcon.sprite = sprites[enemyID];
+        // Throws when enemyID is outside the range of sprites.
+        EnemyNickIcon.SetNativeSize();
+    }
+    
+    /// <summary>
+    /// 根据当前语言ID获取对应的语言包
+    /// </summary>
+    private UnityEngine.Object GetLanPackage()
+    {
+        // Returns null for an unknown ID, and SetNewEnemyInfo then throws on GetType.
+        switch (LanguageIDRecord.LanguageID)
+        {
+            case 0:
+                return m_newEnemeyEnLanPackage;
+            case 1:
+                return m_newEnemeyZhLanPackage;
+            case 2:
+                return m_newEnemyZhFanLanPackage;
+            case 3:
+                return newEnemyFaLanPackage;
+            case 4:
+                return newEnemyDeLanPackage;
+            case 5:
+                return newEnemyXiBanYaLanPackage;
+            case 6:
+                return newEnemyPuTaoYaLanPackage;
+            case 7:
+                return newEnemyTuerQiLanPackage;
+            case 8:
+                return newEnemyRussianLanPackage;
+        }
+
+        return null;
+    }
+
+    /// <summary>
+    /// 该属性用于引用UI文本
+    /// </summary>
+    [Serializable]
+    public struct TextRef
+    {
+        public Text enemyName;
+        public Text enemyDesc;
+        public Text enemyAttlevel;
+        public Text enemyHplevel;
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using DG.Tweening;
+
+/// <summary>
+/// Uses the behaviour of UIPanelAnimationCtr unchanged.
+/// </summary>
+public class PopOutWindowAnima : UIPanelAnimationCtr
+{
+    
+}

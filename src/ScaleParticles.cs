@@ -1,0 +1,51 @@
+using UnityEngine;
+
+/// <summary>
+/// Scales the object uniformly, then multiplies each child particle system's start size and
+/// renderer length/velocity scales by that scale's magnitude.
+/// </summary>
+public class ScaleParticles : MonoBehaviour {
+    public float ScaleSize = 1f;
+
+    /// <summary>
+    /// Flat list of values in child order: startSize, then lengthScale and velocityScale only when
+    /// a renderer exists. Start must read them back in the same order.
+    /// </summary>
+    private System.Collections.Generic.List<float> initialSizes = new System.Collections.Generic.List<float>();
+
+    /// <summary>
+    /// Captures the unscaled values once, so Start multiplies from the originals and not from
+    /// already scaled ones.
+    /// </summary>
+    void Awake() {
+        var particleSystems = this.gameObject.GetComponentsInChildren<ParticleSystem>();
+        foreach (var particleSystem in particleSystems) {
+            initialSizes.Add(particleSystem.startSize);
+            var particleSystemRender = particleSystem.GetComponent<ParticleSystemRenderer>();
+            if (particleSystemRender) {
+                initialSizes.Add(particleSystemRender.lengthScale);
+                initialSizes.Add(particleSystemRender.velocityScale);
+            }
+        }
+    }
+    void Start () {
+        this.gameObject.transform.localScale = new Vector3(ScaleSize, ScaleSize, ScaleSize);
+
+        // Assumes the children and renderers are the same as in Awake, or idx goes out of step or
+        // out of range.
+        int idx = 0;
+
+        var particleSystems = this.gameObject.GetComponentsInChildren<ParticleSystem>();
+        foreach (var particleSystem in particleSystems) {
+            // The magnitude of (s, s, s) is s·√3, so ScaleSize 1 still gives about 1.732× the
+            // original size.
+            particleSystem.startSize = initialSizes[idx++] * this.gameObject.transform.localScale.magnitude;
+
+            var particleSystemRender = particleSystem.GetComponent<ParticleSystemRenderer>();
+            if (particleSystemRender) {
+                particleSystemRender.lengthScale = initialSizes[idx++] * this.gameObject.transform.localScale.magnitude;
+                particleSystemRender.velocityScale = initialSizes[idx++] * this.gameObject.transform.localScale.magnitude;
+            }
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class SceneMgr : MonoBehaviour
+{
+    public void StartLoadingScene()
+    {
+        // Loads the scene at build index 1, which must exist in the build settings.
+        SceneManager.LoadScene(1);
+    }
+}

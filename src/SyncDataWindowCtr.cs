@@ -1,0 +1,47 @@
+using Object = UnityEngine.Object;
+using UnityEngine;
+using DTDataPersistTool;
+using UnityEngine.UI;
+
+public class SyncDataWindowCtr : DataProcessWindowCtr
+{
+
+    public override void ClickYes()
+    {
+        // The editor has no cloud backend, so a coroutine shows the success state after a delay
+        // instead.
+        if (Application.isEditor)
+        {
+            //=====一直loading只是个假象,loading一定时间后关掉
+            setWindowDisplay(true);
+            Debug.Log("<color=cyan>从云端同步游戏进度。。。</color>");
+            StartCoroutine(ShowSynchronizeDataSuccess());
+        }
+        else
+        {
+            if (Application.platform == RuntimePlatform.Android)
+            {
+                // Calls loadSnapshot on the current Android activity; the window stays in its
+                // loading state until the result comes back.
+                AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+                AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+                jo.Call("loadSnapshot");
+
+                setWindowDisplay(true);
+            }
+        }
+
+    }
+
+    public override void Close()
+    {
+        base.Close();
+        // Closing this prompt quits the app; Cancel closes only the window.
+        Application.Quit();
+    }
+
+    public void Cancel()
+    {
+        base.Close();
+    }
+}
