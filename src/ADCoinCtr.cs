@@ -1,6 +1,5 @@
 using System;
 using DG.Tweening;
-using Socket;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

@@ -218,7 +218,7 @@ public class BaseUnit : MonoBehaviour
         }
         tryWalk();
 
-        if (GameContext.Instance.GetCurrentGameLevelData().speed > 1)
+        if (GameContext.Instance.GetSelectedLevelData().speed > 1)
         {
             HitEffectManager.instance.PlayRunDustEffect(transform);
         }

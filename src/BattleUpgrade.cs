@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Assets.Script;
-using Socket;
 using UnityEngine;
 using UnityEngine.Serialization;
 using Random = UnityEngine.Random;

@@ -1,4 +1,3 @@
-using com.mars.util;
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;

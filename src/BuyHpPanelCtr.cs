@@ -368,7 +368,7 @@ public class BuyHpPanelCtr : ITextFormatter
     public void RefreshRemaneTimes()
     {
         if(m_staticTextLanguageSelector!=null)
-            m_staticTextLanguageSelector.buyHpDeduct();
+            m_staticTextLanguageSelector.buyHpDeduct.Invoke();
     }
 
     public void Close()

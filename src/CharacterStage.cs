@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using Characters;
 
 /// <summary>
 /// Placeholder component with no behaviour of its own.

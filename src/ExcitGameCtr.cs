@@ -1,6 +1,5 @@
 using DG.Tweening;
 using SolbeLor;
-using MCTools;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;

@@ -48,6 +48,19 @@ public class GamePopOutTips : MonoBehaviour
     List<string> GameRunTimeTips;
 
     /// <summary>
+    /// 有名字的提示，值是提示表的行
+    /// </summary>
+    public enum Type
+    {
+        NoAdOption = 15
+    }
+
+    public GameObject CreatTip(Type type)
+    {
+        return CreatTip((int)type);
+    }
+
+    /// <summary>
     /// 生成提示
     /// </summary>
     /// <param name="index"></param>

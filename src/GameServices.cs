@@ -51,7 +51,7 @@ public static class CloudSaveService
 
         var data = new CloudSaveData();
 
-        data.userProfile = context.UserProfile();
+        data.userProfile = context.GetUserProfiles();
 
         data.storeProfile = context.GetStoreProfiles();
 

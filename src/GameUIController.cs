@@ -2,7 +2,7 @@ using DG.Tweening;
 using System;
 using Newtonsoft.Json;
 using UnityEngine.Events;
-using SolbeLor = ValroRio.SolbeLor;
+using SolbeLor;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Assertions;

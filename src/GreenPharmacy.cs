@@ -25,7 +25,7 @@ public class GreenPharmacy : PharmacyCtr
 
     public override PharmacyState getState()
     {
-        CombatItems items = getCombatItems();
+        CombatItemManager items = getCombatItems();
 
         // 0 is locked, 1 is unlocked; any other value is treated as no state.
         switch (items.IsMagicPotionUnlocked)

@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using PathologicalGames;
 using Spine.Unity;
 using Spine;
-using TeamUtility.IO;
 
 /// <summary>
 /// Singleton that spawns pooled hit, death and spawn effects and floating numbers; all pooled

@@ -118,7 +118,7 @@ public class LevelResult{
         int star;
         GetStar(out star);
         GameContext ctx = GameContext.Instance;
-        int hstar = ctx.GetHitstoryStar(ctx.GetUserProfiles().curGameLevelIndex);
+        int hstar = ctx.GetLevelStars(ctx.GetUserProfiles().curGameLevelIndex);
         if (star <= hstar)
         {
             AchievementReward myr = new AchievementReward();

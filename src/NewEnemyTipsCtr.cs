@@ -1,6 +1,4 @@
 using System;
-using I2.Loc;
-using UI;
 using UnityEngine;
 using UnityEngine.UI;
 

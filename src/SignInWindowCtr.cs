@@ -1,6 +1,5 @@
 using System;
 using DG.Tweening;
-using GameUI.View;
 using UnityEngine;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;

@@ -3,7 +3,6 @@ using Spine.Unity;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Spine.Unity.Modules;
 
 
 /// <summary>

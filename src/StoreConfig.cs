@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using UnityEngine;
 using DG.Tweening;
-using CallbackEvent;
 using com.adjust.sdk;
 
 [CreateAssetMenu(menuName = "商城配置")]

@@ -1,6 +1,5 @@
 using Object = UnityEngine.Object;
 using UnityEngine;
-using DTDataPersistTool;
 using UnityEngine.UI;
 
 public class SyncDataWindowCtr : DataProcessWindowCtr
@@ -13,7 +12,7 @@ public class SyncDataWindowCtr : DataProcessWindowCtr
         if (Application.isEditor)
         {
             //=====一直loading只是个假象,loading一定时间后关掉
-            setWindowDisplay(true);
+            setWindowDisplay(1);
             Debug.Log("<color=cyan>从云端同步游戏进度。。。</color>");
             StartCoroutine(ShowSynchronizeDataSuccess());
         }
@@ -27,7 +26,7 @@ public class SyncDataWindowCtr : DataProcessWindowCtr
                 AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
                 jo.Call("loadSnapshot");
 
-                setWindowDisplay(true);
+                setWindowDisplay(1);
             }
         }
 

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// Steps run during a battle: highlight the two enemies, the defence bar and the combo bar, then
 /// hand control to the player for a slide-to-aim shot.
 /// </summary>
-[BattleTime]
+[PRILENORBulletJam.BattleTimeAttribute]
 public class TutorialClass1 : TutorialClass
 {
     public string Battle;

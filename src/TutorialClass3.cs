@@ -1,7 +1,7 @@
 using DG.Tweening;
 using UnityEngine;
 
-[BattleTime]
+[PRILENORBulletJam.BattleTimeAttribute]
 class TutorialClass3 : TutorialClass
 {
     public TutorialClass3(TutorialManager tutorialManager) : base(tutorialManager)

@@ -1,8 +1,4 @@
-using BlockAsUnits;
-using cfg.srambler;
 using DG.Tweening;
-using SkillSystem.MagicBall;
-using SkillSystem.Spell;
 using System;
 using UnityEngine;
 using UnityEngine.Events;

@@ -179,7 +179,7 @@ public class SelectSkillPanel : ITextFormatter, ITextFormatterDynamic
             {
                 if (item.hasFormatter)
                 {
-                    item.textInit();
+                    item.textInit.Invoke();
                 }
             }
         }

@@ -1,0 +1,8 @@
+/// <summary>
+/// 按钮动画
+/// </summary>
+public enum ButtonAnimation
+{
+    Vibration,
+    MouseDown
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// 德语
+/// </summary>
+public class DeYu : ScriptableObject
+{
+    public DeYuData[] dataArray;
+}

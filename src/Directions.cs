@@ -1,0 +1,6 @@
+/// <summary>
+/// 返回键指令
+/// </summary>
+public enum Directions
+{
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// 英语
+/// </summary>
+public class EnLanguage : ScriptableObject
+{
+    public EnLanguageData[] dataArray;
+}

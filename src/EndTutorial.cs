@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class EndTutorial : TutorialClass
+{
+    public EndTutorial(TutorialManager tutorialManager) : base(tutorialManager)
+    {
+    }
+}

@@ -1,0 +1,408 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// 游戏全局状态与存档
+/// The game's state and save, on the scene object named "GameContext" and kept across scenes. It
+/// loads the profiles from PlayerPrefs when it wakes and writes them back with SaveAll.
+/// </summary>
+public class GameContext : MonoBehaviour
+{
+    public static GameContext Instance;
+
+    /// <summary>
+    /// 进入战斗
+    /// </summary>
+    public static bool enterGame;
+
+    /// <summary>
+    /// 战斗中
+    /// </summary>
+    public static bool gaming;
+
+    /// <summary>
+    /// 本次启动已经进过游戏
+    /// </summary>
+    public static bool playerHasPlayedGame;
+
+    const string UserProfilesKey = "UserProfiles";
+    const string AchieveProfilesKey = "AchievementProfiles";
+    const string GameConfigsKey = "GameConfigs";
+    const string StaminaRecoverKey = "StaminaRecoverTime";
+
+    /// <summary>
+    /// 剩余可购买体力次数的存档键
+    /// </summary>
+    public const string MAX_BUY_STAMINA_TIMES = "MaxBuyStaminaTimes";
+
+    /// <summary>
+    /// 最近使用的角色
+    /// </summary>
+    public static int RecentlyUsedRole;
+
+    /// <summary>
+    /// 刚刚赢下的是最新一关
+    /// </summary>
+    public static bool WinGameOnTheLastOne;
+
+    /// <summary>
+    /// 新手礼包开始计时的时间
+    /// </summary>
+    public static string First24hDateTime
+    {
+        get { throw new NotImplementedException("issue 8"); }
+    }
+
+    /// <summary>
+    /// 体力上限
+    /// </summary>
+    public int MAX_STAMINA = 10;
+
+    /// <summary>
+    /// 恢复一点体力的分钟数
+    /// </summary>
+    public int staminaRecoverMinutes = 60;
+
+    /// <summary>
+    /// 每天可购买体力的次数
+    /// </summary>
+    public int buyStaminaMaxTimes = 3;
+
+    /// <summary>
+    /// 魔法球（过载）解锁关卡
+    /// </summary>
+    public int UnlockMagicSkillLevel;
+
+    /// <summary>
+    /// 法术解锁关卡
+    /// </summary>
+    public int UnlockSpellLevel;
+
+    /// <summary>
+    /// 每关怪物血量增长
+    /// </summary>
+    public float hpFactor;
+
+    public int bonusStartCombo;
+    public int bonusLevelUpCombo;
+
+    /// <summary>
+    /// 各章看广告得金币的数量
+    /// </summary>
+    public int[] AdGoldReward;
+
+    /// <summary>
+    /// 新敌人提示：待显示的怪物编号，-1 为无
+    /// </summary>
+    public int MobTipsFlag = -1;
+
+    public bool isFullUnlock;
+    public bool skipTutorial;
+
+    public AchievementMgr achievementMgr;
+    public StoreConfig storeConfig;
+    public AdMobMgr admgr;
+    public ChestMobMgr chestMgr;
+    public CombatPurchase combatPurchase;
+
+    /// <summary>
+    /// 本场战斗所选角色的子弹技能
+    /// </summary>
+    [NonSerialized] public BulletSkill selectedBullet;
+
+    private UserProfiles userProfiles;
+    private AchievementProfiles achievementProfiles;
+    private GameConfigs gameConfigs;
+
+    void Awake()
+    {
+        // The loading scene is entered again later; the first instance stays.
+        if (Instance != null && Instance != this)
+        {
+            Destroy(gameObject);
+            return;
+        }
+        Instance = this;
+        DontDestroyOnLoad(gameObject);
+        LoadAll();
+    }
+
+    public void LoadAll()
+    {
+        userProfiles = Load<UserProfiles>(UserProfilesKey);
+        achievementProfiles = Load<AchievementProfiles>(AchieveProfilesKey);
+        gameConfigs = Load<GameConfigs>(GameConfigsKey);
+    }
+
+    /// <summary>
+    /// PlayerPrefsExtend gives 0 or "" for a field never saved, so a profile never saved starts
+    /// from its constructor's values (stamina 10, the level result string, Completed* at -1).
+    /// </summary>
+    static T Load<T>(string name) where T : new()
+    {
+        var first = typeof(T).GetFields()[0];
+        return CryptoPrefs.HasKey(name + "." + first.Name) ? PlayerPrefsExtend.GetValue<T>(name) : new T();
+    }
+
+    public UserProfiles GetUserProfiles()
+    {
+        return userProfiles;
+    }
+
+    public void SaveUserProfiles()
+    {
+        PlayerPrefsExtend.Save(UserProfilesKey, userProfiles);
+        PlayerPrefs.Save();
+    }
+
+    public AchievementProfiles GetAchieveProfiles()
+    {
+        return achievementProfiles;
+    }
+
+    public GameConfigs GetGameConfigProfiles()
+    {
+        return gameConfigs;
+    }
+
+    public StoreProfile GetStoreProfiles()
+    {
+        throw new NotImplementedException("issue 7");
+    }
+
+    public void SaveStoreProfiles()
+    {
+        throw new NotImplementedException("issue 7");
+    }
+
+    public void SaveAll()
+    {
+        PlayerPrefsExtend.Save(UserProfilesKey, userProfiles);
+        PlayerPrefsExtend.Save(AchieveProfilesKey, achievementProfiles);
+        PlayerPrefsExtend.Save(GameConfigsKey, gameConfigs);
+        PlayerPrefs.Save();
+    }
+
+    /// <summary>
+    /// 进入战斗前应用所选角色的全部升级
+    /// </summary>
+    public void ApplyAllSpecialUpgrade()
+    {
+    }
+
+    /// <summary>
+    /// 体力恢复：每 staminaRecoverMinutes 分钟恢复一点，直到上限；返回下一点的倒计时 "mm:ss"，满或无限体力时为空
+    /// </summary>
+    public string UpdateStaminaRecover()
+    {
+        if (userProfiles.isInfinitePower == 1 || userProfiles.Stamina >= MAX_STAMINA)
+        {
+            PlayerPrefs.DeleteKey(StaminaRecoverKey);
+            return string.Empty;
+        }
+        DateTime now = DateTime.Now;
+        string start = PlayerPrefs.GetString(StaminaRecoverKey, string.Empty);
+        if (start.Length == 0)
+        {
+            start = now.ToString();
+            PlayerPrefs.SetString(StaminaRecoverKey, start);
+        }
+        TimeSpan left = TimeSpan.Zero;
+        // Each passed interval gives one point and moves the start on by one interval.
+        while (userProfiles.Stamina < MAX_STAMINA && GameTime.IsPassedMinutes(now, start, staminaRecoverMinutes, out left))
+        {
+            userProfiles.Stamina++;
+            start = Convert.ToDateTime(start).AddMinutes(staminaRecoverMinutes).ToString();
+            PlayerPrefs.SetString(StaminaRecoverKey, start);
+            SaveUserProfiles();
+        }
+        if (userProfiles.Stamina >= MAX_STAMINA)
+        {
+            PlayerPrefs.DeleteKey(StaminaRecoverKey);
+            return string.Empty;
+        }
+        return string.Format("{0:00}:{1:00}", (int)left.TotalMinutes, left.Seconds);
+    }
+
+    // ---- 关卡与章节 ----
+
+    public int GetChapter(int levelIndex)
+    {
+        throw new NotImplementedException("issue 3");
+    }
+
+    public int GetChapterStars(int chapter)
+    {
+        throw new NotImplementedException("issue 3");
+    }
+
+    public bool[][] GetLevelResult()
+    {
+        throw new NotImplementedException("issue 3");
+    }
+
+    public bool[] GetLevelResult(int levelIndex)
+    {
+        throw new NotImplementedException("issue 3");
+    }
+
+    public int GetLevelStars(int levelIndex)
+    {
+        throw new NotImplementedException("issue 3");
+    }
+
+    public string[] GetLevelResultStringArray()
+    {
+        throw new NotImplementedException("issue 3");
+    }
+
+    public string EncodeLevelResult(bool[] results)
+    {
+        throw new NotImplementedException("issue 3");
+    }
+
+    public void SetLevelResult3Stars()
+    {
+        throw new NotImplementedException("issue 11");
+    }
+
+    public LevelData GetSelectedLevelData()
+    {
+        throw new NotImplementedException("issue 9");
+    }
+
+    public int GetCurrentLevelHpRequirement()
+    {
+        throw new NotImplementedException("issue 9");
+    }
+
+    public void UpdateMobEnterTips(int mobCode)
+    {
+        throw new NotImplementedException("issue 9");
+    }
+
+    public bool DeDuctStamina(int stamina)
+    {
+        throw new NotImplementedException("issue 9");
+    }
+
+    public void CheckDayChange()
+    {
+        throw new NotImplementedException("issue 3");
+    }
+
+    // ---- 设置 ----
+
+    public void SetMusicVolume(float volume)
+    {
+        throw new NotImplementedException("issue 4");
+    }
+
+    public void SetSoundVolume(float volume)
+    {
+        throw new NotImplementedException("issue 4");
+    }
+
+    // ---- 角色 ----
+
+    public CharInfoTemplate GetCharInfo(CharID id)
+    {
+        throw new NotImplementedException("issue 5");
+    }
+
+    public HPIncreItem GetHPUpgradeItem(CharID id, int level)
+    {
+        return GetCharInfo(id).hpUpgradeTable[level];
+    }
+
+    public BulletUpgradeItem GetBulletUpgradeItem(CharID id, int level)
+    {
+        return GetCharInfo(id).ballUpgradeTable[level];
+    }
+
+    public EffectUpgradeItem GetEffectUpgradeItem(CharID id, int level)
+    {
+        return GetCharInfo(id).effectUpgradeTable[level];
+    }
+
+    public UnlockChar SwitchUnlockChar(int roleID)
+    {
+        throw new NotImplementedException("issue 5");
+    }
+
+    public void UnlockChar(CharID id)
+    {
+        throw new NotImplementedException("issue 5");
+    }
+
+    public bool CheckUnlockCondition(CharID id)
+    {
+        throw new NotImplementedException("issue 5");
+    }
+
+    public void SelectArcane()
+    {
+        throw new NotImplementedException("issue 5");
+    }
+
+    public void SelectFire()
+    {
+        throw new NotImplementedException("issue 5");
+    }
+
+    public void SelectLightning()
+    {
+        throw new NotImplementedException("issue 5");
+    }
+
+    public void SelectHanBing()
+    {
+        throw new NotImplementedException("issue 5");
+    }
+
+    public void OnUpgraded()
+    {
+        throw new NotImplementedException("issue 5");
+    }
+
+    // ---- 战斗 ----
+
+    public void OnComboFinished(int combo)
+    {
+        throw new NotImplementedException("issue 10");
+    }
+
+    // ---- 奖励与商店 ----
+
+    public void WithdrawReward(AchievementReward reward)
+    {
+        throw new NotImplementedException("issue 6");
+    }
+
+    public void Buy(string productId)
+    {
+        throw new NotImplementedException("issue 7");
+    }
+
+    public bool CheckDateDue(string lastTime, int days)
+    {
+        throw new NotImplementedException("issue 7");
+    }
+
+    public bool CheckTimeDue(string lastTime, int hours)
+    {
+        throw new NotImplementedException("issue 7");
+    }
+
+    public string GetTimeLeftString(string lastTime, int hours)
+    {
+        throw new NotImplementedException("issue 7");
+    }
+
+    // ---- 云存档 ----
+
+    public void SyncSavedGameFromClound(CloudSaveData data)
+    {
+        throw new NotImplementedException("issue 13");
+    }
+}

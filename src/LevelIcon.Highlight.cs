@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public partial class LevelIcon
+{
+    /// <summary>
+    /// 当前关卡的图标高亮
+    /// </summary>
+    void Highlight()
+    {
+        throw new System.NotImplementedException("issue 3");
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class MagicBallUsingTTR : TutorialClass
+{
+    public MagicBallUsingTTR(TutorialManager tutorialManager) : base(tutorialManager)
+    {
+    }
+}

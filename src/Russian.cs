@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// 俄语
+/// </summary>
+public class Russian : ScriptableObject
+{
+    public EnLanguageData[] dataArray;
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+
+/// <summary>
+/// 技能基类：能量消耗、可用次数、伤害与修改技能参数的能力
+/// </summary>
+public class SimpleSkill : MonoBehaviour
+{
+    public string skillName;
+    public int defaultEnergyCost;
+    public int Damage;
+    public AbilityPatch[] patches;
+
+    [HideInInspector]
+    public int EnergyCost;
+    [HideInInspector]
+    public int useLimit;
+    [HideInInspector]
+    public int useLeft;
+
+    /// <summary>
+    /// 应用全部能力
+    /// </summary>
+    public void PatchAll()
+    {
+        throw new System.NotImplementedException("issue 9");
+    }
+}

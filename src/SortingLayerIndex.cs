@@ -1,0 +1,7 @@
+/// <summary>
+/// 渲染顺序
+/// </summary>
+public enum SortingLayerIndex
+{
+    Mobs = 10
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// 音效表里的声音编号
+/// </summary>
+public enum SoundResPath
+{
+    STARTSOUND = 30
+}

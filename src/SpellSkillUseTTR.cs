@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class SpellSkillUseTTR : TutorialClass
+{
+    public SpellSkillUseTTR(TutorialManager tutorialManager) : base(tutorialManager)
+    {
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// 文字设置
+/// </summary>
+public class TextConfig
+{
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// 教程 法语
+/// </summary>
+public class TutorialFa : ScriptableObject
+{
+    public EnLanguageData[] dataArray;
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// 单位状态
+/// </summary>
+public enum UnitState
+{
+    idle,
+    hit,
+    die
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// 战斗中升级的回调
+/// </summary>
+public delegate void UpgradeDelegate();

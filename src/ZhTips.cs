@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// 中文提示
+/// </summary>
+public class ZhTips : ScriptableObject
+{
+    public ZhTipsData[] dataArray;
+}
