@@ -76,7 +76,8 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1;
+        [SerializeField] float m_Volume = 1;
+        public float volume { get => m_Volume; set => m_Volume = Mathf.Clamp01(value); }
         public float pitch = 1;
         public bool loop;
         public bool mute;

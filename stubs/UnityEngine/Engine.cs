@@ -79,8 +79,8 @@ namespace UnityEngine
             AfterUpdate?.Invoke();
             foreach (var mb in Behaviours()) if (mb.started) Call(mb, "LateUpdate");
             RunCoroutines(true);
-            RunDestroys();
             AdvanceLoad();
+            RunDestroys();
             Input.EndFrame();
         }
 
@@ -123,7 +123,10 @@ namespace UnityEngine
             PlayerPrefs.Reload();
         }
 
-        internal static void Quit()
+        /// <summary>The PlayerPrefs as they stand, saved or not.</summary>
+        public static string PrefsJson() => PlayerPrefs.Json();
+
+        public static void Quit()
         {
             foreach (var mb in Behaviours()) Call(mb, "OnApplicationQuit");
             PlayerPrefs.Save();
@@ -156,6 +159,9 @@ namespace UnityEngine
         /// <summary>The live scene objects, roots in creation order, each followed by its children.</summary>
         internal static IEnumerable<GameObject> LiveObjects() =>
             objects.Where(g => !g.destroyed && g.transform.parent == null).ToArray().SelectMany(g => g.transform.Walk(true));
+
+        /// <summary>The live root objects of the loaded scene and of DontDestroyOnLoad.</summary>
+        public static GameObject[] Roots() => objects.Where(g => !g.destroyed && g.transform.parent == null).ToArray();
 
         internal static int RootIndex(GameObject go) => objects.Where(g => !g.destroyed && g.transform.parent == null).ToList().IndexOf(go);
 

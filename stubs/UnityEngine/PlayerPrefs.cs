@@ -33,11 +33,16 @@ namespace UnityEngine
             foreach (var p in obj.Properties()) values[p.Name] = (JValue)p.Value;
         }
 
-        public static void Save()
+        internal static string Json()
         {
             var obj = new JObject();
             foreach (var kv in Values) obj[kv.Key] = kv.Value;
-            File.WriteAllText(FilePath, obj.ToString(Formatting.Indented));
+            return obj.ToString(Formatting.Indented);
+        }
+
+        public static void Save()
+        {
+            File.WriteAllText(FilePath, Json());
         }
 
         public static int GetInt(string key, int defaultValue = 0) =>

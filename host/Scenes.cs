@@ -1,0 +1,55 @@
+// The scenes and prefabs of the game as the host builds them: each scene's root objects with the
+// game's components, named as the code looks them up, and the few values an inspector would hold.
+// Fields left null are filled by the stand-in as the scene loader would.
+using Spine.Unity;
+using UnityEngine;
+
+namespace Host
+{
+    public static class Scenes
+    {
+        public static void Register()
+        {
+            Engine.AddScene(0, "xh0_startScene", () => new GameObject("SceneMgr").AddComponent<SceneMgr>());
+            Engine.AddScene(1, "xh1_loadingScene", Loading);
+            Engine.AddScene(2, "chooseLevelnewscene", () => Canvas());
+            Engine.AddScene(3, "xh3_battleScene", () => Canvas());
+            Engine.AddScene(4, "xh4_EnterGameLoading", () => Canvas().AddComponent<EnterGameLoading>());
+            Engine.AddScene(5, "xh5_BackFromGameLoading", () => Canvas().AddComponent<BackFromGameLoading>());
+            Engine.AddScene(6, "xh6_plotScene", () => Canvas().AddComponent<PlotCtr>());
+        }
+
+        static GameObject Canvas(string name = "Canvas")
+        {
+            var canvas = new GameObject(name, typeof(RectTransform), typeof(Canvas));
+            return canvas;
+        }
+
+        static GameObject Child(GameObject parent, string name)
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(parent.transform, false);
+            return go;
+        }
+
+        static void Loading()
+        {
+            new GameObject("GameContext").AddComponent<GameContext>();
+            var canvas = Canvas();
+            var logo = canvas.AddComponent<LogoCtr>();
+            logo.EnLogo = SpineLogo(canvas, "EnLogo");
+            logo.ZhLogo = SpineLogo(canvas, "ZhLogo");
+            canvas.AddComponent<LoadingController>();
+        }
+
+        // A logo whose opening animation runs once, then LogoSpineCtr loops "stand".
+        static GameObject SpineLogo(GameObject canvas, string name)
+        {
+            var go = Child(canvas, name);
+            var spine = go.AddComponent<SkeletonGraphic>();
+            spine.startingAnimation = "start";
+            go.AddComponent<LogoSpineCtr>().stand = "stand";
+            return go;
+        }
+    }
+}
