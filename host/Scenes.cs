@@ -12,20 +12,16 @@ namespace Host
         {
             Engine.AddScene(0, "xh0_startScene", () => new GameObject("SceneMgr").AddComponent<SceneMgr>());
             Engine.AddScene(1, "xh1_loadingScene", Loading);
-            Engine.AddScene(2, "chooseLevelnewscene", () => Canvas());
-            Engine.AddScene(3, "xh3_battleScene", () => Canvas());
+            Engine.AddScene(2, "chooseLevelnewscene", MainScene.Build);
+            Engine.AddScene(3, "xh3_battleScene", BattleScene.Build);
             Engine.AddScene(4, "xh4_EnterGameLoading", () => Canvas().AddComponent<EnterGameLoading>());
             Engine.AddScene(5, "xh5_BackFromGameLoading", () => Canvas().AddComponent<BackFromGameLoading>());
             Engine.AddScene(6, "xh6_plotScene", () => Canvas().AddComponent<PlotCtr>());
         }
 
-        static GameObject Canvas(string name = "Canvas")
-        {
-            var canvas = new GameObject(name, typeof(RectTransform), typeof(Canvas));
-            return canvas;
-        }
+        public static GameObject Canvas(string name = "Canvas") => new GameObject(name, typeof(RectTransform), typeof(Canvas));
 
-        static GameObject Child(GameObject parent, string name)
+        public static GameObject Child(GameObject parent, string name)
         {
             var go = new GameObject(name);
             go.transform.SetParent(parent.transform, false);
