@@ -31,8 +31,9 @@ namespace UnityEngine
                     if (IsSerialized(f)) yield return f;
         }
 
+        // Unity serializes the game's own [Serializable] classes; not the framework's collections.
         static bool IsSerializableClass(Type t) =>
-            t.IsClass && !t.IsAbstract && t.IsSerializable && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t) &&
+            t.IsClass && !t.IsAbstract && t.IsSerializable && !(t.Namespace ?? "").StartsWith("System") && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t) &&
             t != typeof(string) && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
 
         // ---- filling null fields ----
