@@ -17,6 +17,7 @@ namespace Host
             Engine.AddScene(4, "xh4_EnterGameLoading", () => Canvas().AddComponent<EnterGameLoading>());
             Engine.AddScene(5, "xh5_BackFromGameLoading", () => Canvas().AddComponent<BackFromGameLoading>());
             Engine.AddScene(6, "xh6_plotScene", () => Canvas().AddComponent<PlotCtr>());
+            Popups.Register();
         }
 
         public static GameObject Canvas(string name = "Canvas") => new GameObject(name, typeof(RectTransform), typeof(Canvas));
@@ -31,6 +32,7 @@ namespace Host
         static void Loading()
         {
             new GameObject("GameContext").AddComponent<GameContext>();
+            Popups.LanguageManager();
             var canvas = Canvas();
             var logo = canvas.AddComponent<LogoCtr>();
             logo.EnLogo = SpineLogo(canvas, "EnLogo");

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// 战斗暂停按钮
@@ -7,13 +8,27 @@ public class BattlePauseButton : MonoBehaviour
 {
     public static BattlePauseButton Instance;
 
-    public void SetActive(bool active)
+    private Image image;
+
+    void Awake()
     {
-        throw new System.NotImplementedException("issue 4");
+        Instance = this;
+        image = GetComponent<Image>();
     }
 
+    /// <summary>
+    /// 显示或隐藏按钮的图片（结算时隐藏，复活后显示）
+    /// </summary>
+    public void SetActive(bool active)
+    {
+        image.enabled = active;
+    }
+
+    /// <summary>
+    /// 图片已隐藏
+    /// </summary>
     public bool ImageClear()
     {
-        throw new System.NotImplementedException("issue 4");
+        return !image.enabled;
     }
 }

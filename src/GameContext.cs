@@ -293,14 +293,21 @@ public class GameContext : MonoBehaviour
 
     // ---- 设置 ----
 
+    /// <summary>
+    /// 记下音乐音量，并用到场景里正在放的背景音乐上
+    /// </summary>
     public void SetMusicVolume(float volume)
     {
-        throw new NotImplementedException("issue 4");
+        gameConfigs.musicVolume = volume;
+        foreach (BGMVolume bgm in FindObjectsOfType<BGMVolume>())
+        {
+            bgm.GetComponent<AudioSource>().volume = volume;
+        }
     }
 
     public void SetSoundVolume(float volume)
     {
-        throw new NotImplementedException("issue 4");
+        gameConfigs.soundVolume = volume;
     }
 
     // ---- 角色 ----

@@ -20,6 +20,10 @@ public class MusicVolumeCtr : MonoBehaviour
     public Sprite onImage;
     public Sprite offImage;
     [Header("外部按钮")] public Button button;
+    /// <summary>
+    /// 开关存档的键："Music" 或 "Sound"
+    /// </summary>
+    public string prefsKey = "Music";
 
     public int MusicOn_Off
     {
@@ -34,7 +38,7 @@ public class MusicVolumeCtr : MonoBehaviour
     public virtual void Start()
     {
         // A missing key defaults to 1, which means on.
-        musicDir = PlayerPrefs.GetInt("Music", 1);
+        musicDir = PlayerPrefs.GetInt(prefsKey, 1);
         // Gives 0 for on and 2 for off; Image clamps fillAmount, so off shows as full.
         fill.fillAmount = 1 - musicDir;
         if (musicDir == -1)

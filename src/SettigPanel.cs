@@ -112,53 +112,48 @@ public class SettigPanel : MonoBehaviour
         otherObjs.buttonZh.onClick.AddListener(() =>
         {
             AudioManager.Instance.Play((int)SFX.Button);
-            SetLangueValue(0);
+            SetLangueValue(1);
         });
         otherObjs.buttonFan.onClick.AddListener(() =>
         {
             AudioManager.Instance.Play((int)SFX.Button);
-            SetLangueValue(1);
+            SetLangueValue(2);
         });
         otherObjs.buttonFa.onClick.AddListener(() =>
         {
             AudioManager.Instance.Play((int)SFX.Button);
-            SetLangueValue(2);
+            SetLangueValue(3);
         });
         otherObjs.buttonDe.onClick.AddListener(() =>
         {
             AudioManager.Instance.Play((int)SFX.Button);
-            SetLangueValue(3);
+            SetLangueValue(4);
         });
         otherObjs.buttonXiBanYa.onClick.AddListener(() =>
         {
             AudioManager.Instance.Play((int)SFX.Button);
-            SetLangueValue(4);
+            SetLangueValue(5);
         });
         otherObjs.buttonPutaoYa.onClick.AddListener(() =>
         {
             AudioManager.Instance.Play((int)SFX.Button);
-            SetLangueValue(5);
-        });
-        otherObjs.buttonTuerQi.onClick.AddListener(() =>
-        {
-            AudioManager.Instance.Play((int)SFX.Button);
             SetLangueValue(6);
         });
-        otherObjs.buttonRussian.onClick.AddListener(() =>
+        otherObjs.buttonTuerQi.onClick.AddListener(() =>
         {
             AudioManager.Instance.Play((int)SFX.Button);
             SetLangueValue(7);
         });
 
 
-        musicBtn.button.onClick.AddListener(() =>
+        otherObjs.buttonRussian.onClick.AddListener(() =>
         {
             AudioManager.Instance.Play((int)SFX.Button);
             SetLangueValue(8);
         });
 
         // Flips between 1 and -1, applies the volume and saves it immediately.
-        soundBtn.button.onClick.AddListener(() =>
+        musicBtn.button.onClick.AddListener(() =>
         {
             AudioManager.Instance.Play((int)SFX.ButtonOnOff);
 
@@ -181,7 +176,7 @@ public class SettigPanel : MonoBehaviour
         });
 
         // Plays the click through the sound button's own AudioSource.
-        languageDisplay.onClick.AddListener(() =>
+        soundBtn.button.onClick.AddListener(() =>
         {
             soundBtn.GetComponent<AudioSource>().PlayOneShot(AudioManager.Instance.audioClips[(int)SFX.ButtonOnOff]);
 
@@ -206,6 +201,14 @@ public class SettigPanel : MonoBehaviour
             }
         });
         
+        // Opens the language list; the back key closes it again.
+        languageDisplay.onClick.AddListener(() =>
+        {
+            AudioManager.Instance.Play((int)SFX.Button);
+            languageDisplayPanel.SetActive(true);
+            EscapeKeyCtr.Instance.AddDirections(() => languageDisplayPanel.SetActive(false));
+        });
+
         // Applies the saved language and volumes after all listeners are registered.
         SetLangueValue(LanguageIDRecord.LanguageID);
         SetMusicVolume(PlayerPrefs.GetInt("Music", 1));
@@ -256,6 +259,7 @@ public class SettigPanel : MonoBehaviour
     {
         if (lastLanValue != lanValue)
         {
+            LanguageIDRecord.LanguageID = lanValue;
             lanValueChanged.Invoke();
             lastLanValue = lanValue;
         }

@@ -20,8 +20,8 @@ public class StaticTextLanguagePackageManager : MonoBehaviour
     public Russian russian;
 
     /// <summary>
-    /// Filled once in Awake for the language ID at that moment; it is not rebuilt when the ID
-    /// changes.
+    /// Filled in Awake for the language ID at that moment, and again by NameToIndexMap when the
+    /// player picks another language.
     /// </summary>
     Dictionary<string, int> NameToIndexDic;
 
@@ -163,11 +163,12 @@ public class StaticTextLanguagePackageManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Add throws on a duplicate Item, so keys must be unique within one language table; an ID
-    /// outside 0 to 8 leaves the map empty.
+    /// Rebuilds the map for the given language. Add throws on a duplicate Item, so keys must be
+    /// unique within one language table; an ID outside 0 to 8 leaves the map empty.
     /// </summary>
     public void NameToIndexMap(int lanID)
     {
+        NameToIndexDic.Clear();
         if (lanID == 0)
         {
             for (int i = 0; i < enLanguage.dataArray.Length; i++)

@@ -1,0 +1,45 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class LanguageTests : GameTest
+{
+    [Theory]
+    [InlineData(0, (int)eNotice.PiggyNoFull, "The piggy bank is not full yet.")]
+    [InlineData(4, 1, "Nicht genug Gold.")]
+    [InlineData(1, (int)GamePopOutTips.Type.NoAdOption, "现在不能领取双倍奖励。")]
+    public void TipShowsUnderTheCanvasInThePlayersLanguageThenGoes(int language, int tip, string shown)
+    {
+        Boot(("LanguageID", language));
+        WaitForScene(1, 1);
+        GamePopOutTips.Instance.CreatTip(tip);
+        Engine.Frame();
+        Assert.Equal(shown, GameObject.Find("Canvas/tip(Clone)/text").GetComponent<Text>().text);
+        Engine.Wait(2);
+        Assert.Null(GameObject.Find("tip(Clone)"));
+    }
+
+    /// <summary>Every language has every tip the callers ask for and every text key.</summary>
+    [Theory]
+    [InlineData(0)]
+    [InlineData(1)]
+    [InlineData(2)]
+    [InlineData(3)]
+    [InlineData(4)]
+    [InlineData(5)]
+    [InlineData(6)]
+    [InlineData(7)]
+    [InlineData(8)]
+    public void EveryLanguageHasEveryTipAndText(int language)
+    {
+        Boot(("LanguageID", language));
+        WaitForScene(1, 1);
+        var tips = GamePopOutTips.Instance;
+        for (int i = 0; i <= (int)GamePopOutTips.Type.NoAdOption; i++)
+            Assert.NotEqual("", tips.CreatTip(i).GetComponent<TipInGame>().text.text);
+        var manager = StaticTextLanguagePackageManager.Instance;
+        foreach (var row in manager.enLanguage.dataArray)
+            Assert.NotEqual("", manager.GetLanguageItemData(row.Item).Content);
+    }
+}
