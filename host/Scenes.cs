@@ -18,6 +18,7 @@ namespace Host
             Engine.AddScene(5, "xh5_BackFromGameLoading", () => Canvas().AddComponent<BackFromGameLoading>());
             Engine.AddScene(6, "xh6_plotScene", () => Canvas().AddComponent<PlotCtr>());
             Popups.Register();
+            MainScene.RegisterPrefabs();
         }
 
         public static GameObject Canvas(string name = "Canvas") => new GameObject(name, typeof(RectTransform), typeof(Canvas));

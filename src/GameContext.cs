@@ -226,39 +226,96 @@ public class GameContext : MonoBehaviour
 
     // ---- 关卡与章节 ----
 
+    /// <summary>
+    /// 每章的关卡数
+    /// </summary>
+    const int LEVELS_PER_CHAPTER = 25;
+
+    /// <summary>
+    /// 关卡所在章节，从 0 开始
+    /// </summary>
     public int GetChapter(int levelIndex)
     {
-        throw new NotImplementedException("issue 3");
+        return levelIndex / LEVELS_PER_CHAPTER;
     }
 
+    /// <summary>
+    /// 第 chapter 章（从 1 开始）得到的星数
+    /// </summary>
     public int GetChapterStars(int chapter)
     {
-        throw new NotImplementedException("issue 3");
+        int stars = 0;
+        int first = (chapter - 1) * LEVELS_PER_CHAPTER;
+        for (int i = first; i < first + LEVELS_PER_CHAPTER; i++)
+        {
+            stars += GetLevelStars(i);
+        }
+        return stars;
     }
 
+    /// <summary>
+    /// 每关的三项结算；未到达的关为 null
+    /// </summary>
     public bool[][] GetLevelResult()
     {
-        throw new NotImplementedException("issue 3");
+        bool[][] results = new bool[userProfiles.encodedLevelResult.Length][];
+        for (int i = 0; i < results.Length; i++)
+        {
+            results[i] = GetLevelResult(i);
+        }
+        return results;
     }
 
+    /// <summary>
+    /// 一关一个字符：'9' 未到达，其余是三项结算的位（1 胜利，2 击杀足够，4 无伤）
+    /// </summary>
     public bool[] GetLevelResult(int levelIndex)
     {
-        throw new NotImplementedException("issue 3");
+        string encoded = userProfiles.encodedLevelResult;
+        if (encoded[levelIndex] == '9')
+        {
+            return null;
+        }
+        int bits = encoded[levelIndex] - '0';
+        return new bool[3] { (bits & 1) != 0, (bits & 2) != 0, (bits & 4) != 0 };
     }
 
     public int GetLevelStars(int levelIndex)
     {
-        throw new NotImplementedException("issue 3");
+        bool[] result = GetLevelResult(levelIndex);
+        int stars = 0;
+        for (int i = 0; result != null && i < result.Length; i++)
+        {
+            if (result[i])
+            {
+                stars++;
+            }
+        }
+        return stars;
     }
 
     public string[] GetLevelResultStringArray()
     {
-        throw new NotImplementedException("issue 3");
+        string encoded = userProfiles.encodedLevelResult;
+        string[] arrs = new string[encoded.Length];
+        for (int i = 0; i < encoded.Length; i++)
+        {
+            arrs[i] = encoded[i].ToString();
+        }
+        return arrs;
     }
 
     public string EncodeLevelResult(bool[] results)
     {
-        throw new NotImplementedException("issue 3");
+        int bits = 0;
+        for (int i = 0; i < results.Length; i++)
+        {
+            if (results[i])
+            {
+                bits |= 1 << i;
+            }
+        }
+        return bits.ToString();
     }
 
     public void SetLevelResult3Stars()
@@ -286,9 +343,19 @@ public class GameContext : MonoBehaviour
         throw new NotImplementedException("issue 9");
     }
 
+    /// <summary>
+    /// 新的一天：恢复当天可购买体力的次数
+    /// </summary>
     public void CheckDayChange()
     {
-        throw new NotImplementedException("issue 3");
+        int today = DateTime.Today.DayOfYear;
+        if (userProfiles.lastCheckDay == today)
+        {
+            return;
+        }
+        userProfiles.lastCheckDay = today;
+        SaveUserProfiles();
+        BuyHpPanelCtr.Instance.RefreshBuyStaminaTimes();
     }
 
     // ---- 设置 ----

@@ -5,8 +5,11 @@ using UnityEngine;
 /// </summary>
 public class LevelBtnCtr : MonoBehaviour
 {
+    /// <summary>
+    /// 关卡已到达（已通关或当前关）
+    /// </summary>
     public bool IsPass
     {
-        get { throw new System.NotImplementedException("issue 3"); }
+        get { return GameContext.Instance.GetLevelResult(GetComponent<LevelIcon>().levelID) != null; }
     }
 }

@@ -7,6 +7,6 @@ public partial class LevelIcon
     /// </summary>
     void Highlight()
     {
-        throw new System.NotImplementedException("issue 3");
+        paper.sprite = paperHighlight;
     }
 }
