@@ -66,6 +66,7 @@ namespace Host
 
             c.ChooseLevelMap = UI(c.ChapterPanel, "ChooseLevelMap");
             c.backToMainUI_btn = Button(c.ChooseLevelMap, "backToMainUI_btn");
+            c.ChooseLevelMap.AddComponent<UnlockNewRoleCtr>();
             var pages = UI(c.ChooseLevelMap, "ChapterMaps");
             for (int chapter = 0; chapter < 10; chapter++)
                 LevelPage(pages, chapter);
@@ -109,7 +110,7 @@ namespace Host
             var titles = UI(panel, "BigTitle");
             for (int i = 0; i < 10; i++) UI(titles, "Title" + (i + 1), typeof(Text));
             titles.AddComponent<BigTitleCtr>();
-            var stamina = UI(panel, "readyPanleStamina", typeof(Text)).GetComponent<Text>();
+            var stamina = Number(panel, "readyPanleStamina");
             panel.SetActive(false);
             return stamina;
         }
@@ -119,11 +120,11 @@ namespace Host
             var bar = UI(canvas, "TopPanel");
             var top = new TopPanel { TopPanelGameobject = bar, readyPanleStamina = readyStamina };
             var hp = UI(bar, "hp");
-            top.hp = new TopPanel.Hp { button = Button(hp, "button"), HpNum = UI(hp, "HpNum", typeof(Text)).GetComponent<Text>() };
+            top.hp = new TopPanel.Hp { button = Button(hp, "button"), HpNum = Number(hp, "HpNum") };
             var coin = UI(bar, "coin");
-            top.coin = new TopPanel.Coin { button = Button(coin, "button"), CoinNum = UI(coin, "CoinNum", typeof(Text)).GetComponent<Text>() };
+            top.coin = new TopPanel.Coin { button = Button(coin, "button"), CoinNum = Number(coin, "CoinNum") };
             var diamond = UI(bar, "diamond");
-            top.diamond = new TopPanel.Diamond { button = Button(diamond, "button"), DiamondNum = UI(diamond, "DiamondNum", typeof(Text)).GetComponent<Text>() };
+            top.diamond = new TopPanel.Diamond { button = Button(diamond, "button"), DiamondNum = Number(diamond, "DiamondNum") };
             return top;
         }
 
@@ -225,6 +226,14 @@ namespace Host
             go.transform.SetParent(parent.transform, false);
             foreach (var t in components) go.AddComponent(t);
             return go;
+        }
+
+        // A counter as the scene holds it before the game writes its value.
+        static Text Number(GameObject parent, string name)
+        {
+            var text = UI(parent, name, typeof(Text)).GetComponent<Text>();
+            text.text = "0";
+            return text;
         }
 
         static Button Button(GameObject parent, string name) => UI(parent, name, typeof(Image), typeof(Button)).GetComponent<Button>();
