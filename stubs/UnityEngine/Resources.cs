@@ -13,7 +13,7 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        static readonly Dictionary<Type, ScriptableObject> assets = new Dictionary<Type, ScriptableObject>();
+        static readonly Dictionary<(Type, string), ScriptableObject> assets = new Dictionary<(Type, string), ScriptableObject>();
 
         internal static string Folder => Path.Combine(AppContext.BaseDirectory, "Resources");
 
@@ -51,15 +51,16 @@ namespace UnityEngine
 
         internal static void ClearAssets() => assets.Clear();
 
-        /// <summary>The one asset of a ScriptableObject type, from its JSON file when there is one.</summary>
+        /// <summary>The asset at a path (by default the type's name), from its JSON file when there is one; loaded once.</summary>
         internal static ScriptableObject Asset(Type type, string path = null)
         {
-            if (assets.TryGetValue(type, out var a) && !a.destroyed) return a;
+            path = path ?? type.Name;
+            if (assets.TryGetValue((type, path), out var a) && !a.destroyed) return a;
             var so = (ScriptableObject)Activator.CreateInstance(type, true);
-            so.name = type.Name;
-            var file = Path.Combine(Folder, (path ?? type.Name) + ".json");
+            so.name = Path.GetFileName(path);
+            var file = Path.Combine(Folder, path + ".json");
             if (File.Exists(file)) JsonConvert.PopulateObject(File.ReadAllText(file), so, Settings);
-            assets[type] = so;
+            assets[(type, path)] = so;
             return so;
         }
 
