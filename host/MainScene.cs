@@ -17,7 +17,7 @@ namespace Host
             Popups.Set(ui, "UIbg", UI(canvas, "UIbg", typeof(Image)));
             Popups.Set(ui, "chapter", Chapters(canvas));
             Popups.Set(ui, "charactersPanel", new Characters { CharacterPanel = UI(canvas, "CharacterPanel") });
-            Popups.Set(ui, "achievementPanel", new Achievement { AchievementPanel = UI(canvas, "AchievementPanel") });
+            Popups.Set(ui, "achievementPanel", new Achievement { AchievementPanel = AchievementPage.Build(UI(canvas, "AchievementPanel")) });
             Popups.Set(ui, "store", new Store { storePanel = UI(canvas, "storePanel") });
             var ready = SelectSkillPanel(canvas);
             Popups.Set(ui, "topPanel", TopPanel(canvas, ready));
@@ -25,6 +25,7 @@ namespace Host
             Popups.Set(ui, "sidePanel", new SidePanel { Setting = Button(canvas, "Setting") });
             PopOut(canvas, ui);
             DebugPanel(canvas);
+            AssetDisplay.Build(canvas);
             Tutorial();
         }
 
@@ -34,6 +35,8 @@ namespace Host
             Engine.AddPrefab("RedPoint/RedPointPoolManager", () => new GameObject("RedPointPoolManager").AddComponent<RedPointPoolManager>().gameObject);
             Engine.AddPrefab("RedPoint/RedPointCharacter", () => RedPoint("RedPointCharacter", RedPointCtr.RedPointType.Character));
             Engine.AddPrefab("RedPoint/RedPointAchievement", () => RedPoint("RedPointAchievement", RedPointCtr.RedPointType.Achievement));
+            AchievementPage.RegisterPrefabs();
+            AssetDisplay.RegisterPrefabs();
         }
 
         static GameObject RedPoint(string name, RedPointCtr.RedPointType type)

@@ -2,9 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Plain field bag of achievement counters. The first block holds running totals and the Completed
-/// block holds the totals recorded at completion. -1 lies outside any count, but
-/// PlayerPrefsExtend.GetValue overwrites every int field with the stored value or its fallback 0.
-/// So -1 only holds on a freshly constructed object, never on a loaded one.
+/// block holds the totals recorded at completion. -1 lies outside any count; GameContext keeps it
+/// for a value never saved, where PlayerPrefsExtend.GetValue alone would give 0.
 /// </summary>
 public class AchievementProfiles
 {

@@ -135,13 +135,21 @@ public class GameContext : MonoBehaviour
     }
 
     /// <summary>
-    /// PlayerPrefsExtend gives 0 or "" for a field never saved, so a profile never saved starts
-    /// from its constructor's values (stamina 10, the level result string, Completed* at -1).
+    /// PlayerPrefsExtend gives 0 or "" for a field never saved, so a field never saved keeps its
+    /// constructor's value (stamina 10, the level result string, Completed* at -1).
     /// </summary>
     static T Load<T>(string name) where T : new()
     {
-        var first = typeof(T).GetFields()[0];
-        return CryptoPrefs.HasKey(name + "." + first.Name) ? PlayerPrefsExtend.GetValue<T>(name) : new T();
+        T loaded = PlayerPrefsExtend.GetValue<T>(name);
+        T start = new T();
+        foreach (var field in typeof(T).GetFields())
+        {
+            if (!CryptoPrefs.HasKey(name + "." + field.Name))
+            {
+                field.SetValue(loaded, field.GetValue(start));
+            }
+        }
+        return loaded;
     }
 
     public UserProfiles GetUserProfiles()
@@ -448,9 +456,14 @@ public class GameContext : MonoBehaviour
 
     // ---- 奖励与商店 ----
 
+    /// <summary>
+    /// 领取奖励并保存；得到的金币和魔法石计入成就
+    /// </summary>
     public void WithdrawReward(AchievementReward reward)
     {
-        throw new NotImplementedException("issue 6");
+        achievementProfiles.gainGold += reward.goldReward;
+        achievementProfiles.gainMagicStone += reward.magicStoneReward;
+        AchievementReward.GetReward(reward);
     }
 
     public void Buy(string productId)
