@@ -27,6 +27,7 @@ namespace Host
             DebugPanel(canvas);
             AssetDisplay.Build(canvas);
             Tutorial();
+            SettingsPanel.ListTexts();
         }
 
         /// <summary>The red points that RedPointPoolManager loads from Resources.</summary>
@@ -161,8 +162,7 @@ namespace Host
             var pop = UI(canvas, "PopOut");
             var bg = UI(pop, "BgPanel", typeof(Image));
             bg.SetActive(false);
-            var set = UI(pop, "SetPanel");
-            set.SetActive(false);
+            var set = SettingsPanel.Build(pop).gameObject;
             var buyHp = UI(pop, "BuyHpPanel");
             ui.popOutPanel = new PopOutPanel
             {

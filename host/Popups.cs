@@ -2,6 +2,7 @@
 // across scenes), the toast tips ("GameTipsPool") and the quit confirmation
 // ("Prefabs/ConfirmExitWindow").
 using System.Reflection;
+using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -58,6 +59,11 @@ namespace Host
             var text = Label(ui, "text", "ExitGame");
             text.gameObject.AddComponent<Outline>();
             text.gameObject.AddComponent<FontAdjust>();
+            var art = Scenes.Child(ui, "art").AddComponent<SpineSwitch>();
+            art.en = Scenes.Child(art.gameObject, "en");
+            art.en.AddComponent<SkeletonGraphic>();
+            art.zh = Scenes.Child(art.gameObject, "zh");
+            art.zh.AddComponent<SkeletonGraphic>();
             Set(window, "uiObjs", ui);
             Set(window, "excitYes", Button(ui, "excitYes", "Yes"));
             Set(window, "excitNo", Button(ui, "excitNo", "No"));

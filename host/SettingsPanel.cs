@@ -16,7 +16,7 @@ namespace Host
 
         public static SettigPanel Build(GameObject parent)
         {
-            var go = Scenes.Child(parent, "SettingPanel");
+            var go = Scenes.Child(parent, "SetPanel");
             go.AddComponent<RectTransform>();
             var panel = go.AddComponent<SettigPanel>();
             Popups.Label(go, "title", "Setting");
@@ -49,6 +49,7 @@ namespace Host
 
             panel.rateUs = Popups.Button(go, "rateUs", "RateUs");
             panel.contactUs = Popups.Button(go, "contactUs", "ContactUs");
+            Scenes.Child(go, "close").AddComponent<Button>().onClick.AddListener(parent.GetComponentInParent<GameUIController>().ClosePanel);
 
             panel.lanValueChanged = new SettigPanel.OnValueChanged();
             panel.lanValueChanged.AddListener(() => StaticTextLanguagePackageManager.Instance.NameToIndexMap(LanguageIDRecord.LanguageID));
@@ -57,8 +58,9 @@ namespace Host
         }
 
         /// <summary>Adds every text of the scene built so far to the language event, as the scene's inspector lists them.</summary>
-        public static void ListTexts(SettigPanel panel)
+        public static void ListTexts()
         {
+            var panel = Object.FindObjectOfType<SettigPanel>();
             foreach (var text in Object.FindObjectsOfType<StaticTextLanguageSelector>())
                 panel.lanValueChanged.AddListener(text.Init);
         }
