@@ -20,7 +20,13 @@ public class LanguageTests : GameTest
         Assert.Null(GameObject.Find("tip(Clone)"));
     }
 
-    /// <summary>Every language has every tip the callers ask for and every text key.</summary>
+    static readonly System.Type[] enemyPackages =
+    {
+        typeof(NewEnemeyEnLanPackage), typeof(NewEnemyZhLanPackage), typeof(NewEnemyZhFanLanPackage), typeof(NewEnemyFaLanPackage), typeof(NewEnemyDeLanPackage),
+        typeof(NewEnemyXiBanYaLanPackage), typeof(NewEnemyPuTaoYaLanPackage), typeof(NewEnemyTuerQiLanPackage), typeof(NewEnemyRussianLanPackage),
+    };
+
+    /// <summary>Every language has every tip the callers ask for, every text key and every enemy kind (0-15, in order).</summary>
     [Theory]
     [InlineData(0)]
     [InlineData(1)]
@@ -41,5 +47,8 @@ public class LanguageTests : GameTest
         var manager = StaticTextLanguagePackageManager.Instance;
         foreach (var row in manager.enLanguage.dataArray)
             Assert.NotEqual("", manager.GetLanguageItemData(row.Item).Content);
+        var enemies = (System.Array)enemyPackages[language].GetField("dataArray").GetValue(Resources.Load(enemyPackages[language].Name, enemyPackages[language]));
+        for (int i = 0; i < 16; i++)
+            Assert.Equal(i, (int)enemies.GetValue(i).GetType().GetProperty("Index").GetValue(enemies.GetValue(i)));
     }
 }
