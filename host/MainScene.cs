@@ -18,7 +18,9 @@ namespace Host
             Popups.Set(ui, "chapter", Chapters(canvas));
             Popups.Set(ui, "charactersPanel", new Characters { CharacterPanel = UI(canvas, "CharacterPanel") });
             Popups.Set(ui, "achievementPanel", new Achievement { AchievementPanel = AchievementPage.Build(UI(canvas, "AchievementPanel")) });
-            Popups.Set(ui, "store", new Store { storePanel = UI(canvas, "storePanel") });
+            var store = UI(canvas, "storePanel");
+            Popups.Set(ui, "store", new Store { storePanel = store });
+            StorePage.Build(store, ui);
             var ready = SelectSkillPanel(canvas);
             Popups.Set(ui, "topPanel", TopPanel(canvas, ready));
             Popups.Set(ui, "bottomPanel", BottomPanel(canvas));

@@ -1,4 +1,5 @@
 using System;
+using GooglePlayBilling;
 using UnityEngine;
 
 /// <summary>
@@ -28,6 +29,7 @@ public class GameContext : MonoBehaviour
     const string UserProfilesKey = "UserProfiles";
     const string AchieveProfilesKey = "AchievementProfiles";
     const string GameConfigsKey = "GameConfigs";
+    const string StoreProfileKey = "StoreProfile";
     const string StaminaRecoverKey = "StaminaRecoverTime";
 
     /// <summary>
@@ -113,6 +115,7 @@ public class GameContext : MonoBehaviour
     private UserProfiles userProfiles;
     private AchievementProfiles achievementProfiles;
     private GameConfigs gameConfigs;
+    private StoreProfile storeProfile;
 
     void Awake()
     {
@@ -132,6 +135,7 @@ public class GameContext : MonoBehaviour
         userProfiles = Load<UserProfiles>(UserProfilesKey);
         achievementProfiles = Load<AchievementProfiles>(AchieveProfilesKey);
         gameConfigs = Load<GameConfigs>(GameConfigsKey);
+        storeProfile = Load<StoreProfile>(StoreProfileKey);
     }
 
     /// <summary>
@@ -175,12 +179,13 @@ public class GameContext : MonoBehaviour
 
     public StoreProfile GetStoreProfiles()
     {
-        throw new NotImplementedException("issue 7");
+        return storeProfile;
     }
 
     public void SaveStoreProfiles()
     {
-        throw new NotImplementedException("issue 7");
+        PlayerPrefsExtend.Save(StoreProfileKey, storeProfile);
+        PlayerPrefs.Save();
     }
 
     public void SaveAll()
@@ -188,6 +193,7 @@ public class GameContext : MonoBehaviour
         PlayerPrefsExtend.Save(UserProfilesKey, userProfiles);
         PlayerPrefsExtend.Save(AchieveProfilesKey, achievementProfiles);
         PlayerPrefsExtend.Save(GameConfigsKey, gameConfigs);
+        PlayerPrefsExtend.Save(StoreProfileKey, storeProfile);
         PlayerPrefs.Save();
     }
 
@@ -466,24 +472,64 @@ public class GameContext : MonoBehaviour
         AchievementReward.GetReward(reward);
     }
 
+    /// <summary>
+    /// 真钱购买交给应用商店结算，付款后才发货
+    /// </summary>
     public void Buy(string productId)
     {
-        throw new NotImplementedException("issue 7");
+        BillingClient.LaunchPurchase(productId, OnPurchaseResult);
     }
 
+    void OnPurchaseResult(string productId, bool paid)
+    {
+        if (!paid)
+        {
+            Debug.Log("purchase not paid: " + productId);
+            return;
+        }
+        if (productId == PiggyBankCtr.IapProductId)
+        {
+            GameUITool.FindObjectInScene<PiggyBankCtr>().OnPurchaseResult();
+        }
+        else if (productId == StoreConfig.ThunderPackProductId)
+        {
+            storeConfig.OnBuyThunderSuccess();
+        }
+        else
+        {
+            storeConfig.OnBuySuccess(productId);
+            SolbeLor.Singleton<StorePanelCtr>.Instance.HasSpending();
+        }
+    }
+
+    /// <summary>
+    /// 从 lastTime 那天起已过了 days 天
+    /// </summary>
     public bool CheckDateDue(string lastTime, int days)
     {
-        throw new NotImplementedException("issue 7");
+        return lastTime.Length > 0 && Convert.ToDateTime(lastTime).Date.AddDays(days) <= DateTime.Today;
     }
 
+    /// <summary>
+    /// 从 lastTime 起已过了 hours 小时
+    /// </summary>
     public bool CheckTimeDue(string lastTime, int hours)
     {
-        throw new NotImplementedException("issue 7");
+        TimeSpan left = TimeSpan.Zero;
+        return GameTime.IsPassedHours(DateTime.Now, lastTime, hours, ref left);
     }
 
+    /// <summary>
+    /// 距 lastTime 之后 hours 小时还剩的时间 "hh:mm:ss"，已到时为空
+    /// </summary>
     public string GetTimeLeftString(string lastTime, int hours)
     {
-        throw new NotImplementedException("issue 7");
+        TimeSpan left = TimeSpan.Zero;
+        if (GameTime.IsPassedHours(DateTime.Now, lastTime, hours, ref left) || lastTime.Length == 0)
+        {
+            return string.Empty;
+        }
+        return string.Format("{0:00}:{1:00}:{2:00}", (int)left.TotalHours, left.Minutes, left.Seconds);
     }
 
     // ---- 云存档 ----

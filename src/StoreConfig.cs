@@ -331,9 +331,11 @@ public class StoreConfig : ScriptableObject {
 
     #region online
 
+    public const string ThunderPackProductId = "magic.vs.monster.brickbreaker.bobble.free.android.4.99.thunderpack";
+
     public void BuyThunderPackRequest()
     {
-        SendBuyRequest("magic.vs.monster.brickbreaker.bobble.free.android.4.99.thunderpack");
+        SendBuyRequest(ThunderPackProductId);
     }
 
     internal void OnBuyThunderSuccess()

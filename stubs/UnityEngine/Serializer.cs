@@ -188,7 +188,15 @@ namespace UnityEngine
             if (map.TryGetValue(v, out var m)) return m;
             var t = v.GetType();
             if (v is Object && !top) return v;
-            if (t.IsPrimitive || t.IsEnum || v is string || t.IsValueType) return v;
+            if (t.IsPrimitive || t.IsEnum || v is string) return v;
+            if (t.IsValueType)
+            {
+                // The game's [Serializable] structs are copied field by field, so their references point into the copy.
+                if (IsStandIn(t) || !t.IsSerializable || (t.Namespace ?? "").StartsWith("System")) return v;
+                var s = Activator.CreateInstance(t);
+                CopyFields(v, s, t, map);
+                return s;
+            }
             if (v is UnityEventBase ev) return ev.CloneFor(map);
             if (v is Array a)
             {
