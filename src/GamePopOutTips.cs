@@ -42,10 +42,10 @@ public class GamePopOutTips : MonoBehaviour
 
 
     /// <summary>
-    /// Tip texts for the language active on first use; later language changes are not picked up
-    /// because the cache is never rebuilt.
+    /// Tip texts of the language in tipsLanguage; rebuilt when the player picks another language.
     /// </summary>
     List<string> GameRunTimeTips;
+    int tipsLanguage;
 
     /// <summary>
     /// 有名字的提示，值是提示表的行
@@ -98,9 +98,10 @@ public class GamePopOutTips : MonoBehaviour
     /// </summary>
     string GetTips(int index)
     {
-        if (GameRunTimeTips == null) //缓存
+        if (GameRunTimeTips == null || tipsLanguage != LanguageIDRecord.LanguageID) //缓存
         {
             GameRunTimeTips = new List<string>();
+            tipsLanguage = LanguageIDRecord.LanguageID;
 
             var temp = GetTipsPackage();
 

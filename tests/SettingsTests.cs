@@ -30,9 +30,11 @@ public class SettingsTests : GameTest
         var config = GameContext.Instance.GetGameConfigProfiles();
         Assert.Equal((0f, 0f), (config.musicVolume, config.soundVolume));
 
+        Assert.Equal("Not enough gold.", GamePopOutTips.Instance.CreatTip(1).GetComponent<TipInGame>().text.text);
         Run("tap languageDisplay");
         Run("tap buttonDe");
         Assert.Equal(4, PlayerPrefs.GetInt("LanguageID"));
+        Assert.Equal("Nicht genug Gold.", GamePopOutTips.Instance.CreatTip(1).GetComponent<TipInGame>().text.text);
         Assert.Equal("Einstellungen", Text("SetPanel/title"));
         Assert.Equal("Musik", Text("musicLabel"));
         Run("tap buttonZh");
