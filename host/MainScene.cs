@@ -16,7 +16,7 @@ namespace Host
             var ui = canvas.AddComponent<GameUIController>();
             Popups.Set(ui, "UIbg", UI(canvas, "UIbg", typeof(Image)));
             Popups.Set(ui, "chapter", Chapters(canvas));
-            Popups.Set(ui, "charactersPanel", new Characters { CharacterPanel = UI(canvas, "CharacterPanel") });
+            Popups.Set(ui, "charactersPanel", new Characters { CharacterPanel = CharacterPage.Build(UI(canvas, "CharacterPanel")) });
             Popups.Set(ui, "achievementPanel", new Achievement { AchievementPanel = AchievementPage.Build(UI(canvas, "AchievementPanel")) });
             var store = UI(canvas, "storePanel");
             Popups.Set(ui, "store", new Store { storePanel = store });
@@ -40,6 +40,7 @@ namespace Host
             Engine.AddPrefab("RedPoint/RedPointAchievement", () => RedPoint("RedPointAchievement", RedPointCtr.RedPointType.Achievement));
             AchievementPage.RegisterPrefabs();
             AssetDisplay.RegisterPrefabs();
+            CharacterPage.RegisterPrefabs();
         }
 
         static GameObject RedPoint(string name, RedPointCtr.RedPointType type)

@@ -1,3 +1,4 @@
+using DG.Tweening;
 using UnityEngine;
 
 /// <summary>
@@ -7,6 +8,6 @@ public class ChoosingAnimation : MonoBehaviour
 {
     public void Play()
     {
-        throw new System.NotImplementedException("issue 5");
+        transform.DOPunchScale(new Vector3(0.2f, 0.2f, 0), 0.3f);
     }
 }

@@ -73,12 +73,12 @@ public class GameContext : MonoBehaviour
     /// <summary>
     /// 魔法球（过载）解锁关卡
     /// </summary>
-    public int UnlockMagicSkillLevel;
+    public int UnlockMagicSkillLevel = 3;
 
     /// <summary>
     /// 法术解锁关卡
     /// </summary>
-    public int UnlockSpellLevel;
+    public int UnlockSpellLevel = 10;
 
     /// <summary>
     /// 每关怪物血量增长
@@ -393,9 +393,12 @@ public class GameContext : MonoBehaviour
 
     // ---- 角色 ----
 
+    /// <summary>
+    /// 角色信息表：Resources/CharInfo/<角色>
+    /// </summary>
     public CharInfoTemplate GetCharInfo(CharID id)
     {
-        throw new NotImplementedException("issue 5");
+        return Resources.Load<CharInfoTemplate>("CharInfo/" + id);
     }
 
     public HPIncreItem GetHPUpgradeItem(CharID id, int level)
@@ -413,44 +416,121 @@ public class GameContext : MonoBehaviour
         return GetCharInfo(id).effectUpgradeTable[level];
     }
 
+    /// <summary>
+    /// 角色的解锁信息：是否拥有、是否选中、解锁所需关卡与星数和当前进度、价格，以及解锁与选择的回调
+    /// </summary>
     public UnlockChar SwitchUnlockChar(int roleID)
     {
-        throw new NotImplementedException("issue 5");
+        CharID id = (CharID)roleID;
+        CharInfoTemplate info = GetCharInfo(id);
+        UnlockChar unlock = new UnlockChar();
+        unlock.type = id;
+        unlock.isUnlocked = IsCharUnlocked(id);
+        unlock.isEnabled = userProfiles.curBullet == roleID;
+        unlock.level = info.GetUnlockLevel();
+        unlock.curLevel = userProfiles.curLevelIndex;
+        unlock.levelCheck = unlock.curLevel >= unlock.level;
+        unlock.star = info.GetUnlockStar();
+        unlock.curStar = GetTotalStars();
+        unlock.starCheck = unlock.curStar >= unlock.star;
+        unlock.price = info.purchasePrice;
+        unlock.Unlock = () => UnlockChar(id);
+        unlock.Select = () => SelectChar(id);
+        return unlock;
+    }
+
+    /// <summary>
+    /// 奥术是初始角色，其余看解锁标记
+    /// </summary>
+    bool IsCharUnlocked(CharID id)
+    {
+        switch (id)
+        {
+            case CharID.HUO_YAN:
+                return userProfiles.huoyanUnlock != 0;
+            case CharID.LEI_DIAN:
+                return userProfiles.leidianUnlock != 0;
+            case CharID.HAN_BING:
+                return userProfiles.hanbingUnlock != 0;
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// 全部关卡得到的星数
+    /// </summary>
+    int GetTotalStars()
+    {
+        int stars = 0;
+        for (int i = 0; i < userProfiles.encodedLevelResult.Length; i++)
+        {
+            stars += GetLevelStars(i);
+        }
+        return stars;
     }
 
     public void UnlockChar(CharID id)
     {
-        throw new NotImplementedException("issue 5");
+        switch (id)
+        {
+            case CharID.HUO_YAN:
+                userProfiles.huoyanUnlock = 1;
+                break;
+            case CharID.LEI_DIAN:
+                userProfiles.leidianUnlock = 1;
+                break;
+            case CharID.HAN_BING:
+                userProfiles.hanbingUnlock = 1;
+                break;
+        }
+        SaveAll();
     }
 
+    /// <summary>
+    /// 通过的关卡数与星数都达到角色的解锁要求
+    /// </summary>
     public bool CheckUnlockCondition(CharID id)
     {
-        throw new NotImplementedException("issue 5");
+        UnlockChar unlock = SwitchUnlockChar((int)id);
+        return unlock.levelCheck && unlock.starCheck;
     }
 
     public void SelectArcane()
     {
-        throw new NotImplementedException("issue 5");
+        SelectChar(CharID.AO_SHU);
     }
 
     public void SelectFire()
     {
-        throw new NotImplementedException("issue 5");
+        SelectChar(CharID.HUO_YAN);
     }
 
     public void SelectLightning()
     {
-        throw new NotImplementedException("issue 5");
+        SelectChar(CharID.LEI_DIAN);
     }
 
     public void SelectHanBing()
     {
-        throw new NotImplementedException("issue 5");
+        SelectChar(CharID.HAN_BING);
     }
 
+    /// <summary>
+    /// 记下所选角色，下一场战斗用它
+    /// </summary>
+    void SelectChar(CharID id)
+    {
+        userProfiles.curBullet = (int)id;
+        RecentlyUsedRole = (int)id;
+        SaveUserProfiles();
+    }
+
+    /// <summary>
+    /// 成就：角色升级次数加一
+    /// </summary>
     public void OnUpgraded()
     {
-        throw new NotImplementedException("issue 5");
+        achievementProfiles.upGradeTimes++;
     }
 
     // ---- 战斗 ----

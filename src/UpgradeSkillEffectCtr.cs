@@ -7,6 +7,10 @@ public class UpgradeSkillEffectCtr : MonoBehaviour
 {
     public void PlayEffect()
     {
-        throw new System.NotImplementedException("issue 5");
+        gameObject.SetActive(true);
+        foreach (ParticleSystem effect in GetComponentsInChildren<ParticleSystem>())
+        {
+            effect.Play();
+        }
     }
 }

@@ -48,6 +48,15 @@ public abstract class GameTest : IDisposable
         Host.Program.Boot();
     }
 
+    /// <summary>Quits (PlayerPrefs are saved) and starts the game again over the same file, as a new process would.</summary>
+    protected static void Restart()
+    {
+        Engine.Quit();
+        Engine.Reset();
+        ResetStatics();
+        Host.Program.Boot();
+    }
+
     protected static string Run(string command) => Host.Program.Run(command);
 
     protected static int SceneIndex => SceneManager.GetActiveScene().buildIndex;
