@@ -167,6 +167,7 @@ namespace Host
             bg.SetActive(false);
             var set = SettingsPanel.Build(pop).gameObject;
             var buyHp = UI(pop, "BuyHpPanel");
+            RateUsPanel.Build(pop);
             ui.popOutPanel = new PopOutPanel
             {
                 BgPanel = bg,

@@ -1,7 +1,7 @@
 // The start: does Unity's part for the game. It registers the scenes and prefabs, loads scene 0,
 // runs frames and reads typed commands from standard input, one a line:
 //   frames N | wait SECONDS | tap NAME | press X Y | drag X Y | release | key NAME
-//   show [NAME] | prefs | scene | quit
+//   show [NAME] | prefs | scene | pause | resume | quit
 using System;
 using System.Linq;
 using System.Text;
@@ -71,6 +71,13 @@ namespace Host
                 case "scene":
                     var s = SceneManager.GetActiveScene();
                     return "scene " + s.buildIndex + " " + s.name + "\n";
+                case "pause":
+                    Engine.Pause(true);
+                    return "";
+                case "resume":
+                    Engine.Pause(false);
+                    Engine.Frame();
+                    return "";
                 case "quit":
                     Engine.Quit();
                     return "";

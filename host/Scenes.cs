@@ -32,7 +32,7 @@ namespace Host
 
         static void Loading()
         {
-            new GameObject("GameContext").AddComponent<GameContext>();
+            new GameObject("GameContext", typeof(CombatItemManager), typeof(GamePushNotification)).AddComponent<GameContext>();
             Popups.LanguageManager();
             var canvas = Canvas();
             var logo = canvas.AddComponent<LogoCtr>();

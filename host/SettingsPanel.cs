@@ -50,6 +50,7 @@ namespace Host
             panel.rateUs = Popups.Button(go, "rateUs", "RateUs");
             panel.contactUs = Popups.Button(go, "contactUs", "ContactUs");
             Scenes.Child(go, "close").AddComponent<Button>().onClick.AddListener(parent.GetComponentInParent<GameUIController>().ClosePanel);
+            CloudSaveWindows.Build(panel);
 
             panel.lanValueChanged = new SettigPanel.OnValueChanged();
             panel.lanValueChanged.AddListener(() => StaticTextLanguagePackageManager.Instance.NameToIndexMap(LanguageIDRecord.LanguageID));

@@ -614,8 +614,24 @@ public class GameContext : MonoBehaviour
 
     // ---- 云存档 ----
 
+    /// <summary>
+    /// 用云端存档替换本地存档（各项资料、新手引导进度、药水）并保存
+    /// </summary>
     public void SyncSavedGameFromClound(CloudSaveData data)
     {
-        throw new NotImplementedException("issue 13");
+        userProfiles = data.userProfile;
+        storeProfile = data.storeProfile;
+        achievementProfiles = data.achieveProfile;
+
+        PlayerPrefs.SetInt("Tutorial", data.TutorialPrgress);
+        CombatItemManager combat = GetComponent<CombatItemManager>();
+        combat.LuckyPotionAmount = data.LuckyPotionAmount;
+        combat.DamagePotionAmount = data.DamagePotionAmount;
+        combat.MagicPotionAmount = data.MagicPotionAmount;
+        combat.IsLuckyPotionUnlocked = data.IsLuckyPotionUnlocked;
+        combat.IsDamagePotionUnlocked = data.IsDamagePotionUnlocked;
+        combat.IsMagicPotionUnlocked = data.IsMagicPotionUnlocked;
+
+        SaveAll();
     }
 }

@@ -37,5 +37,11 @@ public class SaveDataWindowCtr : DataProcessWindowCtr
 
     }
 
-
+    /// <summary>
+    /// The activity answers here (UnitySendMessage) once saveSnapshot has kept the data.
+    /// </summary>
+    public void OnSnapshotSaved(string result)
+    {
+        setWindowDisplay(2);
+    }
 }

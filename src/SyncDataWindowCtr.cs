@@ -43,4 +43,18 @@ public class SyncDataWindowCtr : DataProcessWindowCtr
     {
         base.Close();
     }
+
+    /// <summary>
+    /// The activity's loadSnapshot answers here (UnitySendMessage) with the saved JSON; the local
+    /// save is replaced, then the window shows finish. An empty snapshot changes nothing.
+    /// </summary>
+    public void OnSnapshotLoaded(string json)
+    {
+        CloudSaveData data = CloudSaveService.DeSerializeSaveData(json);
+        if (data != null)
+        {
+            CloudSaveService.SyncGameDataToLocal(data);
+        }
+        setWindowDisplay(2);
+    }
 }
