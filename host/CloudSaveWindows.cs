@@ -1,6 +1,7 @@
 // The settings panel's cloud save and load: the two buttons and their windows (SaveDataWindowCtr /
 // SyncDataWindowCtr), each with its question, processing and finish stages under the ids 0, 1, 2
 // the scene holds. The windows are named as the activity answers them (UnitySendMessage).
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -26,12 +27,16 @@ namespace Host
         {
             var go = Scenes.Child(parent, name);
             var window = go.AddComponent<T>();
-            Popups.Set(window, "mquest", new DataProcessWindowCtr.Quest { quest = Text(go, "quest", question), yes = Button(go, "yes", "Yes"), no = Button(go, "no", "No"), id = 0 });
-            Popups.Set(window, "mProcessing", new DataProcessWindowCtr.Processing { processing = Text(go, "processing", "Processing..."), cancel = Button(go, "cancel", "Cancel"), id = 1 });
-            Popups.Set(window, "mfinish", new DataProcessWindowCtr.Finish { finish = Text(go, "finish", "Finished"), ok = Button(go, "ok", "OK"), id = 2 });
+            Set(window, "mquest", new DataProcessWindowCtr.Quest { quest = Text(go, "quest", question), yes = Button(go, "yes", "Yes"), no = Button(go, "no", "No"), id = 0 });
+            Set(window, "mProcessing", new DataProcessWindowCtr.Processing { processing = Text(go, "processing", "Processing..."), cancel = Button(go, "cancel", "Cancel"), id = 1 });
+            Set(window, "mfinish", new DataProcessWindowCtr.Finish { finish = Text(go, "finish", "Finished"), ok = Button(go, "ok", "OK"), id = 2 });
             go.SetActive(false);
             return window;
         }
+
+        // The stages are private fields of the base class.
+        static void Set(DataProcessWindowCtr window, string field, object value) =>
+            typeof(DataProcessWindowCtr).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(window, value);
 
         // The listeners as the inspector holds them: yes asks the activity; no and cancel close, ok
         // closes after the finish.
