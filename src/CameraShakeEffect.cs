@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -5,8 +6,30 @@ using UnityEngine;
 /// </summary>
 public class CameraShakeEffect : MonoBehaviour
 {
+    public float strength = 0.15f;
+
+    Vector3 origin;
+    bool shaking;
+
     public void Trigger(float duration = 0.3f)
     {
-        throw new System.NotImplementedException("issue 9");
+        if (!shaking)
+        {
+            origin = transform.localPosition;
+        }
+        StopAllCoroutines();
+        StartCoroutine(Shake(duration));
+    }
+
+    IEnumerator Shake(float duration)
+    {
+        shaking = true;
+        for (float t = 0; t < duration; t += Time.deltaTime)
+        {
+            transform.localPosition = origin + (Vector3)(Random.insideUnitCircle * strength);
+            yield return null;
+        }
+        transform.localPosition = origin;
+        shaking = false;
     }
 }

@@ -83,7 +83,7 @@ public class GameContext : MonoBehaviour
     /// <summary>
     /// 每关怪物血量增长
     /// </summary>
-    public float hpFactor;
+    public float hpFactor = 1.25f;
 
     public int bonusStartCombo;
     public int bonusLevelUpCombo;
@@ -111,6 +111,16 @@ public class GameContext : MonoBehaviour
     /// 本场战斗所选角色的子弹技能
     /// </summary>
     [NonSerialized] public BulletSkill selectedBullet;
+
+    /// <summary>
+    /// 本场战斗所选角色升级后的血量
+    /// </summary>
+    [NonSerialized] public int selectedHeroHp;
+
+    /// <summary>
+    /// 全部关卡的数据
+    /// </summary>
+    public LevelTable levelTable;
 
     private UserProfiles userProfiles;
     private AchievementProfiles achievementProfiles;
@@ -202,6 +212,26 @@ public class GameContext : MonoBehaviour
     /// </summary>
     public void ApplyAllSpecialUpgrade()
     {
+        CharID id = (CharID)userProfiles.curBullet;
+        CharInfoTemplate info = GetCharInfo(id);
+        int hpLevel = userProfiles.HPLevel_aoshu, bulletLevel = userProfiles.bulletLevel_aoshu, effectLevel = userProfiles.EffectLevel_aoshu;
+        switch (id)
+        {
+            case CharID.HUO_YAN:
+                hpLevel = userProfiles.HPLevel_huoyan; bulletLevel = userProfiles.bulletLevel_huoyan; effectLevel = userProfiles.EffectLevel_huoyan;
+                break;
+            case CharID.LEI_DIAN:
+                hpLevel = userProfiles.HPLevel_leidian; bulletLevel = userProfiles.bulletLevel_leidian; effectLevel = userProfiles.EffectLevel_leidian;
+                break;
+            case CharID.HAN_BING:
+                hpLevel = userProfiles.HPLevel_hanbing; bulletLevel = userProfiles.bulletLevel_hanbing; effectLevel = userProfiles.EffectLevel_hanbing;
+                break;
+        }
+        selectedBullet = info.bulletSkillPrefab.GetComponent<BulletSkill>();
+        selectedBullet.Damage = info.GetBulletDamage(bulletLevel);
+        selectedBullet.EffectRate = info.GetTriggerRateofLevel(effectLevel);
+        selectedBullet.Magazine = info.GetBulletAmount(bulletLevel);
+        selectedHeroHp = info.GetHP(hpLevel);
     }
 
     /// <summary>
@@ -339,22 +369,41 @@ public class GameContext : MonoBehaviour
 
     public LevelData GetSelectedLevelData()
     {
-        throw new NotImplementedException("issue 9");
+        return levelTable.levels[userProfiles.curGameLevelIndex];
     }
 
     public int GetCurrentLevelHpRequirement()
     {
-        throw new NotImplementedException("issue 9");
+        return GetSelectedLevelData().hpRequirement;
     }
 
+    /// <summary>
+    /// 怪物第一次出场时记下它（mobTipsRecord1 按编号记位）并把它设为待显示的新敌人提示
+    /// </summary>
     public void UpdateMobEnterTips(int mobCode)
     {
-        throw new NotImplementedException("issue 9");
+        int bit = 1 << mobCode;
+        if ((userProfiles.mobTipsRecord1 & bit) != 0)
+        {
+            return;
+        }
+        userProfiles.mobTipsRecord1 |= bit;
+        SaveUserProfiles();
+        MobTipsFlag = mobCode;
     }
 
+    /// <summary>
+    /// 扣除体力，不够时不扣并返回 false
+    /// </summary>
     public bool DeDuctStamina(int stamina)
     {
-        throw new NotImplementedException("issue 9");
+        if (userProfiles.Stamina < stamina)
+        {
+            return false;
+        }
+        userProfiles.Stamina -= stamina;
+        SaveUserProfiles();
+        return true;
     }
 
     /// <summary>

@@ -5,15 +5,25 @@ using UnityEngine;
 /// </summary>
 public class HPBar : MonoBehaviour
 {
+    public HpController fill;
+
+    int maxValue = 1;
+    int currentValue;
+
     public int MaxValue
     {
-        get { throw new System.NotImplementedException("issue 9"); }
-        set { throw new System.NotImplementedException("issue 9"); }
+        get { return maxValue; }
+        set { maxValue = value; Refresh(); }
     }
 
     public int CurrentValue
     {
-        get { throw new System.NotImplementedException("issue 9"); }
-        set { throw new System.NotImplementedException("issue 9"); }
+        get { return currentValue; }
+        set { currentValue = value; Refresh(); }
+    }
+
+    void Refresh()
+    {
+        fill.FillAmout = (float)currentValue / maxValue;
     }
 }

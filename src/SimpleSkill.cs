@@ -22,6 +22,9 @@ public class SimpleSkill : MonoBehaviour
     /// </summary>
     public void PatchAll()
     {
-        throw new System.NotImplementedException("issue 9");
+        for (int i = 0; i < patches.Length; i++)
+        {
+            patches[i].ApplyModifers(this);
+        }
     }
 }

@@ -9,17 +9,54 @@ public class SoundManager : MonoBehaviour
 
     public bool SoundOn = true;
 
-    public void PlayAt(Vector3 position, AudioClip clip, bool loop = false) { throw new System.NotImplementedException("issue 9"); }
-    public void PlayHit(BaseUnit unit) { throw new System.NotImplementedException("issue 9"); }
-    public void PlayCrtHit(BaseUnit unit) { throw new System.NotImplementedException("issue 9"); }
-    public void PlayShieldHit(BaseUnit unit) { throw new System.NotImplementedException("issue 9"); }
-    public void PlayShootAt(Vector3 position) { throw new System.NotImplementedException("issue 9"); }
-    public void PlayShootWall(Transform target) { throw new System.NotImplementedException("issue 9"); }
-    public void PlayCrashWall(Transform target) { throw new System.NotImplementedException("issue 9"); }
-    public void PlaySheepCrashWall(Transform target) { throw new System.NotImplementedException("issue 9"); }
-    public void PlayBlackholeShield(Transform target) { throw new System.NotImplementedException("issue 9"); }
-    public void PlaySheepDieAt(Vector3 position) { throw new System.NotImplementedException("issue 9"); }
-    public void playBombBlast(Vector3 position) { throw new System.NotImplementedException("issue 9"); }
+    public AudioSource source;
+    /// <summary>
+    /// 击中音效，按怪物的护甲类型（BaseUnit.ArmorType）排列
+    /// </summary>
+    public AudioClip[] hitSounds;
+    public AudioClip crtHitSound;
+    public AudioClip shieldHitSound;
+    public AudioClip shootSound;
+    public AudioClip shootWallSound;
+    public AudioClip crashWallSound;
+    public AudioClip sheepCrashWallSound;
+    public AudioClip blackholeShieldSound;
+    public AudioClip sheepDieSound;
+    public AudioClip bombBlastSound;
+
+    void Awake()
+    {
+        instance = this;
+    }
+
+    public void PlayAt(Vector3 position, AudioClip clip, bool loop = false)
+    {
+        if (!SoundOn || clip == null)
+        {
+            return;
+        }
+        if (loop)
+        {
+            source.clip = clip;
+            source.loop = true;
+            source.Play();
+        }
+        else
+        {
+            source.PlayOneShot(clip);
+        }
+    }
+
+    public void PlayHit(BaseUnit unit) { PlayAt(unit.transform.position, hitSounds[(int)unit.armorType]); }
+    public void PlayCrtHit(BaseUnit unit) { PlayAt(unit.transform.position, crtHitSound); }
+    public void PlayShieldHit(BaseUnit unit) { PlayAt(unit.transform.position, shieldHitSound); }
+    public void PlayShootAt(Vector3 position) { PlayAt(position, shootSound); }
+    public void PlayShootWall(Transform target) { PlayAt(target.position, shootWallSound); }
+    public void PlayCrashWall(Transform target) { PlayAt(target.position, crashWallSound); }
+    public void PlaySheepCrashWall(Transform target) { PlayAt(target.position, sheepCrashWallSound); }
+    public void PlayBlackholeShield(Transform target) { PlayAt(target.position, blackholeShieldSound); }
+    public void PlaySheepDieAt(Vector3 position) { PlayAt(position, sheepDieSound); }
+    public void playBombBlast(Vector3 position) { PlayAt(position, bombBlastSound); }
     public void PlayBattleUpgrade() { throw new System.NotImplementedException("issue 10"); }
     public void PlayClickReady() { throw new System.NotImplementedException("issue 10"); }
     public void PlayClickNotReady() { throw new System.NotImplementedException("issue 10"); }

@@ -1,4 +1,8 @@
+using System.Collections;
+using System.Collections.Generic;
+using PathologicalGames;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 /// <summary>
 /// 战斗流程：关卡开始、回合、发射与回收、胜负
@@ -10,22 +14,243 @@ public class TestGameManager : MonoBehaviour
     public float globalMobScale = 1f;
     public float mobSpeedMultiply = 1f;
 
+    /// <summary>
+    /// 发射小球的力
+    /// </summary>
+    public float launchForce = 600f;
+    /// <summary>
+    /// 瞄准方向偏离竖直向上的最大角度
+    /// </summary>
+    public float maxAimAngle = 80f;
+    public AimLine aimLine;
+    /// <summary>
+    /// 怪物死后飞向能量条的粒子（sfxPool 里的预制体）
+    /// </summary>
+    public Transform energyParticle;
+
     [HideInInspector]
     public int CurrentCombo;
 
     public LevelData currentLevelData;
     public LevelResult currentLevelResult;
 
+    object curMode = new NormalMode();
+    bool interactable;
+    bool aiming;
+    float aimAngle;
+    bool gameOver;
+    int roundCount;
+    Vector3 outPos;
+
     public object CurMode
     {
-        get { throw new System.NotImplementedException("issue 9"); }
+        get { return curMode; }
     }
 
-    public void SetInteractable(bool interactable) { throw new System.NotImplementedException("issue 9"); }
-    public void startNextRound() { throw new System.NotImplementedException("issue 9"); }
-    public void saveInitPosRot(Transform ball) { throw new System.NotImplementedException("issue 9"); }
-    public void AutoCancel() { throw new System.NotImplementedException("issue 9"); }
-    public void CreateEnergyParticle(Vector3 from, Transform to) { throw new System.NotImplementedException("issue 9"); }
+    void Awake()
+    {
+        instance = this;
+    }
+
+    void Start()
+    {
+        currentLevelData = GameContext.Instance.GetSelectedLevelData();
+        currentLevelResult = new LevelResult(currentLevelData);
+        roundCount = currentLevelData.mobDeploy.Count;
+        outPos = HeroController.instance.transform.position;
+        aimLine.hide();
+        BulletsManager.instance.cancelBtn.onClick.AddListener(OnCancelClick);
+
+        GridManager.instance.InitGrid();
+        GridManager.instance.PrespawnMobs();
+        GridManager.instance.SpawnCurrentRound();
+    }
+
+    public void SetInteractable(bool interactable)
+    {
+        this.interactable = interactable;
+        if (!interactable && aiming)
+        {
+            aiming = false;
+            aimLine.hide();
+        }
+    }
+
+    void Update()
+    {
+        if (!interactable || gameOver || BulletsManager.instance.IsShooting || curMode is SkillMode)
+        {
+            return;
+        }
+        if (Input.GetMouseButtonDown(0) && !EventSystem.current.IsPointerOverGameObject())
+        {
+            aiming = true;
+        }
+        if (!aiming)
+        {
+            return;
+        }
+        Vector2 dir = Camera.main.ScreenToWorldPoint(Input.mousePosition) - HeroController.instance.transform.position;
+        float angle = Vector2.SignedAngle(Vector2.up, dir);
+        if (Input.GetMouseButton(0))
+        {
+            if (Mathf.Abs(angle) <= maxAimAngle)
+            {
+                aimLine.setDirection(angle - aimAngle);
+                aimAngle = angle;
+                aimLine.EnterLegalDir();
+            }
+            else
+            {
+                aimLine.ExitLegalDir();
+            }
+        }
+        else if (Input.GetMouseButtonUp(0))
+        {
+            aiming = false;
+            if (aimLine.IsDirLegal)
+            {
+                aimLine.ExitLegalDir();
+                CurrentCombo = 0;
+                BulletsManager.instance.launchBullets(dir.normalized * launchForce);
+            }
+        }
+    }
+
+    /// <summary>
+    /// 所有小球回收后：buff 生效、怪物前进或攻击、生成下一回合
+    /// </summary>
+    public void startNextRound()
+    {
+        BulletsManager.instance.IsShooting = false;
+        BulletsManager.instance.cancelBtn.interactable = false;
+        StartCoroutine(NextRound());
+    }
+
+    IEnumerator NextRound()
+    {
+        Hero hero = HeroController.instance.GetComponent<Hero>();
+        if (hero != null)
+        {
+            hero.MoveToPosition(outPos);
+        }
+        List<BaseUnit> units = new List<BaseUnit>(GridManager.instance.enemyList);
+        foreach (BaseUnit unit in units)
+        {
+            unit.ExecuteBuffs();
+        }
+        foreach (BaseUnit unit in units)
+        {
+            if (unit.willDieAfterBuffExecute)
+            {
+                unit.die();
+            }
+        }
+        foreach (BaseUnit unit in units)
+        {
+            if (unit == null || unit.IsDead())
+            {
+                continue;
+            }
+            if (unit.IsReachEnd())
+            {
+                unit.Sprint();
+            }
+            else if (unit.CheckAttackCondition())
+            {
+                unit.Attack();
+            }
+            else
+            {
+                unit.moveForward();
+            }
+        }
+        foreach (StubUnit stub in new List<StubUnit>(GridManager.instance.stubMobList))
+        {
+            if (stub.moveForward())
+            {
+                GridManager.instance.RemoveStubMob(stub.gameObject);
+            }
+        }
+        // 等怪物走完一步再出新的一行
+        yield return new WaitForSeconds(0.35f);
+        GridManager.instance.SpawnCurrentRound();
+        CheckWin();
+    }
+
+    void CheckWin()
+    {
+        if (!gameOver && GridManager.instance.enemyList.Count == 0 && GridManager.instance.currentRound >= roundCount)
+        {
+            gameOver = true;
+            currentLevelResult.IsWin = true;
+            OpenResultPane(1);
+        }
+    }
+
+    /// <summary>
+    /// 英雄血量为 0：失败流程
+    /// </summary>
+    public void OnHeroDie()
+    {
+        if (gameOver)
+        {
+            return;
+        }
+        gameOver = true;
+        currentLevelResult.IsWin = false;
+        BulletsManager.instance.cancelAliveBullets();
+        OpenResultPane(0);
+    }
+
+    void OpenResultPane(int panelID)
+    {
+        foreach (WinLosePaneCallBack pane in GameUITool.FindObjectsInScene<WinLosePaneCallBack>())
+        {
+            if (pane.PanelID == panelID)
+            {
+                pane.Open(currentLevelResult);
+            }
+        }
+    }
+
+    public void saveInitPosRot(Transform ball)
+    {
+        outPos = ball.position;
+    }
+
+    /// <summary>
+    /// 撤回按钮：收回场上的小球，直接进入下一回合
+    /// </summary>
+    void OnCancelClick()
+    {
+        GameContext.Instance.GetUserProfiles().bulletCancel++;
+        BulletsManager.instance.cancelAliveBullets();
+        startNextRound();
+    }
+
+    /// <summary>
+    /// 最后一个怪物被移除：还在飞的小球收回，进入下一回合（或胜利）
+    /// </summary>
+    public void AutoCancel()
+    {
+        if (BulletsManager.instance.IsShooting)
+        {
+            BulletsManager.instance.cancelAliveBullets();
+            startNextRound();
+        }
+        else
+        {
+            CheckWin();
+        }
+    }
+
+    public void CreateEnergyParticle(Vector3 from, Transform to)
+    {
+        Transform particle = PoolManager.Pools["sfxPool"].Spawn(energyParticle);
+        particle.GetComponent<EnergyParticle>().Init(from, to);
+    }
+
     public void switchToNormalMode() { throw new System.NotImplementedException("issue 10"); }
     public void switchToSuperMode() { throw new System.NotImplementedException("issue 10"); }
     public void switchToSkillMode(int skillIndex) { throw new System.NotImplementedException("issue 10"); }

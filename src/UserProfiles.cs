@@ -246,7 +246,7 @@ public class UserProfiles
     
     
     /// <summary>
-    /// 对对号获得记录1 累计击杀所有怪物一百只
+    /// 新敌人提示记录：见过的怪物编号按位记下
     /// </summary>
     public int mobTipsRecord1 ;
 
