@@ -217,7 +217,7 @@ namespace Host
         // The tutorial canvas that GameUIController asks whether a tutorial step is showing; its
         // mask shows only while a step does, and its main-menu tips are hidden once the first level
         // button has popped in.
-        static void Tutorial()
+        internal static void Tutorial()
         {
             var canvas = Scenes.Canvas("CanvasTutorial");
             var tutorial = canvas.AddComponent<TutorialManager>();

@@ -122,6 +122,7 @@ namespace Host
                     case InputField input: sb.Append(" input=\"").Append(input.text).Append('"'); break;
                     case Image image when image.fillAmount < 1: sb.Append(" fill=").Append(image.fillAmount.ToString("0.##")); break;
                     case Button button when !button.interactable: sb.Append(" (not interactable)"); break;
+                    case HPBar bar: sb.Append(" hp=").Append(bar.CurrentValue).Append('/').Append(bar.MaxValue); break;
                 }
             }
             sb.Append('\n');

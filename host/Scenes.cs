@@ -19,6 +19,7 @@ namespace Host
             Engine.AddScene(6, "xh6_plotScene", () => Canvas().AddComponent<PlotCtr>());
             Popups.Register();
             MainScene.RegisterPrefabs();
+            BattleScene.RegisterPrefabs();
         }
 
         public static GameObject Canvas(string name = "Canvas") => new GameObject(name, typeof(RectTransform), typeof(Canvas));

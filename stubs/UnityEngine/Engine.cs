@@ -623,10 +623,9 @@ namespace UnityEngine
         /// <summary>Clicks an object as a finger would: its pointer handlers and Button, then a frame with the mouse button down.</summary>
         public static void Tap(GameObject target)
         {
-            lastHit.Clear();
-            for (var t = target.transform; t != null; t = t.parent) lastHit.Add(t.gameObject);
             var screen = Camera.main != null ? Camera.main.WorldToScreenPoint(target.transform.position) : target.transform.position;
             Input.Press(screen);
+            for (var t = target.transform; t != null; t = t.parent) lastHit.Add(t.gameObject);
             EventSystems.ExecuteEvents.Pointer(target, screen, true);
             Frame();
             Input.Release(screen);

@@ -70,9 +70,10 @@ namespace UnityEngine
         public static bool multiTouchEnabled { get; set; }
         public static Touch GetTouch(int index) => new Touch { position = mousePosition, phase = phase };
 
-        /// <summary>The host's pointer going down at a screen point; seen as "down" during the next frame.</summary>
+        /// <summary>The host's pointer going down at a screen point (over no UI unless a tap says so); seen as "down" during the next frame.</summary>
         public static void Press(Vector2 screen)
         {
+            Engine.lastHit.Clear();
             mousePosition = screen;
             down.Add(KeyCode.Mouse0);
             held.Add(KeyCode.Mouse0);

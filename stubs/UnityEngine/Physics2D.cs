@@ -210,6 +210,8 @@ namespace UnityEngine
                                 if (fresh) { Send(mine, "OnTriggerEnter2D", other); Send(other, "OnTriggerEnter2D", mine); }
                                 continue;
                             }
+                            // A kinematic body passes through solids; a dynamic one meeting it does the bouncing.
+                            if (body.bodyType != RigidbodyType2D.Dynamic) continue;
                             // Push out along the normal and bounce.
                             for (int k = 0; k < 8 && Overlap(mine, other, out normal); k++) t.position += (Vector3)(normal * 0.02f);
                             var v = body.velocity;

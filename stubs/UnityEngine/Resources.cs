@@ -70,18 +70,27 @@ namespace UnityEngine
             ObjectCreationHandling = ObjectCreationHandling.Replace,
         };
 
-        // Unity's rule: public fields and [SerializeField] private ones; no properties; no engine objects.
+        // Unity's rule: public fields and [SerializeField] private ones; no properties; no engine objects,
+        // but a GameObject field may name a host prefab by its path, as an asset refers to a prefab.
         class FieldResolver : DefaultContractResolver
         {
             protected override List<MemberInfo> GetSerializableMembers(Type t) =>
-                Serializer.Fields(t).Where(f => !typeof(Object).IsAssignableFrom(f.FieldType)).Cast<MemberInfo>().ToList();
+                Serializer.Fields(t).Where(f => !typeof(Object).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(GameObject)).Cast<MemberInfo>().ToList();
 
             protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization ms)
             {
                 var p = base.CreateProperty(member, ms);
                 p.Readable = p.Writable = true;
+                if (p.PropertyType == typeof(GameObject)) p.Converter = new PrefabPath();
                 return p;
             }
+        }
+
+        class PrefabPath : JsonConverter
+        {
+            public override bool CanConvert(Type t) => t == typeof(GameObject);
+            public override object ReadJson(JsonReader r, Type t, object existing, JsonSerializer s) => r.Value is string path ? Engine.LoadPrefab(path) : null;
+            public override void WriteJson(JsonWriter w, object value, JsonSerializer s) => w.WriteNull();
         }
     }
 
