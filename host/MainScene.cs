@@ -26,6 +26,7 @@ namespace Host
             Popups.Set(ui, "bottomPanel", BottomPanel(canvas));
             Popups.Set(ui, "sidePanel", new SidePanel { Setting = Button(canvas, "Setting") });
             PopOut(canvas, ui);
+            DailyRewards.Build(canvas);
             DebugPanel(canvas);
             AssetDisplay.Build(canvas);
             Tutorial();
@@ -191,7 +192,8 @@ namespace Host
             ctr.BuyBtn = Button(buyHp, "BuyBtn");
             ctr.GrayBuyBtn = Button(buyHp, "GrayBuyBtn");
             ctr.ADGetStamina = UI(buyHp, "ADGetStamina");
-            ctr.ADGetStamina.AddComponent<ADButton>();
+            var ad = Button(ctr.ADGetStamina, "button").gameObject.AddComponent<ADButton>();
+            ad.GetComponent<Button>().onClick.AddListener(ad.PlayAD);
             ctr.StaminaFull = UI(buyHp, "StaminaFull");
             ctr.RecoverStaminaTip = UI(buyHp, "RecoverStaminaTip");
             UI(ctr.RecoverStaminaTip, "RecoverTime", typeof(Text)).AddComponent<RecoverTime>().powerFullFlag = ctr.StaminaFull;

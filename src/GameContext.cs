@@ -48,11 +48,18 @@ public class GameContext : MonoBehaviour
     public static bool WinGameOnTheLastOne;
 
     /// <summary>
-    /// 新手礼包开始计时的时间
+    /// 新手礼包结束的时间：第一次读到时起 24 小时
     /// </summary>
     public static string First24hDateTime
     {
-        get { throw new NotImplementedException("issue 8"); }
+        get
+        {
+            if (!PlayerPrefs.HasKey("First24hDateTime"))
+            {
+                PlayerPrefs.SetString("First24hDateTime", DateTime.Now.AddHours(24).ToString());
+            }
+            return PlayerPrefs.GetString("First24hDateTime");
+        }
     }
 
     /// <summary>
@@ -91,7 +98,7 @@ public class GameContext : MonoBehaviour
     /// <summary>
     /// 各章看广告得金币的数量
     /// </summary>
-    public int[] AdGoldReward;
+    public int[] AdGoldReward = { 100, 150, 200, 250, 300, 350, 400, 450, 500, 550 };
 
     /// <summary>
     /// 新敌人提示：待显示的怪物编号，-1 为无
@@ -407,7 +414,7 @@ public class GameContext : MonoBehaviour
     }
 
     /// <summary>
-    /// 新的一天：恢复当天可购买体力的次数
+    /// 新的一天：恢复当天可购买体力的次数和看石头广告的次数
     /// </summary>
     public void CheckDayChange()
     {
@@ -419,6 +426,7 @@ public class GameContext : MonoBehaviour
         userProfiles.lastCheckDay = today;
         SaveUserProfiles();
         BuyHpPanelCtr.Instance.RefreshBuyStaminaTimes();
+        AdMgr.ResetStoneRecord();
     }
 
     // ---- 设置 ----

@@ -82,7 +82,7 @@ public class SignInManager : MonoBehaviour
         // run.
         for (int i = index - 1; i >= 0; i--)
         {
-            recordList[index].SignIn();
+            recordList[i].SignIn();
         }
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -23,6 +24,9 @@ public abstract class GameTest : IDisposable
         ResetStatics();
     }
 
+    /// <summary>The values the static fields had before any game code ran (a type initializer runs only once).</summary>
+    static readonly Dictionary<FieldInfo, object> startValues = new Dictionary<FieldInfo, object>();
+
     /// <summary>The game's static fields back to their start values, as a new process has them.</summary>
     static void ResetStatics()
     {
@@ -30,8 +34,10 @@ public abstract class GameTest : IDisposable
         foreach (var type in typeof(GameContext).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition))
         {
             foreach (var f in type.GetFields(flags).Where(f => !f.IsLiteral && !f.IsInitOnly))
-                f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-            type.TypeInitializer?.Invoke(null, null);
+            {
+                if (!startValues.TryGetValue(f, out var value)) startValues[f] = value = f.GetValue(null);
+                f.SetValue(null, value is Array array ? array.Clone() : value);
+            }
         }
     }
 
