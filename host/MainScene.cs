@@ -33,12 +33,13 @@ namespace Host
             SettingsPanel.ListTexts();
         }
 
-        /// <summary>The red points that RedPointPoolManager loads from Resources.</summary>
+        /// <summary>The red points that RedPointPoolManager loads from Resources, and the sign-in potion tip.</summary>
         public static void RegisterPrefabs()
         {
             Engine.AddPrefab("RedPoint/RedPointPoolManager", () => new GameObject("RedPointPoolManager").AddComponent<RedPointPoolManager>().gameObject);
             Engine.AddPrefab("RedPoint/RedPointCharacter", () => RedPoint("RedPointCharacter", RedPointCtr.RedPointType.Character));
             Engine.AddPrefab("RedPoint/RedPointAchievement", () => RedPoint("RedPointAchievement", RedPointCtr.RedPointType.Achievement));
+            Engine.AddPrefab("Prefabs/GetPropTips", () => new GameObject("GetPropTips", typeof(RectTransform)).AddComponent<GetPropTips>().gameObject);
             AchievementPage.RegisterPrefabs();
             AssetDisplay.RegisterPrefabs();
             CharacterPage.RegisterPrefabs();
