@@ -24,6 +24,7 @@ namespace Host
             Field();
             var hero = Hero();
             var canvas = Canvas(hero);
+            BattleOptions.Build(canvas, cam.GetComponent<Camera>());
             new GameObject("textCanvas", typeof(RectTransform), typeof(Canvas));
             Pools();
 
