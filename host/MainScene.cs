@@ -192,6 +192,10 @@ namespace Host
             ctr.staminaFill = new BuyHpPanelCtr.Fill { image = fill.GetComponent<Image>(), text = UI(fill, "text", typeof(Text)).GetComponent<Text>() };
             ctr.BuyBtn = Button(buyHp, "BuyBtn");
             ctr.GrayBuyBtn = Button(buyHp, "GrayBuyBtn");
+            ctr.buyTimes = Popups.Label(buyHp, "buyTimes", "BuyTimes");
+            var times = ctr.buyTimes.GetComponent<StaticTextLanguageSelector>();
+            times.hasFormatter = true;
+            times.textFormatter = ctr;
             ctr.ADGetStamina = UI(buyHp, "ADGetStamina");
             var ad = Button(ctr.ADGetStamina, "button").gameObject.AddComponent<ADButton>();
             ad.GetComponent<Button>().onClick.AddListener(ad.PlayAD);

@@ -20,6 +20,26 @@ public class LanguageTests : GameTest
         Assert.Null(GameObject.Find("tip(Clone)"));
     }
 
+    /// <summary>A text with a formatter shows its value in the language's sentence and follows it.</summary>
+    [Theory]
+    [InlineData(0, "Buys left today: 3", "Buys left today: 2", "SuperCell")]
+    [InlineData(4, "Heute noch 3 Käufe", "Heute noch 2 Käufe", "impact")]
+    public void BuysLeftTextFollowsTheLanguageAndBuying(int language, string before, string after, string font)
+    {
+        Boot(("WatchedPlot", 1), ("Tutorial1", 1), ("Tutorial", 100), ("LanguageID", language));
+        WaitForScene(1, 1);
+        GameContext.Instance.GetUserProfiles().diamond = 25;
+        GameContext.Instance.GetUserProfiles().stamina = 5;
+        WaitForScene(2);
+        Run("tap hp/button");
+        var text = GameObject.Find("BuyHpPanel/buyTimes").GetComponent<Text>();
+        Assert.Equal((before, font), (text.text, text.font.name));
+        Run("tap BuyBtn");
+        Run("tap getStamina/button");
+        Engine.Wait(1);
+        Assert.Equal(after, text.text);
+    }
+
     static readonly System.Type[] enemyPackages =
     {
         typeof(NewEnemeyEnLanPackage), typeof(NewEnemyZhLanPackage), typeof(NewEnemyZhFanLanPackage), typeof(NewEnemyFaLanPackage), typeof(NewEnemyDeLanPackage),
