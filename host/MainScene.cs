@@ -27,6 +27,7 @@ namespace Host
             Popups.Set(ui, "sidePanel", new SidePanel { Setting = Button(canvas, "Setting") });
             PopOut(canvas, ui);
             DailyRewards.Build(canvas);
+            StoneWindow.Build(canvas);
             DebugPanel(canvas);
             AssetDisplay.Build(canvas);
             Tutorial();

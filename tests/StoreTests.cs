@@ -77,7 +77,7 @@ public class StoreTests : GameTest
     [InlineData("diamondView", "diamondPack199/buy", "android.1.99.diamondpack")]
     [InlineData("packsView", "GrowPack999(Clone)/buy/button", "android.9.99.growpack")]
     [InlineData("PiggyBank", "PiggybankConfirm/panel/confirm", PiggyBankCtr.IapProductId)]
-    [InlineData("", "", StoreConfig.ThunderPackProductId)]
+    [InlineData("packageInTurn", "buyLightningWindow/content/buyBtn", StoreConfig.ThunderPackProductId)]
     public void UnpaidPurchaseGrantsNothing(string view, string button, string product)
     {
         BootMenu(p =>
@@ -90,15 +90,75 @@ public class StoreTests : GameTest
         if (view == "diamondView") Run("tap diamondTab/button");
         if (view == "packsView") Run("tap packsTab/button");
         if (view == "PiggyBank") Run("tap pigIsFull");
-        if (button.Length > 0) Run("tap " + button);
-        else GameContext.Instance.storeConfig.BuyThunderPackRequest();
+        if (view == "packageInTurn") OpenLightningOffer();
+        Run("tap " + button);
         Engine.Wait(1);
 
         Assert.Equal(new[] { product }, BillingClient.Requests);
         Assert.Equal((100, 20, 5000, 0), (Profile.gold, Profile.diamond, Profile.piggyBankGold, Profile.removeAd));
-        Assert.Equal((0, 0, 0, 0), (Store.isGold2Sold, Store.isDiamond1Sold, Store.isGrowUpPackSold, Store.isThunderPackSold));
+        Assert.Equal((0, 0, 0, 0, 0), (Store.isGold2Sold, Store.isDiamond1Sold, Store.isGrowUpPackSold, Store.isThunderPackSold, Profile.leidianUnlock));
         Assert.False(Shown("PlayerGetAssetDisplay/Panel"));
         Assert.Equal(0, PlayerPrefs.GetInt(StorePanelCtr.HasBuySomeGoods));
+        NoNewErrors();
+    }
+
+    /// <summary>The offers past the novice pack, on the lightning pack's turn; its window opened.</summary>
+    static void OpenLightningOffer()
+    {
+        var offers = UnityEngine.Object.FindObjectOfType<packageInTurnMgr>();
+        offers.NewBiePackageEnable = 1;
+        Run("tap packageInTurn/Lightning");
+    }
+
+    [Fact]
+    public void PaidLightningPackGivesTheHeroAndItsGifts()
+    {
+        BootMenu(p =>
+        {
+            p.gold = 100;
+            p.diamond = 20;
+        });
+        OpenLightningOffer();
+        BillingClient.PayNext();
+        Run("tap buyLightningWindow/content/buyBtn");
+        Engine.Wait(1);
+
+        Assert.Equal((4100, 70, 1, 1), (Profile.gold, Profile.diamond, Profile.leidianUnlock, Profile.removeAd));
+        Assert.Equal(1, Store.isThunderPackSold);
+        Assert.Equal((4100, 1, 1), (PlayerPrefs.GetInt("UserProfiles.gold"), PlayerPrefs.GetInt("UserProfiles.leidianUnlock"), PlayerPrefs.GetInt("StoreProfile.isThunderPackSold")));
+        Assert.Equal(2, PlayerPrefs.GetInt(" LightningEnable"));
+        Assert.True(Shown("GetNewRole(Clone)/Panel/LightingRole") && Shown("Titles/BuySuccess"));
+        Assert.False(Shown("buyLightningWindow") || Shown("packageInTurn/Lightning"));
+        NoNewErrors();
+    }
+
+    [Theory]
+    [InlineData("BallDamage", 4, 25, 2, 23, "dmgStone", 10)]
+    [InlineData("PassiveEffect", 1, 25, 3, 22, "effectStone", 10)]
+    [InlineData("BallDamage", 4, 1, 2, 1, "dmgStone", 4)]
+    public void StoneWindowSellsTheMissingStonesForDiamonds(string card, int stones, int diamonds, int price, int diamondsAfter, string stone, int stonesAfter)
+    {
+        // Level 0 cards cost 10 stones; the missing ones cost a diamond for three, rounded up.
+        var field = typeof(UserProfiles).GetField(stone);
+        BootMenu(p =>
+        {
+            p.diamond = diamonds;
+            field.SetValue(p, stones);
+        });
+        Run("tap character/button");
+        Run("tap " + card + "/UpgradeCost/addButton");
+        Assert.True(Shown("BuyStoneWindow/objs/contents/" + (card == "BallDamage" ? "green" : "purple")));
+        Assert.Equal(price.ToString(), Text("BuyStoneWindow/objs/contents/buy/price"));
+        Run("tap BuyStoneWindow/objs/contents/buy");
+        Engine.Wait(1);
+
+        Assert.Equal((diamondsAfter, stonesAfter), (Profile.diamond, (int)field.GetValue(Profile)));
+        Assert.False(Shown("BuyStoneWindow/objs"));
+        bool bought = diamondsAfter < diamonds;
+        Assert.Equal(bought ? stonesAfter : 0, PlayerPrefs.GetInt("UserProfiles." + stone));
+        Assert.Equal(bought, Shown("Titles/NewbieAward"));
+        // Too few diamonds: the diamond store opens instead.
+        Assert.Equal(!bought, Shown("diamondView") && !Shown("CharacterPanel"));
         NoNewErrors();
     }
 
