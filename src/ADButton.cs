@@ -11,7 +11,7 @@ public class ADButton : MonoBehaviour
     public RewardType rewardType;
 
     /// <summary>
-    /// 广告允许时才显示：教程已完成，冷却已过，升星还要本关可升
+    /// 广告允许时才显示：广告未移除，教程已完成，冷却已过，升星还要本关可升
     /// </summary>
     public void InitADBtn()
     {
@@ -20,6 +20,10 @@ public class ADButton : MonoBehaviour
 
     bool IsAllowed()
     {
+        if (!AdMgr.IsAdNotRemoved())
+        {
+            return false;
+        }
         switch (rewardType)
         {
             case RewardType.watch2Stamina:

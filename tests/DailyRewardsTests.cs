@@ -53,11 +53,12 @@ public class DailyRewardsTests : GameTest
     }
 
     [Theory]
-    [InlineData(3, false)]
-    [InlineData(4, true)]
-    public void StaminaAdButtonWaitsForTheTutorialLevels(int level, bool shown)
+    [InlineData(3, 0, false)]
+    [InlineData(4, 0, true)]
+    [InlineData(4, 1, false)]
+    public void StaminaAdButtonWaitsForTheTutorialLevelsAndAds(int level, int removeAd, bool shown)
     {
-        BootMenu(p => { p.stamina = 4; p.curLevelIndex = level; });
+        BootMenu(p => { p.stamina = 4; p.curLevelIndex = level; p.removeAd = removeAd; });
         Run("tap hp/button");
         Assert.True(Shown("ADGetStamina"));
         Assert.Equal(shown, Shown("ADGetStamina/button"));
