@@ -112,24 +112,9 @@ namespace Host
             var banner = UI(intro.gameObject, "Banner");
             UI(banner, "Title");
             UI(banner, "Start");
-            ResultPane(canvas, "WinPanel", 1);
-            ResultPane(canvas, "LosePanel", 0);
+            BattleEnd.Build(canvas);
             NewEnemyTips(canvas);
             return canvas;
-        }
-
-        // The win (1) and lose (0) panes that the round driver opens; their content comes with the
-        // battle-end issue, here only the top bar they read when they wake.
-        static void ResultPane(GameObject canvas, string name, int id)
-        {
-            var pane = UI(canvas, name);
-            pane.SetActive(false);
-            pane.AddComponent<WinLosePaneCallBack>().PanelID = id;
-            UI(UI(UI(pane, "Hp"), "staminaText", typeof(Text)).transform.parent.gameObject, "Button", typeof(Button));
-            UI(UI(pane, "diamond"), "diamondText", typeof(Text));
-            UI(pane.transform.Find("diamond").gameObject, "adddiamondButton", typeof(Button));
-            UI(UI(pane, "coin"), "coinText", typeof(Text));
-            UI(pane.transform.Find("coin").gameObject, "addcoinButton", typeof(Button));
         }
 
         // The new-enemy window: its dim panel, the window with its Confirm button, the small tip.
@@ -202,6 +187,7 @@ namespace Host
             });
             Engine.AddPrefab("Mobs/stub", () => new GameObject("stub").AddComponent<StubUnit>().gameObject);
             Mobs();
+            BattleEnd.RegisterPrefabs();
         }
 
         static GameObject Ball(string name)

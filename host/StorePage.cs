@@ -114,7 +114,7 @@ namespace Host
             return result;
         }
 
-        static void PiggyBank(GameObject store)
+        internal static void PiggyBank(GameObject store)
         {
             var go = UI(store, "PiggyBank");
             var pig = go.AddComponent<PiggyBankCtr>();

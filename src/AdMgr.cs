@@ -102,6 +102,7 @@ public class AdMgr
         }
         var gmCtx = GameContext.Instance;
         gmCtx.GetUserProfiles().Gold += GetADGoldAmount();
+        gmCtx.SaveAll();
         // Gold is added before the asset bar is refreshed so the bar shows the new total.
         WinLosePaneCallBack.Instance.RefreshTopAssetBar();
         WinLosePaneCallBack.Instance.FlyingADCoin();

@@ -369,9 +369,49 @@ public class GameContext : MonoBehaviour
         return bits.ToString();
     }
 
+    /// <summary>
+    /// 看广告满星：本关记为三星
+    /// </summary>
     public void SetLevelResult3Stars()
     {
-        throw new NotImplementedException("issue 11");
+        SetLevelResult(userProfiles.curGameLevelIndex, new bool[3] { true, true, true });
+    }
+
+    /// <summary>
+    /// 胜利：保存本关的最好结算；首次通过的关计入成就并开启下一关
+    /// </summary>
+    public void SaveLevelResult(LevelResult result)
+    {
+        int level = userProfiles.curGameLevelIndex;
+        int star;
+        bool[] flg = result.GetStar(out star);
+        if (star > GetLevelStars(level))
+        {
+            SetLevelResult(level, flg);
+        }
+        if (level == userProfiles.curLevelIndex)
+        {
+            achievementProfiles.completeLevel++;
+            userProfiles.curLevelIndex++;
+            string[] arrs = GetLevelResultStringArray();
+            arrs[userProfiles.curLevelIndex] = "0";
+            userProfiles.encodedLevelResult = string.Join("", arrs);
+        }
+        SaveAll();
+    }
+
+    /// <summary>
+    /// 写入一关的结算；第一次满三星计入成就
+    /// </summary>
+    void SetLevelResult(int level, bool[] results)
+    {
+        string[] arrs = GetLevelResultStringArray();
+        if (GetLevelStars(level) < 3 && EncodeLevelResult(results) == "7")
+        {
+            achievementProfiles.perfectCompleteLevel++;
+        }
+        arrs[level] = EncodeLevelResult(results);
+        userProfiles.encodedLevelResult = string.Join("", arrs);
     }
 
     public LevelData GetSelectedLevelData()

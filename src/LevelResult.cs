@@ -46,7 +46,7 @@ public class LevelResult{
         totalGetDamage += dmg;
     }
     public bool IsWinLevel(){
-            return true;
+            return isWin;
     }
     public bool IsKillEnough(out int number){
 

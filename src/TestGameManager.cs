@@ -184,6 +184,9 @@ public class TestGameManager : MonoBehaviour
         {
             gameOver = true;
             currentLevelResult.IsWin = true;
+            // 奖励按保存前的最好星数算，再保存本关结算
+            currentLevelResult.SetFinalReward();
+            GameContext.Instance.SaveLevelResult(currentLevelResult);
             OpenResultPane(1);
         }
     }
@@ -254,7 +257,33 @@ public class TestGameManager : MonoBehaviour
     public void switchToNormalMode() { throw new System.NotImplementedException("issue 10"); }
     public void switchToSuperMode() { throw new System.NotImplementedException("issue 10"); }
     public void switchToSkillMode(int skillIndex) { throw new System.NotImplementedException("issue 10"); }
-    public bool IsDaimondEnoughToRevive() { throw new System.NotImplementedException("issue 11"); }
-    public void ConfirmRevive() { throw new System.NotImplementedException("issue 11"); }
-    public void Revive(int hp) { throw new System.NotImplementedException("issue 11"); }
+
+    /// <summary>
+    /// 钻石复活要 10 钻石
+    /// </summary>
+    public bool IsDaimondEnoughToRevive()
+    {
+        return GameContext.Instance.GetUserProfiles().Diamond >= 10;
+    }
+
+    /// <summary>
+    /// 钻石复活（钻石由复活面板扣除）：满血
+    /// </summary>
+    public void ConfirmRevive()
+    {
+        Revive(100);
+    }
+
+    /// <summary>
+    /// 复活：英雄恢复满血的 percent%，战斗继续
+    /// </summary>
+    public void Revive(int percent)
+    {
+        HeroController hero = HeroController.instance;
+        hero.hp = Mathf.Max(1, GameContext.Instance.selectedHeroHp * percent / 100);
+        hero.hpText.text = hero.hp.ToString();
+        gameOver = false;
+        GameStateViewer.Instance.gameState = GameState.Gaming;
+        SetInteractable(true);
+    }
 }

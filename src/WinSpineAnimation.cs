@@ -1,3 +1,4 @@
+using Spine.Unity;
 using UnityEngine;
 
 /// <summary>
@@ -5,8 +6,17 @@ using UnityEngine;
 /// </summary>
 public class WinSpineAnimation : MonoBehaviour
 {
+    public SkeletonGraphic winSpine;
+
+    /// <summary>
+    /// 显示时从头播放胜利动画，隐藏时收起
+    /// </summary>
     public void SetActive(bool active)
     {
-        throw new System.NotImplementedException("issue 11");
+        winSpine.gameObject.SetActive(active);
+        if (active)
+        {
+            winSpine.AnimationState.SetAnimation(0, "animation", false);
+        }
     }
 }
