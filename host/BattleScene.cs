@@ -35,7 +35,7 @@ namespace Host
 
             var grid = new GameObject("GridManager");
             var anchor = Scenes.Child(grid, "borderAnchor").transform;
-            anchor.position = new Vector3(-2.25f, 5.5f, 0);
+            anchor.position = new Vector3(-2.25f, 2.5f, 0);
             var gm = grid.AddComponent<GridManager>();
             gm.borderAnchor = anchor;
             gm.enemies = grid;
@@ -51,6 +51,8 @@ namespace Host
             tgm.aimLine = hero.GetComponentInChildren<AimLine>(true);
             tgm.energyParticle = Load("Battle/EnergyParticle").transform;
             MainScene.Tutorial();
+            // Play starts once the intro is over (GameTimeAllUICtr.StartInteract).
+            new GameObject("GameStateViewer").AddComponent<GameStateViewer>().gameState = GameState.Clearing;
         }
 
         static GameObject Load(string path) => Resources.Load<GameObject>(path);
@@ -61,9 +63,9 @@ namespace Host
         {
             Box("WallLeft", new Vector2(-3.2f, 0), new Vector2(1, 20), "Untagged", false);
             Box("WallRight", new Vector2(3.2f, 0), new Vector2(1, 20), "Untagged", false);
-            Box("WallTop", new Vector2(0, 6.45f), new Vector2(8, 1), "Untagged", false);
-            Box("Finish", new Vector2(0, -3f), new Vector2(6, 0.5f), "Finish", true);
-            Box("Bottom", new Vector2(0, -5f), new Vector2(8, 1), "Bottom", true);
+            Box("WallTop", new Vector2(0, 3.45f), new Vector2(8, 1), "Untagged", false);
+            Box("Finish", new Vector2(0, -6f), new Vector2(6, 0.5f), "Finish", true);
+            Box("Bottom", new Vector2(0, -8f), new Vector2(8, 1), "Bottom", true);
         }
 
         static void Box(string name, Vector2 pos, Vector2 size, string tag, bool trigger)
@@ -78,10 +80,11 @@ namespace Host
         static GameObject Hero()
         {
             var go = new GameObject("Hero");
-            go.transform.position = new Vector3(0, -3.5f, 0);
+            go.transform.position = new Vector3(0, -6.5f, 0);
             var hero = go.AddComponent<HeroController>();
             hero.hp = 10;
             hero.spine = go.AddComponent<SkeletonAnimation>();
+            go.AddComponent<Hero>().animationController = go.AddComponent<HeroSpineController>();
             var line = Scenes.Child(go, "AimLine");
             var aim = line.AddComponent<AimLine>();
             aim.line1 = Sprite(line, "line1");
@@ -254,17 +257,17 @@ namespace Host
             Mob<BaseUnit>(1, "elf", 16, 1);
             Mob<BaseUnit>(2, "golem", 30, 2, u => u.armorType = BaseUnit.ArmorType.heavy);
             Mob<BrickUnit>(3, "brick", 1, 1);
-            Mob<ChargeUnit>(4, "charger", 16, 2, u => { u.chargeRange = 0.5f; u.chargeSpeed = 0.1f; });
+            Mob<ChargeUnit>(4, "charger", 16, 2, u => { u.chargeRange = 2; u.chargeSpeed = 0.1f; });
             Mob<ExplodeUnit>(5, "exploder", 12, 3, u => { u.explodeDamage = 10; u.blasteffect = "Fx_blast"; });
-            Mob<MagicianUnit>(6, "witch", 20, 1, u => MobSkill(u).bulletPrefab = Load("Battle/MobBullet").GetComponent<MobBulletScript>());
+            Mob<MagicianUnit>(6, "witch", 20, 1, u => MobSkill(u, global::MobSkill.SkillType.Shoot).bulletPrefab = Load("Battle/MobBullet").GetComponent<MobBulletScript>());
             Mob<MagicianUnit>(7, "healer", 20, 1, u => MobSkill(u).trigger = Trigger(ScriptableObject.CreateInstance<HealEvent>(), null));
             Mob<MagicianUnit>(8, "shielder", 20, 1, u => MobSkill(u).trigger = Trigger(null, Buff<BuffShield>(BuffTemplate.BuffType.SHD)));
             Mob<MagicianUnit>(9, "drummer", 20, 1, u => MobSkill(u).trigger = Trigger(null, Buff<BuffCharge>(BuffTemplate.BuffType.DMG)));
             Mob<BaseUnit>(10, "bat", 12, 1, u => u.armorType = BaseUnit.ArmorType.light);
             Mob<BaseUnit>(11, "stonebird", 40, 2, u => u.armorType = BaseUnit.ArmorType.heavy);
             Mob<BaseUnit>(12, "snowman", 30, 2);
-            Mob<ChargeUnit>(13, "sledman", 30, 3, u => { u.chargeRange = 0.5f; u.chargeSpeed = 0.1f; });
-            Mob<ChargeBossUnit>(14, "boss", 150, 5, u => { u.chargeRange = 0.5f; u.chargeSpeed = 0.1f; });
+            Mob<ChargeUnit>(13, "sledman", 30, 3, u => { u.chargeRange = 2; u.chargeSpeed = 0.1f; });
+            Mob<ChargeBossUnit>(14, "boss", 150, 5, u => { u.chargeRange = 2; u.chargeSpeed = 0.1f; });
             Mob<TreasureChestUnit>(15, "chest", 20, 0);
         }
 
@@ -291,7 +294,12 @@ namespace Host
             });
         }
 
-        static MobSkill MobSkill(MagicianUnit unit) => unit.gameObject.AddComponent<MobSkill>();
+        static MobSkill MobSkill(MagicianUnit unit, MobSkill.SkillType type = global::MobSkill.SkillType.Ability)
+        {
+            var skill = unit.gameObject.AddComponent<MobSkill>();
+            skill.type = type;
+            return skill;
+        }
 
         static T Buff<T>(BuffTemplate.BuffType type) where T : BuffTemplate
         {

@@ -121,7 +121,7 @@ namespace Host
             for (int i = 0; i < 10; i++) UI(titles, "Title" + (i + 1), typeof(Text));
             titles.AddComponent<BigTitleCtr>();
             var stamina = Number(panel, "readyPanleStamina");
-            panel.SetActive(false);
+            LevelStartPanel.Build(panel);
             return stamina;
         }
 

@@ -6,7 +6,10 @@ using UnityEngine;
 /// </summary>
 public class MobSkill : MonoBehaviour
 {
+    public enum SkillType { Shoot, Ability }
+
     public MagicianUnit owner;
+    public SkillType type;
 
     public MobBulletScript bulletPrefab;
     public int bulletDamage = 1;
@@ -17,7 +20,7 @@ public class MobSkill : MonoBehaviour
 
     public void Cast(Vector3 position)
     {
-        if (bulletPrefab != null)
+        if (type == SkillType.Shoot)
         {
             if (bullet == null)
             {
@@ -26,7 +29,7 @@ public class MobSkill : MonoBehaviour
             }
             bullet.Shoot(position);
         }
-        if (trigger != null)
+        else
         {
             // 离施法者最近的 targetNum 个同伴
             List<BaseUnit> targets = new List<BaseUnit>();

@@ -129,11 +129,8 @@ public class TestGameManager : MonoBehaviour
 
     IEnumerator NextRound()
     {
-        Hero hero = HeroController.instance.GetComponent<Hero>();
-        if (hero != null)
-        {
-            hero.MoveToPosition(outPos);
-        }
+        // 英雄走到第一个回来的小球那里
+        HeroController.instance.GetComponent<Hero>().MoveToPosition(outPos);
         List<BaseUnit> units = new List<BaseUnit>(GridManager.instance.enemyList);
         foreach (BaseUnit unit in units)
         {

@@ -261,7 +261,9 @@ namespace DG.Tweening
             foreach (var t in tweens.ToArray())
             {
                 if (t.killed) { tweens.Remove(t); continue; }
-                t.Advance(t.independent ? Time.unscaledDeltaTime : Time.deltaTime);
+                // A callback that throws is logged and its tween dropped, as DOTween's safe mode does.
+                try { t.Advance(t.independent ? Time.unscaledDeltaTime : Time.deltaTime); }
+                catch (Exception e) { Debug.LogException(e); t.killed = true; }
                 if (t.killed) tweens.Remove(t);
             }
         }
