@@ -61,23 +61,25 @@ namespace UnityEngine
         {
             Physics2D.Init();
             Time.Advance();
+            // One list a frame; each call checks that the script is still active and enabled.
+            var scripts = Behaviours();
             if (Time.timeScale > 0)
             {
                 FixedStep?.Invoke();
-                foreach (var mb in Behaviours()) if (mb.started) Call(mb, "FixedUpdate");
+                foreach (var mb in scripts) if (mb.started && mb.isActiveAndEnabled) Call(mb, "FixedUpdate");
             }
-            foreach (var mb in Behaviours())
+            foreach (var mb in scripts)
                 if (!mb.started && mb.isActiveAndEnabled)
                 {
                     mb.started = true;
                     Call(mb, "Start");
                 }
-            foreach (var mb in Behaviours()) if (mb.started) Call(mb, "Update");
+            foreach (var mb in scripts) if (mb.started && mb.isActiveAndEnabled) Call(mb, "Update");
             RunInvokes();
             RunCoroutines(false);
             BeforeUpdate?.Invoke();
             AfterUpdate?.Invoke();
-            foreach (var mb in Behaviours()) if (mb.started) Call(mb, "LateUpdate");
+            foreach (var mb in scripts) if (mb.started && mb.isActiveAndEnabled) Call(mb, "LateUpdate");
             RunCoroutines(true);
             AdvanceLoad();
             RunDestroys();
@@ -97,7 +99,7 @@ namespace UnityEngine
             var list = new List<MonoBehaviour>();
             foreach (var g in objects.ToArray())
                 if (!g.destroyed && g.activeInHierarchy)
-                    foreach (var c in g.components.ToArray())
+                    foreach (var c in g.components)
                         if (c is MonoBehaviour mb && !mb.destroyed && mb.awoken) list.Add(mb);
             return list;
         }
@@ -157,8 +159,7 @@ namespace UnityEngine
         }
 
         /// <summary>The live scene objects, roots in creation order, each followed by its children.</summary>
-        internal static IEnumerable<GameObject> LiveObjects() =>
-            objects.Where(g => !g.destroyed && g.transform.parent == null).ToArray().SelectMany(g => g.transform.Walk(true));
+        internal static IEnumerable<GameObject> LiveObjects() => objects.Where(g => !g.destroyed).ToArray();
 
         /// <summary>The live root objects of the loaded scene and of DontDestroyOnLoad.</summary>
         public static GameObject[] Roots() => objects.Where(g => !g.destroyed && g.transform.parent == null).ToArray();

@@ -14,6 +14,8 @@ namespace UnityEngine
 
     public class Rigidbody2D : Component
     {
+        public Rigidbody2D() => Physics2D.bodies.Add(this);
+
         public Vector2 velocity;
         public float angularVelocity;
         public float mass = 1;
@@ -45,6 +47,8 @@ namespace UnityEngine
 
     public abstract class Collider2D : Behaviour
     {
+        protected Collider2D() => Physics2D.colliders.Add(this);
+
         public bool isTrigger;
         public Vector2 offset;
         public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
@@ -124,7 +128,22 @@ namespace UnityEngine
         static Physics2D()
         {
             Engine.FixedStep += Step;
-            Engine.OnReset += () => touching.Clear();
+            Engine.OnReset += () =>
+            {
+                touching.Clear();
+                bodies.Clear();
+                colliders.Clear();
+            };
+        }
+
+        // Every body and collider made; the destroyed ones are dropped as they are met.
+        internal static readonly List<Rigidbody2D> bodies = new List<Rigidbody2D>();
+        internal static readonly List<Collider2D> colliders = new List<Collider2D>();
+
+        static List<T> Live<T>(List<T> all) where T : Component
+        {
+            all.RemoveAll(c => c.destroyed);
+            return all.Where(c => c.gameObject != null && !c.gameObject.isAsset && c.gameObject.activeInHierarchy).ToList();
         }
 
         internal static void Init() { }
@@ -137,8 +156,7 @@ namespace UnityEngine
 
         public static bool GetIgnoreLayerCollision(int a, int b) => ignoredLayers.Contains((a, b));
 
-        static List<Collider2D> Colliders() =>
-            Engine.FindObjects(typeof(Collider2D), false).Cast<Collider2D>().Where(c => c.enabled).ToList();
+        static List<Collider2D> Colliders() => Live(colliders).Where(c => c.enabled).ToList();
 
         // Whether a collider overlaps a circle; normal points from the collider towards the circle's centre.
         internal static bool Overlap(Collider2D c, Vector2 p, float r, out Vector2 normal)
@@ -184,7 +202,9 @@ namespace UnityEngine
             var colliders = Colliders();
             var now = new HashSet<(Collider2D, Collider2D)>();
             float dt = Time.fixedDeltaTime * Time.timeScale;
-            foreach (var body in Engine.FindObjects(typeof(Rigidbody2D), false).Cast<Rigidbody2D>().ToList())
+            var live = Live(bodies);
+            if (live.Count == 0) return;
+            foreach (var body in live)
             {
                 if (body.destroyed || !body.simulated || body.bodyType == RigidbodyType2D.Static) continue;
                 var own = body.GetComponentsInChildren<Collider2D>().Where(c => c.enabled).ToList();
