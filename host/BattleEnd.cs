@@ -1,9 +1,10 @@
 // The end of a battle in scene 3: the win panel (PanelID 1: stars, the reward rows, the piggy bank,
 // replay / next and the gold and full-star ad buttons), the lose panel (PanelID 0: replay / exit),
-// both with the top bar they read when they wake, the win animation, "ResurrectLocation" and the
-// "Resurrection" prefab (revive for diamonds or by ad), and the pause button. The panes are active when the scene is
-// built: their Start hides them. The lose pane is built first so the win pane wakes last and is
-// WinLosePaneCallBack.Instance, which the gold and star ads pay through.
+// both with the top bar and buy-stamina panel they use, the win animation, the pause button,
+// "ResurrectLocation" and the "Resurrection" prefab (revive for diamonds or by ad). The panes and
+// their buy-stamina panels are active when the scene is built: their Start hides them. The lose
+// pane is built first so the win pane wakes last and is WinLosePaneCallBack.Instance, which the
+// gold and star ads pay through.
 using DG.Tweening;
 using Spine.Unity;
 using UnityEngine;
@@ -48,6 +49,12 @@ namespace Host
             pane.replayBtn.GetComponent<Button>().onClick.AddListener(pane.OnRestartClick);
             pane.ReplayNeed = UI(pane.replayBtn, "ReplayNeed", typeof(Text)).GetComponent<Text>();
             pane.TutorialBlack = UI(pane.gameObject, "TutorialBlack", typeof(Image));
+            pane.bgPanel = UI(pane.gameObject, "bgPanel", typeof(Image));
+            pane.bgPanel.SetActive(false);
+            pane.buyHpPanel = UI(pane.gameObject, "BuyHpPanel");
+            var buyHp = MainScene.BuyHpPanel(pane.buyHpPanel, hp.transform);
+            buyHp.GrayBuyBtn.gameObject.AddComponent<DoShake>();
+            Button(pane.buyHpPanel, "closeBtn").onClick.AddListener(buyHp.Close);
             if (id == 0)
             {
                 Button(pane.gameObject, "exitBtn").onClick.AddListener(pane.Exit);

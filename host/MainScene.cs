@@ -182,8 +182,13 @@ namespace Host
                     EffectVolume = UI(set, "EffectVolume", typeof(Slider)).GetComponent<Slider>(),
                 },
             };
+            ui.buyHpInstance = BuyHpPanel(buyHp, canvas.transform.Find("TopPanel/hp/HpNum"));
+        }
+
+        // The buy-stamina panel (also on the battle's result panes): buy with diamonds or by ad.
+        internal static BuyHpPanelCtr BuyHpPanel(GameObject buyHp, Transform topStaminaPos)
+        {
             var ctr = buyHp.AddComponent<BuyHpPanelCtr>();
-            ui.buyHpInstance = ctr;
             var get = UI(buyHp, "getStamina");
             var datili = UI(get, "datili", typeof(Image));
             UI(datili, "glow", typeof(Image));
@@ -205,7 +210,8 @@ namespace Host
             UI(ctr.RecoverStaminaTip, "RecoverTime", typeof(Text)).AddComponent<RecoverTime>().powerFullFlag = ctr.StaminaFull;
             ctr.diamondNotEnough = UI(buyHp, "diamondNotEnough");
             ctr.diamondNotEnough.SetActive(false);
-            ctr.topStaminaPos = canvas.transform.Find("TopPanel/hp/HpNum");
+            ctr.topStaminaPos = topStaminaPos;
+            return ctr;
         }
 
         // The debug panel: its button opens the scroll of inputs and their buttons.

@@ -253,6 +253,31 @@ public class BattleEndTests : GameTest
         NoEndErrors();
     }
 
+    [Fact]
+    public void ReplayWithoutStaminaOpensTheBuyPanelFirst()
+    {
+        StartBattle(0, p => { p.stamina = 2; p.diamond = 20; });
+        Hurt(10);
+        Run("wait 8");
+        Run("tap LosePanel/replayBtn");
+        Run("wait 1");
+        Assert.Equal(3, SceneIndex);
+        Assert.True(Shown("LosePanel/BuyHpPanel") && Shown("LosePanel/bgPanel"));
+
+        Run("tap BuyBtn");
+        Run("tap getStamina/button");
+        Run("wait 1");
+        Assert.Equal((10, 0), (Profile.stamina, Profile.diamond));
+        Run("tap LosePanel/BuyHpPanel/closeBtn");
+        Assert.False(Shown("LosePanel/BuyHpPanel") || Shown("LosePanel/bgPanel"));
+
+        Run("tap LosePanel/replayBtn");
+        Run("wait 2");
+        Assert.Equal(8, Profile.stamina);
+        Assert.False(Shown("LosePanel"));
+        NoEndErrors();
+    }
+
     [Theory]
     [InlineData("coin/addcoinButton")]
     [InlineData("diamond/adddiamondButton")]
