@@ -107,7 +107,9 @@ namespace UnityEngine
         /// <summary>Destroys every object and forgets the loaded assets, as a restart of the app does.</summary>
         public static void Reset()
         {
-            foreach (var g in objects.ToArray()) if (g.transform.parent == null) DestroyNow(g);
+            // Objects made by OnDisable/OnDestroy while tearing down (a singleton looked up again) go too.
+            for (int i = 0; i < 5; i++)
+                foreach (var g in objects.ToArray()) if (!g.destroyed && g.transform.parent == null) DestroyNow(g);
             objects.Clear();
             coroutines.Clear();
             invokes.Clear();
