@@ -50,7 +50,7 @@ namespace Host
             var tgm = new GameObject("TestGameManager").AddComponent<TestGameManager>();
             tgm.aimLine = hero.GetComponentInChildren<AimLine>(true);
             tgm.energyParticle = Load("Battle/EnergyParticle").transform;
-            MainScene.Tutorial();
+            TutorialCanvas.Battle(canvas, hero);
             // Play starts once the intro is over (GameTimeAllUICtr.StartInteract).
             new GameObject("GameStateViewer").AddComponent<GameStateViewer>().gameState = GameState.Clearing;
         }

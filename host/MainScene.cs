@@ -30,7 +30,7 @@ namespace Host
             StoneWindow.Build(canvas);
             DebugPanel(canvas);
             AssetDisplay.Build(canvas);
-            Tutorial();
+            TutorialCanvas.MainMenu(canvas);
             SettingsPanel.ListTexts();
         }
 
@@ -226,19 +226,6 @@ namespace Host
                 typeof(DebugTest).GetField(name).SetValue(d, Button(d.Scroll, name + "Btn"));
                 typeof(DebugTest).GetField(name + "Input").SetValue(d, UI(d.Scroll, name + "Input", typeof(InputField)).GetComponent<InputField>());
             }
-        }
-
-        // The tutorial canvas that GameUIController asks whether a tutorial step is showing; its
-        // mask shows only while a step does, and its main-menu tips are hidden once the first level
-        // button has popped in.
-        internal static void Tutorial()
-        {
-            var canvas = Scenes.Canvas("CanvasTutorial");
-            var tutorial = canvas.AddComponent<TutorialManager>();
-            tutorial.FullScreenTranslucentBlack = UI(canvas, "FullScreenTranslucentBlack", typeof(Image));
-            tutorial.FullScreenTranslucentBlack.tag = "TutorialPanel";
-            tutorial.FullScreenTranslucentBlack.SetActive(false);
-            UI(canvas, "TutorialTips");
         }
 
         static GameObject UI(GameObject parent, string name, params System.Type[] components)

@@ -20,6 +20,7 @@ namespace Host
             Popups.Register();
             MainScene.RegisterPrefabs();
             BattleScene.RegisterPrefabs();
+            TutorialCanvas.RegisterPrefabs();
         }
 
         public static GameObject Canvas(string name = "Canvas") => new GameObject(name, typeof(RectTransform), typeof(Canvas));

@@ -433,6 +433,10 @@ public class GameUIController : MonoBehaviour
             //设置教程指示信息后面会调用
             ClickBattleButton();
             chapter.ChapterEnterMapBtn.transform.localPosition = Vector3.zero;
+            if (PlayerPrefs.GetInt("Tutorial", 0) == 1)
+            {
+                TutorialManager.Instance.InitBeforeStartTutorial();
+            }
             return;
         }
         else if (GameContext.enterGame)

@@ -64,6 +64,11 @@ public class TestGameManager : MonoBehaviour
         GridManager.instance.InitGrid();
         GridManager.instance.PrespawnMobs();
         GridManager.instance.SpawnCurrentRound();
+        // 战斗中的教程（标有BattleTime的教程类）随战斗开始
+        if (System.Attribute.IsDefined(TutorialManager.Instance.TutorialClass.GetType(), typeof(PRILENORBulletJam.BattleTimeAttributeAttribute)))
+        {
+            TutorialManager.Instance.InitBeforeStartTutorial();
+        }
     }
 
     public void SetInteractable(bool interactable)

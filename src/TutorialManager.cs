@@ -295,6 +295,7 @@ public class TutorialManager : MonoBehaviour
         {
             Instance = this;
             DontDestroyOnLoad(gameObject);
+            InactiveAllTutorialObjectsAtStart();
             tutorialClass = new TutorialClass(this);
             // Full unlock or skip sets the saved stage to 100, so the switch below picks
             // EndTutorial.
@@ -347,6 +348,8 @@ public class TutorialManager : MonoBehaviour
         }
         else if (Instance != this)
         {
+            // The kept instance picks up the objects of the new scene in place of the unloaded ones.
+            Instance.GetReferenceInGame();
             Destroy(gameObject);
         }
         // Runs on every Awake, including duplicates, and resets curTips to 0.
@@ -638,8 +641,7 @@ public class TutorialManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The language ID order is 3 for De and 4 for Fa, which differs from the field order. An
-    /// unknown ID returns null.
+    /// Language IDs as every language table has them (3 Fa, 4 De). An unknown ID returns null.
     /// </summary>
     UnityEngine.Object GetTipsPackage()
     {
@@ -655,10 +657,10 @@ public class TutorialManager : MonoBehaviour
                 return tutorialTipsFan;
 
             case 3:
-                return tutorialTipsDe;
+                return tutorialTipsFa;
 
             case 4:
-                return tutorialTipsFa;
+                return tutorialTipsDe;
 
             case 5:
                 return tutorialTipsXiBanYa;

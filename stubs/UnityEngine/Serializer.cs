@@ -52,6 +52,8 @@ namespace UnityEngine
             {
                 var value = f.GetValue(target);
                 if (value is Object o ? !Object.IsNull(o) : value != null) continue;
+                // No scene sets a reference hidden from the inspector: the game's code finds it.
+                if (f.IsDefined(typeof(HideInInspector), true) && (f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType))) continue;
                 var made = Make(f.FieldType, f.Name, owner, built, depth);
                 if (made != null) f.SetValue(target, made);
             }
