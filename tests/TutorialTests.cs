@@ -108,7 +108,7 @@ public class TutorialTests : GameTest
     }
 
     [Fact]
-    public void MenuStageLiftsTheChapterThenTheFirstLevel()
+    public void MenuStageLiftsTheChapterTheFirstLevelAndFightIntoTheBounceBattle()
     {
         BootMenu(1);
         Assert.True(Masked);
@@ -130,6 +130,16 @@ public class TutorialTests : GameTest
         Run("tap Level1");
         Assert.Equal("Map", Manager.Chapter1Level1Button().transform.parent.name);
         Assert.Equal(1, Stage);
+        Run("wait 0.4");
+        Assert.Equal("TutorialFirstButtonPos", GameObject.Find("fightBtn").transform.parent.name);
+        Run("tap fightBtn");
+        Assert.Equal(2, Stage);
+        Assert.False(Masked);
+        Assert.Equal("selectSkillPanel", Manager.fightBtn.transform.parent.name);
+        WaitForScene(3);
+        Run("frames 2");
+        Assert.Equal("TutorialClass3", Manager.TutorialClass.GetType().Name);
+        Assert.True(Masked);
     }
 
     [Fact]
@@ -199,6 +209,52 @@ public class TutorialTests : GameTest
         Run("wait 1.1");
         Assert.Equal(5, Stage);
         Assert.Equal("BallDamage", GameObject.FindGameObjectWithTag("HpUpgradeCardButton").transform.parent.name);
+    }
+
+    [Fact]
+    public void AfterTheUpgradeTheMenuLeadsToLevelTwoAndItsBattleHandsOnToTheSkillStage()
+    {
+        BootMenu(5, p => p.curLevelIndex = 1);
+        Assert.True(Masked && Shown("CharacterPanel"));
+        WaitTyped(13);
+        Assert.Equal("TutorialFirstButtonPos", Manager.BattleBtn().transform.parent.name);
+        Run("tap TutorialFirstButtonPos/button");
+        Assert.True(Shown("ChapterOverview") && !Shown("CharacterPanel"));
+        Assert.Equal("chooseLevel", Manager.BattleBtn().transform.parent.name);
+        Assert.Equal("TutorialFirstButtonPos", GameObject.Find("ChapterEnterMapBtn").transform.parent.name);
+        Run("tap ChapterEnterMapBtn");
+        Assert.Equal("TutorialFirstButtonPos", Manager.Chapter1Level2Button().transform.parent.name);
+        Run("tap Level2");
+        Assert.Equal("TutorialFirstButtonPos", GameObject.Find("fightBtn").transform.parent.name);
+        Run("tap fightBtn");
+        Assert.Equal(-5, Stage);
+        Assert.False(Masked);
+        WaitForScene(3);
+        Run("frames 2");
+        Assert.Equal(6, Stage);
+        Assert.Equal(1, Profile.curGameLevelIndex);
+        Run("wait 4");
+        Assert.False(Masked);
+    }
+
+    [Theory]
+    [InlineData(6, 3, false, null, 6)]
+    [InlineData(6, 4, false, "UnlockMagicBall(Clone)", 7)]
+    [InlineData(8, 11, false, null, 8)]
+    [InlineData(8, 11, true, "UnlockSpell(Clone)", 9)]
+    public void ANewSkillIsShownOnTheMapOnceItsLevelIsPassed(int stage, int reached, bool level10Passed, string notice, int next)
+    {
+        if (level10Passed) PlayerPrefs.SetString("Level10", "Passed");
+        BootMenu(stage, p => p.curLevelIndex = reached);
+        Run("tap ChapterEnterMapBtn");
+        Run("frames 2");
+        Assert.Equal(next, Stage);
+        Assert.Equal(notice != null, Shown("PlayerGetAssetDisplay/Panel"));
+        if (notice != null)
+        {
+            Assert.True(Shown("Titles/NewSkill"));
+            Assert.Equal(1, GameObject.Find(notice).transform.GetSiblingIndex());
+        }
     }
 
     [Theory]
