@@ -129,7 +129,7 @@ public class BattleTests : GameTest
         StartBattle(0);
         Assert.Equal(1, GridManager.instance.currentRound);
         var first = Mobs.Select(m => (m, m.transform.position.y)).ToArray();
-        Assert.Equal(5, first.Length);
+        Assert.Equal(7, first.Length);
         Assert.All(Mobs, m => Assert.Equal(10, m.maxHp));
 
         Aim(140, 600);
