@@ -182,7 +182,8 @@ public class TestGameManager : MonoBehaviour
 
     void CheckWin()
     {
-        if (!gameOver && GridManager.instance.enemyList.Count == 0 && GridManager.instance.currentRound >= roundCount)
+        // 最后一回合之后只剩砖块（打不死）也算赢
+        if (!gameOver && GridManager.instance.IsNoTargetEnemyInScene() && GridManager.instance.currentRound >= roundCount)
         {
             gameOver = true;
             currentLevelResult.IsWin = true;

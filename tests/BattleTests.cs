@@ -434,6 +434,18 @@ public class BattleTests : GameTest
     }
 
     [Fact]
+    public void OnlyBricksLeftAfterTheLastRoundWins()
+    {
+        StartBattle(0, data: Level(new[] { Row(4, 1) }, Row()));
+        var goblin = Mobs.Single(m => !(m is BrickUnit));
+        goblin.takeDamage(100, Vector2.zero, false);
+        Run("wait 1.5");
+        Assert.Single(Mobs);
+        SkipRound();
+        Assert.True(TestGameManager.instance.currentLevelResult.IsWin);
+    }
+
+    [Fact]
     public void TheHeroAtZeroHpLoses()
     {
         StartBattle(0, data: Level(new[] { Row(3, 3, 3, 3, 3, 3), Row(), Row(), Row(), Row(), Row(), Row() }, Row()));
