@@ -50,6 +50,7 @@ namespace Host
             var tgm = new GameObject("TestGameManager").AddComponent<TestGameManager>();
             tgm.aimLine = hero.GetComponentInChildren<AimLine>(true);
             tgm.energyParticle = Load("Battle/EnergyParticle").transform;
+            BattleExtras.Build(canvas, hero.GetComponent<HeroController>());
             TutorialCanvas.Battle(canvas, hero);
             // Play starts once the intro is over (GameTimeAllUICtr.StartInteract).
             new GameObject("GameStateViewer").AddComponent<GameStateViewer>().gameState = GameState.Clearing;
@@ -191,6 +192,7 @@ namespace Host
             Engine.AddPrefab("Mobs/stub", () => new GameObject("stub").AddComponent<StubUnit>().gameObject);
             Mobs();
             BattleEnd.RegisterPrefabs();
+            BattleExtras.RegisterPrefabs();
         }
 
         static GameObject Ball(string name)

@@ -22,6 +22,7 @@ namespace Host
             Popups.Set(ui, "store", new Store { storePanel = store });
             StorePage.Build(store, ui);
             var ready = SelectSkillPanel(canvas);
+            PotionSlots.Build(canvas.transform.Find("selectSkillPanel").gameObject);
             Popups.Set(ui, "topPanel", TopPanel(canvas, ready));
             Popups.Set(ui, "bottomPanel", BottomPanel(canvas));
             Popups.Set(ui, "sidePanel", new SidePanel { Setting = Button(canvas, "Setting") });

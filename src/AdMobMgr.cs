@@ -160,6 +160,11 @@ public class AdMobMgr : MonoBehaviour
         return IsRewardedAdReady();
     }
 
+    public void PlaySkillAd()
+    {
+        ShowRewardedAd(AdMgr.PaySkill);
+    }
+
     public bool IsPotionAdReady()
     {
         return IsRewardedAdReady();

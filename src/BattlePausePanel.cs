@@ -5,8 +5,11 @@ using UnityEngine;
 /// </summary>
 public class BattlePausePanel : MonoBehaviour
 {
+    /// <summary>
+    /// 设置里的音乐开关：1 开，-1 关
+    /// </summary>
     public void SetMusicVolume(int v)
     {
-        throw new System.NotImplementedException("issue 10");
+        GameContext.Instance.SetMusicVolume((v + 1) / 2);
     }
 }

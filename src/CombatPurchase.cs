@@ -1,31 +1,43 @@
 using System;
 
 /// <summary>
-/// 战斗中用钻石购买灵弹与法术次数
+/// 战斗中用钻石购买灵弹与法术次数：已解锁且次数用完时可买
 /// </summary>
 [Serializable]
 public class CombatPurchase
 {
-    public int gzPrice;
-    public int spellPrice;
+    public int gzPrice = 10;
+    public int spellPrice = 10;
 
     public bool IsGZPurchaseAvailable()
     {
-        throw new NotImplementedException("issue 10");
+        GameContext ctx = GameContext.Instance;
+        return ctx.GetUserProfiles().curLevelIndex > ctx.UnlockMagicSkillLevel && ctx.GetUserProfiles().guoZaiAmount <= 0;
     }
 
     public bool IsSpellPurchaseAvailable()
     {
-        throw new NotImplementedException("issue 10");
+        GameContext ctx = GameContext.Instance;
+        return ctx.GetUserProfiles().curLevelIndex > ctx.UnlockSpellLevel && ctx.GetUserProfiles().skillAmount <= 0;
     }
 
     public void OnPurchaseGZComplete()
     {
-        throw new NotImplementedException("issue 10");
+        UserProfiles profiles = GameContext.Instance.GetUserProfiles();
+        profiles.Diamond -= gzPrice;
+        profiles.guoZaiAmount++;
+        GameContext.Instance.SaveUserProfiles();
+        HeroController.instance.SetGZUseLeftText(profiles.guoZaiAmount);
+        NewGuoZaiBtn.Instance.CheckBlack();
     }
 
     public void OnPurchaseSpellComplete()
     {
-        throw new NotImplementedException("issue 10");
+        UserProfiles profiles = GameContext.Instance.GetUserProfiles();
+        profiles.Diamond -= spellPrice;
+        profiles.skillAmount++;
+        GameContext.Instance.SaveUserProfiles();
+        HeroController.instance.SetSpellUseLeftText(profiles.skillAmount);
+        SkillButtonPointerDownTrigger.Instance.CheckBlack();
     }
 }

@@ -92,8 +92,11 @@ public class GameContext : MonoBehaviour
     /// </summary>
     public float hpFactor = 1.25f;
 
-    public int bonusStartCombo;
-    public int bonusLevelUpCombo;
+    /// <summary>
+    /// 一轮连击达到 bonusStartCombo 得 1 级战斗升级，之后每多 bonusLevelUpCombo 升一级
+    /// </summary>
+    public int bonusStartCombo = 10;
+    public int bonusLevelUpCombo = 5;
 
     /// <summary>
     /// 各章看广告得金币的数量
@@ -632,9 +635,15 @@ public class GameContext : MonoBehaviour
 
     // ---- 战斗 ----
 
+    /// <summary>
+    /// 一轮发射结束：连击达到升级起点，成就的连击次数加一
+    /// </summary>
     public void OnComboFinished(int combo)
     {
-        throw new NotImplementedException("issue 10");
+        if (combo >= bonusStartCombo)
+        {
+            achievementProfiles.comboTimes++;
+        }
     }
 
     // ---- 奖励与商店 ----

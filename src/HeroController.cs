@@ -22,7 +22,14 @@ public class HeroController : MonoBehaviour
     public string idleAnimation = "idle";
     [SpineAnimation]
     public string shootAnimation = "attack";
+    [SpineAnimation]
+    public string gzAnimation = "attack_gz";
     public AudioClip hurtSound;
+    /// <summary>
+    /// 过载和法术按钮上的剩余次数
+    /// </summary>
+    public Text gzUseLeftText;
+    public Text spellUseLeftText;
 
     void Awake()
     {
@@ -36,6 +43,8 @@ public class HeroController : MonoBehaviour
             hp = GameContext.Instance.selectedHeroHp;
         }
         hpText.text = hp.ToString();
+        SetGZUseLeftText(GameContext.Instance.GetUserProfiles().guoZaiAmount);
+        SetSpellUseLeftText(GameContext.Instance.GetUserProfiles().skillAmount);
     }
 
     public void takeDamage(int damage, Transform from)
@@ -54,8 +63,24 @@ public class HeroController : MonoBehaviour
         }
     }
 
-    public void GetHeal(int amount) { throw new System.NotImplementedException("issue 10"); }
-    public void GatherEnergy(int amount) { throw new System.NotImplementedException("issue 10"); }
+    public void GetHeal(int amount)
+    {
+        hp += amount;
+        hpText.text = hp.ToString();
+        HitEffectManager.instance.PlayHealNumber(amount);
+    }
+
+    /// <summary>
+    /// 能量粒子飞到：能量攒满转成过载次数，能量格也跟着长
+    /// </summary>
+    public void GatherEnergy(int amount)
+    {
+        NewGuoZaiBtn.Instance.SetProgress(energy + amount, maxEnergy);
+        foreach (GridAnimationCtr grid in FindObjectsOfType<GridAnimationCtr>())
+        {
+            grid.AddEnergy(amount * 1f / maxEnergy);
+        }
+    }
 
     /// <summary>
     /// 每发射一个普通小球播放一次施法动画
@@ -66,7 +91,22 @@ public class HeroController : MonoBehaviour
         spine.AnimationState.AddAnimation(0, idleAnimation, true, 0);
     }
 
-    public void tryGZ() { throw new System.NotImplementedException("issue 10"); }
-    public void SetGZUseLeftText(int useLeft) { throw new System.NotImplementedException("issue 10"); }
-    public void SetSpellUseLeftText(int useLeft) { throw new System.NotImplementedException("issue 10"); }
+    /// <summary>
+    /// 每发射一个超级球播放一次过载动画
+    /// </summary>
+    public void tryGZ()
+    {
+        spine.AnimationState.SetAnimation(0, gzAnimation, false);
+        spine.AnimationState.AddAnimation(0, idleAnimation, true, 0);
+    }
+
+    public void SetGZUseLeftText(int useLeft)
+    {
+        gzUseLeftText.text = useLeft.ToString();
+    }
+
+    public void SetSpellUseLeftText(int useLeft)
+    {
+        spellUseLeftText.text = useLeft.ToString();
+    }
 }

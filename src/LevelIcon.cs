@@ -61,6 +61,7 @@ public partial class LevelIcon : MonoBehaviour {
 		// 地图下次居中到这一关
 		PlayerPrefs.SetInt ("CurrentPlayingChapter" + GameInfo.ChapterID, levelID % 25);
 		skillSelectPanel.SetActive (true);
+		skillSelectPanel.GetComponent<SelectSkillPanel> ().InitPanel (levelID);
 	}
 
 

@@ -23,6 +23,9 @@ public class SoundManager : MonoBehaviour
     public AudioClip blackholeShieldSound;
     public AudioClip sheepDieSound;
     public AudioClip bombBlastSound;
+    public AudioClip battleUpgradeSound;
+    public AudioClip clickReadySound;
+    public AudioClip clickNotReadySound;
 
     void Awake()
     {
@@ -57,7 +60,7 @@ public class SoundManager : MonoBehaviour
     public void PlayBlackholeShield(Transform target) { PlayAt(target.position, blackholeShieldSound); }
     public void PlaySheepDieAt(Vector3 position) { PlayAt(position, sheepDieSound); }
     public void playBombBlast(Vector3 position) { PlayAt(position, bombBlastSound); }
-    public void PlayBattleUpgrade() { throw new System.NotImplementedException("issue 10"); }
-    public void PlayClickReady() { throw new System.NotImplementedException("issue 10"); }
-    public void PlayClickNotReady() { throw new System.NotImplementedException("issue 10"); }
+    public void PlayBattleUpgrade() { PlayAt(Vector3.zero, battleUpgradeSound); }
+    public void PlayClickReady() { PlayAt(Vector3.zero, clickReadySound); }
+    public void PlayClickNotReady() { PlayAt(Vector3.zero, clickNotReadySound); }
 }

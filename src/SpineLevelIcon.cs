@@ -65,6 +65,7 @@ public class SpineLevelIcon : MonoBehaviour
 			_user.curGameLevelIndex = levelID;
 
 			skillSelectPanel.SetActive (true);
+			skillSelectPanel.GetComponent<SelectSkillPanel> ().InitPanel (levelID);
         }
     }
 }

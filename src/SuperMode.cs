@@ -1,5 +1,6 @@
-using UnityEngine;
-
+/// <summary>
+/// 过载模式：下一轮发射超级球
+/// </summary>
 public class SuperMode
 {
 }

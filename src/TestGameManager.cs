@@ -28,13 +28,30 @@ public class TestGameManager : MonoBehaviour
     /// </summary>
     public Transform energyParticle;
 
-    [HideInInspector]
-    public int CurrentCombo;
+    /// <summary>
+    /// 连击条与连击评价
+    /// </summary>
+    public ComboCtrl comboCtrl;
+    public ComboWidiget comboWidiget;
+
+    /// <summary>
+    /// 本轮发射的连击数，变化时刷新连击条
+    /// </summary>
+    public int CurrentCombo
+    {
+        get { return currentCombo; }
+        set
+        {
+            currentCombo = value;
+            ShowCombo();
+        }
+    }
 
     public LevelData currentLevelData;
     public LevelResult currentLevelResult;
 
     object curMode = new NormalMode();
+    int currentCombo;
     bool interactable;
     bool aiming;
     float aimAngle;
@@ -83,8 +100,17 @@ public class TestGameManager : MonoBehaviour
 
     void Update()
     {
-        if (!interactable || gameOver || BulletsManager.instance.IsShooting || curMode is SkillMode)
+        if (!interactable || gameOver || BulletsManager.instance.IsShooting)
         {
+            return;
+        }
+        // 法术模式：点一下战场，在那里施放法术
+        if (curMode is SkillMode)
+        {
+            if (Input.GetMouseButtonDown(0) && !EventSystem.current.IsPointerOverGameObject())
+            {
+                SkillMgr.instance.Cast(Camera.main.ScreenToWorldPoint(Input.mousePosition));
+            }
             return;
         }
         if (Input.GetMouseButtonDown(0) && !EventSystem.current.IsPointerOverGameObject())
@@ -117,6 +143,10 @@ public class TestGameManager : MonoBehaviour
             {
                 aimLine.ExitLegalDir();
                 CurrentCombo = 0;
+                if (curMode is SuperMode)
+                {
+                    UseGZ();
+                }
                 BulletsManager.instance.launchBullets(dir.normalized * launchForce);
             }
         }
@@ -129,7 +159,48 @@ public class TestGameManager : MonoBehaviour
     {
         BulletsManager.instance.IsShooting = false;
         BulletsManager.instance.cancelBtn.interactable = false;
+        FinishCombo();
+        // 过载只管一轮
+        if (curMode is SuperMode)
+        {
+            switchToNormalMode();
+            NewGuoZaiBtn.Instance.CheckBlack();
+        }
         StartCoroutine(NextRound());
+    }
+
+    void ShowCombo()
+    {
+        if (currentCombo == 0)
+        {
+            comboCtrl.Hide();
+            comboWidiget.Hide();
+            return;
+        }
+        comboCtrl.Show();
+        comboCtrl.ComboChange(currentCombo);
+        comboWidiget.Show();
+        comboWidiget.ComboChange(currentCombo);
+    }
+
+    /// <summary>
+    /// 一轮发射结束：连击评价，按连击数给战斗升级
+    /// </summary>
+    void FinishCombo()
+    {
+        comboWidiget.Finish();
+        BattleUpgrade.Instance.OnComboComplete(currentCombo);
+    }
+
+    /// <summary>
+    /// 过载发射一次，用掉一次次数
+    /// </summary>
+    void UseGZ()
+    {
+        UserProfiles profiles = GameContext.Instance.GetUserProfiles();
+        profiles.guoZaiAmount--;
+        HeroController.instance.SetGZUseLeftText(profiles.guoZaiAmount);
+        GameContext.Instance.SaveUserProfiles();
     }
 
     IEnumerator NextRound()
@@ -257,9 +328,26 @@ public class TestGameManager : MonoBehaviour
         particle.GetComponent<EnergyParticle>().Init(from, to);
     }
 
-    public void switchToNormalMode() { throw new System.NotImplementedException("issue 10"); }
-    public void switchToSuperMode() { throw new System.NotImplementedException("issue 10"); }
-    public void switchToSkillMode(int skillIndex) { throw new System.NotImplementedException("issue 10"); }
+    public void switchToNormalMode()
+    {
+        curMode = new NormalMode();
+        BulletsManager.instance.switchBulletType(BulletsManager.BulletType.normal);
+    }
+
+    /// <summary>
+    /// 过载：下一轮发射超级球
+    /// </summary>
+    public void switchToSuperMode()
+    {
+        curMode = new SuperMode();
+        BulletsManager.instance.switchBulletType(BulletsManager.BulletType.super);
+    }
+
+    public void switchToSkillMode(int skillIndex)
+    {
+        curMode = new SkillMode(skillIndex);
+        BulletsManager.instance.switchBulletType(BulletsManager.BulletType.normal);
+    }
 
     /// <summary>
     /// 钻石复活要 10 钻石

@@ -9,7 +9,9 @@ public class TreasureChestUnit : BaseUnit
     {
         if (!isDead)
         {
-            GameContext.Instance.chestMgr.RedeemChest(GameContext.Instance.GetUserProfiles().curGameLevelIndex);
+            int level = GameContext.Instance.GetUserProfiles().curGameLevelIndex;
+            BattleSceneUI.Instance.treasureChest.Open(GameContext.Instance.chestMgr.GetChest(level));
+            GameContext.Instance.chestMgr.RedeemChest(level);
         }
         base.die();
     }
