@@ -70,7 +70,7 @@ namespace Host
         // The combo bar (ComboCtrl) with its level text and hit count, and the combo words.
         static void Combo(GameObject canvas)
         {
-            var bar = UI(canvas, "ComboBar").AddComponent<ComboCtrl>();
+            var bar = UI(canvas, "comboBar").AddComponent<ComboCtrl>();
             bar.comboBarFill = UI(bar.gameObject, "comboBarFill", typeof(Image)).GetComponent<Image>();
             bar.comboLevelText = UI(bar.gameObject, "comboLevelText", typeof(Text)).GetComponent<Text>();
             bar.hitsDisplayGameObject = UI(bar.gameObject, "hits");

@@ -77,7 +77,7 @@ namespace Host
             Build();
         }
 
-        /// <summary>Scene 3: the tutorial, the defence bar and combo bar it points at, the skill buttons' tags and their raycaster, BattleTime, and the sounds its tips play (the menu makes its own).</summary>
+        /// <summary>Scene 3: the tutorial, the defence bar it points at, the raycaster that sees the skill buttons pressed, BattleTime, and the sounds its tips play (the menu makes its own).</summary>
         public static void Battle(GameObject canvas, GameObject hero)
         {
             new GameObject("audioManager").AddComponent<AudioManager>();
@@ -85,9 +85,6 @@ namespace Host
             defence.tag = "DefenceBar";
             defence.transform.localPosition = new Vector3(0, 0.5f, 0);
             defence.AddComponent<SpriteRenderer>();
-            UI(canvas.transform.Find("BattleUI").gameObject, "comboBar", typeof(Image)).transform.localPosition = new Vector3(0, 700, 0);
-            foreach (var button in canvas.GetComponentsInChildren<NewGuoZaiBtn>(true)) button.gameObject.tag = "MagicBallSkill";
-            foreach (var button in canvas.GetComponentsInChildren<SkillButtonPointerDownTrigger>(true)) button.gameObject.tag = "SpellSkill";
             if (canvas.GetComponent<GraphicRaycaster>() == null) canvas.AddComponent<GraphicRaycaster>();
             canvas.AddComponent<GraphicRaycasterCtr>();
             new GameObject("BattleTime").AddComponent<BattleTime>();

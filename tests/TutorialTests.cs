@@ -37,6 +37,14 @@ public class TutorialTests : GameTest
         Engine.Frame();
     }
 
+    /// <summary>Enters the battle of a level (from 0) at a tutorial stage, as Fight does.</summary>
+    void BootBattle(int stage, int level)
+    {
+        BootMenu(stage, p => { p.curLevelIndex = level; p.curGameLevelIndex = level; });
+        GameContext.Instance.ApplyAllSpecialUpgrade();
+        Engine.LoadNow(3);
+    }
+
     /// <summary>A short first level: two goblins in the middle and no rounds after them.</summary>
     static void ShortLevel() => GameContext.Instance.levelTable.levels[0] = new LevelData
     {
@@ -255,6 +263,62 @@ public class TutorialTests : GameTest
             Assert.True(Shown("Titles/NewSkill"));
             Assert.Equal(1, GameObject.Find(notice).transform.GetSiblingIndex());
         }
+    }
+
+    [Fact]
+    public void OverloadStagePointsAtTheButtonAndItsPressGoesOnToTheSpellUnlock()
+    {
+        BootBattle(7, 4);
+        Run("wait 1");
+        Assert.False(Masked);
+        Run("wait 1.2");
+        Assert.True(Masked && Shown("ThumbMainMenu/hand"));
+        Assert.Equal(new Vector3(-220, -463, 0), Manager.animaThumbSpine.transform.localPosition);
+        WaitTyped(14);
+        Run("tap GZButton");
+        Assert.Equal(8, Stage);
+        Assert.False(Masked || Shown("ThumbMainMenu/hand"));
+        Assert.IsType<SuperMode>(TestGameManager.instance.CurMode);
+        Run("press 540 1200");
+        Run("drag 560 1500");
+        Run("release");
+        Assert.True(BulletsManager.instance.IsShooting);
+    }
+
+    [Fact]
+    public void SpellStageShowsTheCastOnAnEnemyAndTheNextAimEndsTheTutorial()
+    {
+        BootBattle(9, 11);
+        Run("wait 2.2");
+        Assert.True(Masked);
+        Assert.Equal(new Vector3(228, -456, 0), Manager.animaThumbSpine.transform.localPosition);
+        WaitTyped(15);
+        Run("tap SpellButton");
+        Assert.False(Masked);
+        Assert.True(Shown("SpellAnimation/parent"));
+        Assert.IsType<SkillMode>(TestGameManager.instance.CurMode);
+        Assert.Equal(9, Stage);
+
+        Run("press 540 1500");
+        Run("release");
+        Run("wait 2");
+        Assert.IsType<NormalMode>(TestGameManager.instance.CurMode);
+        Run("press 540 1200");
+        Run("drag 560 1500");
+        Assert.Equal(100, Stage);
+        Assert.IsType<EndTutorial>(Manager.TutorialClass);
+        Assert.False(Shown("CanvasTutorial") || Shown("SpellAnimation/parent"));
+    }
+
+    [Theory]
+    [InlineData(7, 5)]
+    [InlineData(9, 10)]
+    public void SkillStagesWaitForTheLevelAfterTheUnlock(int stage, int level)
+    {
+        BootBattle(stage, level);
+        Run("wait 3");
+        Assert.False(Masked);
+        Assert.Equal(stage, Stage);
     }
 
     [Theory]
