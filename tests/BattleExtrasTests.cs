@@ -296,6 +296,17 @@ public class BattleExtrasTests : GameTest
         NoErrorFrom("BeforeFighting", "GameTimeAllUICtr", "BattlePausePanel");
     }
 
+    [Theory]
+    [InlineData(4, 5, true)]
+    [InlineData(4, 100, false)]
+    [InlineData(6, 5, false)]
+    public void TheSkillButtonsStayDuringTheIntroOnlyOnTheLevelThatTeachesThem(int level, int tutorial, bool shown)
+    {
+        StartBattle(level, p => PlayerPrefs.SetInt("Tutorial", tutorial), wait: 1.2f);
+        Assert.Equal(shown, Active("GZButton"));
+        Assert.Equal(shown, Active("SpellButton"));
+    }
+
     [Fact]
     public void AKilledChestFliesItsCoinsAndDiamondsInThenTheNextRoundStarts()
     {
