@@ -16,9 +16,14 @@ namespace Host
     {
         public static void Build(GameObject canvas)
         {
-            Pane(canvas, "LosePanel", 0);
+            var lose = Pane(canvas, "LosePanel", 0);
             var win = Pane(canvas, "WinPanel", 1);
             WinContent(win);
+            foreach (var recover in canvas.GetComponentsInChildren<RecoverTimeInGame>(true))
+            {
+                recover.HpWinPanel = win.transform.Find("Hp/staminaText").GetComponent<Text>();
+                recover.HpLosePanle = lose.transform.Find("Hp/staminaText").GetComponent<Text>();
+            }
             var anim = UI(canvas, "WinSpineAnimation").AddComponent<WinSpineAnimation>();
             anim.winSpine = UI(anim.gameObject, "winSpine").AddComponent<SkeletonGraphic>();
             anim.winSpine.gameObject.SetActive(false);
@@ -52,7 +57,7 @@ namespace Host
             pane.bgPanel = UI(pane.gameObject, "bgPanel", typeof(Image));
             pane.bgPanel.SetActive(false);
             pane.buyHpPanel = UI(pane.gameObject, "BuyHpPanel");
-            var buyHp = MainScene.BuyHpPanel(pane.buyHpPanel, hp.transform);
+            var buyHp = MainScene.BuyHpPanel(pane.buyHpPanel, hp.transform, true);
             buyHp.GrayBuyBtn.gameObject.AddComponent<DoShake>();
             Button(pane.buyHpPanel, "closeBtn").onClick.AddListener(buyHp.Close);
             if (id == 0)

@@ -1,8 +1,9 @@
 // Scene 3, the battle ("xh3_battleScene"): the cameras, the field (walls, the hero's line "Finish",
 // the bottom line "Bottom", the grid and its mobs), the hero with its aim line, the managers the
 // battle code finds (TestGameManager, GridManager, BulletsManager, HitEffectManager, SoundManager,
-// the "sfxPool" / "UIObjPool" pools) and the battle canvas. Units are world units at 100 pixels
-// each: the main camera shows x -5.4..5.4 and y -9.6..9.6.
+// the "sfxPool" / "UIObjPool" pools) and the battle canvas. The main camera fits the screen
+// (CamResize, ScreenRatioAdapter): 6.4 units across, the walls' width, and 11.38 high on the
+// 1080x1920 screen; it sits at y -2.65, so it shows the field from the top wall to the bottom line.
 using System;
 using PathologicalGames;
 using Spine.Unity;
@@ -17,8 +18,8 @@ namespace Host
 
         public static void Build()
         {
-            var cam = new GameObject("Main Camera", typeof(Camera), typeof(CameraShakeEffect), typeof(AudioSource)) { tag = "MainCamera" };
-            cam.transform.position = new Vector3(0, 0, -10);
+            var cam = new GameObject("Main Camera", typeof(Camera), typeof(CameraShakeEffect), typeof(AudioSource), typeof(CamResize), typeof(ScreenRatioAdapter)) { tag = "MainCamera" };
+            cam.transform.position = new Vector3(0, -2.65f, -10);
             new GameObject("UI Camera", typeof(Camera));
 
             Field();
@@ -114,11 +115,25 @@ namespace Host
             new GameObject("BattleUpgrade").AddComponent<BattleUpgrade>();
             var intro = UI(canvas, "BeforeFightingUI").AddComponent<BeforeFightingUI>();
             var banner = UI(intro.gameObject, "Banner");
-            UI(banner, "Title");
-            UI(banner, "Start");
+            // The banners' texts pop in, stay and fade within the time the intro shows each.
+            BannerText(banner, "Title", 0, 0.3f, 1, 0.3f);
+            BannerText(banner, "Start", 1, 0.1f, 0.2f, 0.1f);
+            intro.EndText = BannerText(banner, "EndText", 2, 0.3f, 2, 0.3f);
             BattleEnd.Build(canvas);
             NewEnemyTips(canvas);
+            var flash = UI(canvas, "FullScreenImage", typeof(Image)).AddComponent<FullScreenImageEffect>();
+            flash.image = flash.GetComponent<Image>();
             return canvas;
+        }
+
+        static GameObject BannerText(GameObject banner, string name, int id, float popOut, float stay, float fade)
+        {
+            var text = UI(banner, name, typeof(Text)).AddComponent<DoTweenAnimationMc>();
+            text.ID = id;
+            text.intervalT = popOut;
+            text.stay = stay;
+            text.dispearT = fade;
+            return text.gameObject;
         }
 
         // The new-enemy window: its dim panel, the window with its Confirm button, the small tip.

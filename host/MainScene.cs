@@ -14,7 +14,7 @@ namespace Host
             var canvas = Scenes.Canvas();
             canvas.AddComponent<CanvasRoot>();
             var ui = canvas.AddComponent<GameUIController>();
-            Popups.Set(ui, "UIbg", UI(canvas, "UIbg", typeof(Image)));
+            Popups.Set(ui, "UIbg", UI(canvas, "UIbg", typeof(Image), typeof(UIBGAdjust)));
             Popups.Set(ui, "chapter", Chapters(canvas));
             Popups.Set(ui, "charactersPanel", new Characters { CharacterPanel = CharacterPage.Build(UI(canvas, "CharacterPanel")) });
             Popups.Set(ui, "achievementPanel", new Achievement { AchievementPanel = AchievementPage.Build(UI(canvas, "AchievementPanel")) });
@@ -187,7 +187,7 @@ namespace Host
         }
 
         // The buy-stamina panel (also on the battle's result panes): buy with diamonds or by ad.
-        internal static BuyHpPanelCtr BuyHpPanel(GameObject buyHp, Transform topStaminaPos)
+        internal static BuyHpPanelCtr BuyHpPanel(GameObject buyHp, Transform topStaminaPos, bool inBattle = false)
         {
             var ctr = buyHp.AddComponent<BuyHpPanelCtr>();
             var get = UI(buyHp, "getStamina");
@@ -208,7 +208,10 @@ namespace Host
             ad.GetComponent<Button>().onClick.AddListener(ad.PlayAD);
             ctr.StaminaFull = UI(buyHp, "StaminaFull");
             ctr.RecoverStaminaTip = UI(buyHp, "RecoverStaminaTip");
-            UI(ctr.RecoverStaminaTip, "RecoverTime", typeof(Text)).AddComponent<RecoverTime>().powerFullFlag = ctr.StaminaFull;
+            // The battle's countdown also keeps the win and lose panes' stamina up to date.
+            var recover = UI(ctr.RecoverStaminaTip, "RecoverTime", typeof(Text));
+            if (inBattle) recover.AddComponent<RecoverTimeInGame>().powerFullFlag = ctr.StaminaFull;
+            else recover.AddComponent<RecoverTime>().powerFullFlag = ctr.StaminaFull;
             ctr.diamondNotEnough = UI(buyHp, "diamondNotEnough");
             ctr.diamondNotEnough.SetActive(false);
             ctr.topStaminaPos = topStaminaPos;

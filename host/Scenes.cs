@@ -23,7 +23,8 @@ namespace Host
             TutorialCanvas.RegisterPrefabs();
         }
 
-        public static GameObject Canvas(string name = "Canvas") => new GameObject(name, typeof(RectTransform), typeof(Canvas));
+        /// <summary>A scene's canvas; UIRect fits it to the screen when the scene starts.</summary>
+        public static GameObject Canvas(string name = "Canvas") => new GameObject(name, typeof(RectTransform), typeof(Canvas), typeof(UIRect));
 
         public static GameObject Child(GameObject parent, string name)
         {

@@ -1,3 +1,4 @@
+using Spine.Unity;
 using UnityEngine;
 
 /// <summary>
@@ -5,8 +6,17 @@ using UnityEngine;
 /// </summary>
 public class HeroSpineController : MonoBehaviour
 {
+    [SpineAnimation] public string idle = "idle";
+
+    SkeletonAnimation skeleton;
+
+    void Awake()
+    {
+        skeleton = GetComponent<SkeletonAnimation>();
+    }
+
     public void playIdle()
     {
-        throw new System.NotImplementedException("issue 14");
+        skeleton.AnimationState.SetAnimation(0, idle, true);
     }
 }
