@@ -124,7 +124,7 @@ namespace Host
         // gzPanel above it.
         static GameObject GZButton(GameObject battleUI, HeroController hero)
         {
-            var go = UI(battleUI, "GZButton", typeof(Image), typeof(AudioSource));
+            var go = UI(battleUI, "GZButton", typeof(Image), typeof(AudioSource), typeof(DontClearColor));
             go.tag = "MagicBallSkill";
             go.AddComponent<SkillBtnAnimation>();
             var btn = go.AddComponent<NewGuoZaiBtn>();
@@ -138,7 +138,7 @@ namespace Host
         // The spell: the button with its uses left, its energy gauge and the spell's energy grids.
         static GameObject SpellButton(GameObject battleUI, HeroController hero)
         {
-            var go = UI(battleUI, "SpellButton", typeof(Image), typeof(Button), typeof(AudioSource));
+            var go = UI(battleUI, "SpellButton", typeof(Image), typeof(Button), typeof(AudioSource), typeof(DontClearColor));
             go.tag = "SpellSkill";
             go.AddComponent<SkillBtnAnimation>();
             var btn = go.AddComponent<SkillButtonPointerDownTrigger>();

@@ -115,25 +115,13 @@ namespace Host
             new GameObject("BattleUpgrade").AddComponent<BattleUpgrade>();
             var intro = UI(canvas, "BeforeFightingUI").AddComponent<BeforeFightingUI>();
             var banner = UI(intro.gameObject, "Banner");
-            // The banners' texts pop in, stay and fade within the time the intro shows each.
-            BannerText(banner, "Title", 0, 0.3f, 1, 0.3f);
-            BannerText(banner, "Start", 1, 0.1f, 0.2f, 0.1f);
-            intro.EndText = BannerText(banner, "EndText", 2, 0.3f, 2, 0.3f);
+            UI(banner, "Title");
+            UI(banner, "Start");
             BattleEnd.Build(canvas);
             NewEnemyTips(canvas);
             var flash = UI(canvas, "FullScreenImage", typeof(Image)).AddComponent<FullScreenImageEffect>();
             flash.image = flash.GetComponent<Image>();
             return canvas;
-        }
-
-        static GameObject BannerText(GameObject banner, string name, int id, float popOut, float stay, float fade)
-        {
-            var text = UI(banner, name, typeof(Text)).AddComponent<DoTweenAnimationMc>();
-            text.ID = id;
-            text.intervalT = popOut;
-            text.stay = stay;
-            text.dispearT = fade;
-            return text.gameObject;
         }
 
         // The new-enemy window: its dim panel, the window with its Confirm button, the small tip.

@@ -2,6 +2,7 @@
 // switch, the chapters and their level maps, the buy-stamina panel and the debug panel. The pages
 // of other issues (characters, achievements, store, settings, level start) get only their roots
 // here; their builders fill them.
+using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -90,13 +91,17 @@ namespace Host
             var page = UI(pages, "Chapter" + (chapter + 1), typeof(ScrollRect));
             UI(page, "ChapterTitle", typeof(Text));
             var map = UI(page, "Map");
+            var icons = new SpineLevelIcon[25];
             for (int i = 0; i < 25; i++)
             {
-                var level = Button(map, "Level" + (i + 1)).gameObject;
+                var level = UI(map, "Level" + (i + 1), typeof(SkeletonGraphic), typeof(Button));
                 level.transform.localPosition = new Vector3(i % 2 == 0 ? -200 : 200, 250 * i, 0);
                 var icon = level.AddComponent<LevelIcon>();
                 icon.levelID = chapter * 25 + i;
-                level.GetComponent<Button>().onClick.AddListener(icon.OnClick);
+                // A click opens the level-start panel unless the level is locked.
+                icons[i] = level.AddComponent<SpineLevelIcon>();
+                icons[i].levelID = icon.levelID;
+                level.GetComponent<Button>().onClick.AddListener(icons[i].OnClick);
                 level.AddComponent<LevelBtnCtr>();
                 level.AddComponent<ClickShake>();
                 if (chapter == 0 && i == 0)
@@ -105,6 +110,8 @@ namespace Host
                     level.AddComponent<UIPanelAnimationCtr>();
                 }
             }
+            // The icons' states from the progress; made after the icons, so they start first.
+            UI(page, "levelController").AddComponent<levelController>().levelEntrances = icons;
             var scroll = page.AddComponent<LevelMapScroll_mc>();
             scroll.Map = (RectTransform)map.transform;
             scroll.ButtonsParent = (RectTransform)map.transform;

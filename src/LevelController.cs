@@ -16,10 +16,12 @@ public class levelController : MonoBehaviour {
 	//根据当前进行到的关卡,确定当前显示在地图上的icon状态
 	private void setUpLevelState(int curLevelIndex){
 		for (int i = 0; i < levelEntrances.Length; i++) {
-			if (i < currentLevelIndex) {
+			// 每章一页地图：按图标自己的关卡号比较
+			int level = levelEntrances [i].levelID;
+			if (level < currentLevelIndex) {
 				levelEntrances [i].setState (SpineLevelIcon.LevelState.completed);
 			}
-			else if (currentLevelIndex == i) {
+			else if (currentLevelIndex == level) {
 				levelEntrances [i].setState (SpineLevelIcon.LevelState.actived);
 			} else {
 				levelEntrances [i].setState (SpineLevelIcon.LevelState.locked);

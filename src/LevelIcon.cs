@@ -58,8 +58,6 @@ public partial class LevelIcon : MonoBehaviour {
 		// Records which level was picked before opening skill selection, which reads it from the
 		// profile.
 		GameContext.Instance.GetUserProfiles ().curGameLevelIndex = levelID;
-		// 地图下次居中到这一关
-		PlayerPrefs.SetInt ("CurrentPlayingChapter" + GameInfo.ChapterID, levelID % 25);
 		skillSelectPanel.SetActive (true);
 		skillSelectPanel.GetComponent<SelectSkillPanel> ().InitPanel (levelID);
 	}

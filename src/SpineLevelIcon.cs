@@ -63,6 +63,8 @@ public class SpineLevelIcon : MonoBehaviour
 			UserProfiles _user = null;
 			_user = GameContext.Instance.GetUserProfiles();
 			_user.curGameLevelIndex = levelID;
+			// 地图下次居中到这一关
+			PlayerPrefs.SetInt ("CurrentPlayingChapter" + GameInfo.ChapterID, levelID % 25);
 
 			skillSelectPanel.SetActive (true);
 			skillSelectPanel.GetComponent<SelectSkillPanel> ().InitPanel (levelID);

@@ -81,6 +81,8 @@ public class BattleTests : GameTest
     public void FightSpendsStaminaAppliesTheHeroAndEntersTheBattle(int stamina, int infinite, int left)
     {
         BootMenu(("LastSelectRoleID", 1));
+        Profile.curLevelIndex = 2;
+        Profile.encodedLevelResult = "770" + new string('9', 298);
         Profile.stamina = stamina;
         Profile.isInfinitePower = infinite;
         Run("tap ChapterEnterMapBtn");

@@ -134,27 +134,29 @@ public class MainMenuTests : GameTest
         // The map is moved so that the saved level (the third, 500 up the map) sits in the middle.
         Assert.Equal(-500, ((RectTransform)Find("Chapter2/Map").transform).anchoredPosition.y);
 
-        Run("tap Chapter2/Map/Level4");
-        Assert.Equal(28, Profile.curGameLevelIndex);
-        Assert.Equal(3, PlayerPrefs.GetInt("CurrentPlayingChapter1"));
-        Assert.Equal("paperHighlight", Find("Chapter2/Map/Level4").GetComponent<LevelIcon>().paper.sprite.name);
+        Run("tap Chapter2/Map/Level2");
+        Assert.Equal(26, Profile.curGameLevelIndex);
+        Assert.Equal(1, PlayerPrefs.GetInt("CurrentPlayingChapter1"));
         Assert.True(Shown("Canvas/selectSkillPanel") && Shown("BigTitle/Title2") && !Shown("BigTitle/Title1"));
     }
 
     [Fact]
-    public void LockedLevelShakesReachedLevelDoesNot()
+    public void LockedLevelShakesReachedLevelOpensThePanel()
     {
-        BootMenu(p => p.encodedLevelResult = "70" + new string('9', 299));
+        BootMenu(p => { p.curLevelIndex = 1; p.encodedLevelResult = "70" + new string('9', 299); });
         Run("tap ChapterEnterMapBtn");
         var reached = Find("Chapter1/Map/Level2").transform;
         var locked = Find("Chapter1/Map/Level3").transform;
         Vector3 reachedAt = reached.localPosition, lockedAt = locked.localPosition;
-        Run("tap Chapter1/Map/Level2");
         Run("tap Chapter1/Map/Level3");
-        Assert.Equal(reachedAt, reached.localPosition);
         Assert.NotEqual(lockedAt, locked.localPosition);
+        Assert.False(Shown("Canvas/selectSkillPanel"));
         Engine.Wait(0.5f);
         Assert.Equal(lockedAt, locked.localPosition);
+        Run("tap Chapter1/Map/Level2");
+        Assert.Equal(reachedAt, reached.localPosition);
+        Assert.True(Shown("Canvas/selectSkillPanel"));
+        Assert.Equal(1, Profile.curGameLevelIndex);
     }
 
     [Fact]

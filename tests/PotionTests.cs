@@ -12,17 +12,18 @@ public class PotionTests : GameTest
 
     static string Text(string name) => GameObject.Find(name).GetComponent<Text>().text;
 
-    /// <summary>Boots to the main menu with the potions' prefs, then opens the level-start panel of level 3.</summary>
+    /// <summary>Boots to the main menu with the potions' prefs, then opens the level-start panel of level 2 (open from progress 1 on).</summary>
     void OpenLevel(int progress, int diamonds, params (string key, int value)[] prefs)
     {
         Boot(prefs.Concat(new[] { ("WatchedPlot", 1), ("Tutorial1", 1), ("Tutorial", 100) }).ToArray());
         WaitForScene(2);
         Engine.Frame();
         Profile.curLevelIndex = progress;
+        Profile.encodedLevelResult = new string('7', progress) + "0" + new string('9', 300 - progress);
         Profile.diamond = diamonds;
         Profile.mobTipsRecord1 = -1;
         Run("tap ChapterEnterMapBtn");
-        Run("tap Level3");
+        Run("tap Level2");
     }
 
     static readonly (string, int)[] Unlocked = { ("IsLuckyPotionUnlocked", 1), ("IsDamagePotionUnlocked", 1), ("IsMagicPotionUnlocked", 1) };
@@ -94,7 +95,7 @@ public class PotionTests : GameTest
         // The slots have shown their locks once already, on an earlier level.
         OpenLevel(1, 0);
         Profile.curLevelIndex = progress;
-        Run("tap Level3");
+        Run("tap Level2");
         Run("wait 1.5");
         Assert.Equal(reveal, !Active("LuckyPotion/lock"));
         Assert.Equal(Enumerable.Repeat(reveal ? 3 : 0, 3), new[] { Items.LuckyPotionAmount, Items.DamagePotionAmount, Items.MagicPotionAmount });

@@ -222,7 +222,7 @@ public class TutorialTests : GameTest
     [Fact]
     public void AfterTheUpgradeTheMenuLeadsToLevelTwoAndItsBattleHandsOnToTheSkillStage()
     {
-        BootMenu(5, p => p.curLevelIndex = 1);
+        BootMenu(5, p => { p.curLevelIndex = 1; p.encodedLevelResult = "70" + new string('9', 299); });
         Assert.True(Masked && Shown("CharacterPanel"));
         WaitTyped(13);
         Assert.Equal("TutorialFirstButtonPos", Manager.BattleBtn().transform.parent.name);

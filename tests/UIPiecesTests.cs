@@ -56,6 +56,24 @@ public class UIPiecesTests : GameTest
     }
 
     [Fact]
+    public void TheLevelStartPanelsStarHintsShowTheLevelsBestResult()
+    {
+        Boot(("WatchedPlot", 1), ("Tutorial1", 1), ("Tutorial", 100));
+        WaitForScene(2);
+        Profile.curLevelIndex = 1;
+        // Level 1 won and all killed, the hero hurt: two of three.
+        Profile.encodedLevelResult = "30" + new string('9', 299);
+        Run("tap ChapterEnterMapBtn");
+        Run("tap Level1");
+        foreach (var (spot, lit) in new[] { ("Spot1", true), ("Spot2", true), ("Spot3", false) })
+        {
+            Assert.Equal(lit, GameObject.Find("selectSkillPanel/" + spot).transform.Find("lightStar").gameObject.activeSelf);
+            Assert.Equal(!lit, GameObject.Find("selectSkillPanel/" + spot).transform.Find("darkStar").gameObject.activeSelf);
+        }
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void TheBattlesBuyPanelCountsDownAndShowsTheStaminaOnBothPanes()
     {
         StartBattle(("stamina", 0), ("diamond", 20));
@@ -71,5 +89,50 @@ public class UIPiecesTests : GameTest
         Assert.Equal(10, Profile.stamina);
         foreach (var pane in new[] { "LosePanel", "WinPanel" })
             Assert.Equal("10", GameObject.Find("Canvas").transform.Find(pane + "/Hp/staminaText").GetComponent<Text>().text);
+    }
+}
+
+public class WalkTests : GameTest
+{
+    static bool Shown(string name) => GameObject.Find(name) != null;
+
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void WalkingTheMenuABattleAndItsEndThrowsNothing(bool win)
+    {
+        Boot(("WatchedPlot", 1), ("Tutorial1", 1), ("Tutorial", 100));
+        WaitForScene(2);
+        foreach (var tap in new[] { "character/button", "achievement/button", "store/button", "chooseLevel/button", "Setting" })
+        {
+            Run("tap " + tap);
+            Run("wait 1");
+        }
+        Run("key Escape");
+        Run("tap hp/button");
+        Run("wait 1");
+        Run("key Escape");
+        Run("tap ChapterEnterMapBtn");
+        Run("tap Level2");
+        Assert.False(Shown("Canvas/selectSkillPanel"));
+        Run("tap Level1");
+        Run("tap selectSkillPanel/fightBtn");
+        WaitForScene(3);
+        Run("wait 5");
+        for (int i = 0; i < 30 && !Shown("WinPanel") && !Shown("LosePanel"); i++)
+        {
+            Run("press 540 1200");
+            Run(win ? "drag 140 600" : "drag 560 1500");
+            Run("release");
+            if (!win) Run("tap CancelButton");
+            Run("wait 8");
+        }
+        Assert.True(Shown(win ? "WinPanel" : "LosePanel"));
+        Run("wait 5");
+        Run(win ? "tap confirmBtn" : "tap exitBtn");
+        WaitForScene(5);
+        WaitForScene(2);
+        Run("wait 2");
+        Assert.Empty(Engine.Errors);
     }
 }
