@@ -3,6 +3,7 @@
 // the SpriteSources asset hands to the rows.
 using UnityEngine;
 using UnityEngine.UI;
+using static Host.Scenes;
 
 namespace Host
 {
@@ -81,18 +82,8 @@ namespace Host
             item.btFinish = UI(row, "btFinish", typeof(Image));
         }
 
-        static GameObject UI(GameObject parent, string name, params System.Type[] components)
-        {
-            var go = new GameObject(name, typeof(RectTransform));
-            if (parent != null) go.transform.SetParent(parent.transform, false);
-            foreach (var t in components) go.AddComponent(t);
-            return go;
-        }
-
         static Text Text(GameObject parent, string name) => UI(parent, name, typeof(Text)).GetComponent<Text>();
 
         static Image Image(GameObject parent, string name) => UI(parent, name, typeof(Image)).GetComponent<Image>();
-
-        static Button Button(GameObject parent, string name) => UI(parent, name, typeof(Image), typeof(Button)).GetComponent<Button>();
     }
 }

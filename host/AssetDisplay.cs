@@ -3,6 +3,7 @@
 // prefab it fills, the icons and the top-bar counters the icons fly to.
 using UnityEngine;
 using UnityEngine.UI;
+using static Host.Scenes;
 
 namespace Host
 {
@@ -50,14 +51,6 @@ namespace Host
             display.staminaPos = top.Find("hp/HpNum");
             display.coinPos = top.Find("coin/CoinNum");
             display.diamondPos = top.Find("diamond/DiamondNum");
-        }
-
-        static GameObject UI(GameObject parent, string name, params System.Type[] components)
-        {
-            var go = new GameObject(name, typeof(RectTransform));
-            if (parent != null) go.transform.SetParent(parent.transform, false);
-            foreach (var t in components) go.AddComponent(t);
-            return go;
         }
     }
 }

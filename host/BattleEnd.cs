@@ -9,6 +9,7 @@ using DG.Tweening;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
+using static Host.Scenes;
 
 namespace Host
 {
@@ -149,15 +150,5 @@ namespace Host
             Popups.Set(ad, "breathAnima", adBtn.gameObject.AddComponent<BreathAnimation>());
             return go;
         }
-
-        static GameObject UI(GameObject parent, string name, params System.Type[] components)
-        {
-            var go = new GameObject(name, typeof(RectTransform));
-            go.transform.SetParent(parent.transform, false);
-            foreach (var t in components) go.AddComponent(t);
-            return go;
-        }
-
-        static Button Button(GameObject parent, string name) => UI(parent, name, typeof(Image), typeof(Button)).GetComponent<Button>();
     }
 }

@@ -7,6 +7,7 @@ using DG.Tweening;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
+using static Host.Scenes;
 
 namespace Host
 {
@@ -256,15 +257,5 @@ namespace Host
 
         static void Set(object target, string field, object value) =>
             target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
-
-        static GameObject UI(GameObject parent, string name, params Type[] components)
-        {
-            var go = new GameObject(name, typeof(RectTransform));
-            go.transform.SetParent(parent.transform, false);
-            foreach (var t in components) go.AddComponent(t);
-            return go;
-        }
-
-        static Button Button(GameObject parent, string name) => UI(parent, name, typeof(Image), typeof(Button)).GetComponent<Button>();
     }
 }

@@ -9,6 +9,7 @@ using PathologicalGames;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
+using static Host.Scenes;
 
 namespace Host
 {
@@ -151,14 +152,6 @@ namespace Host
             new GameObject("sfxPool").AddComponent<SpawnPool>();
             var ui = new GameObject("UIObjPool").AddComponent<SpawnPool>();
             ui.prefabs.Add(Load("Battle/TextUI").transform);
-        }
-
-        static GameObject UI(GameObject parent, string name, params Type[] components)
-        {
-            var go = new GameObject(name, typeof(RectTransform));
-            go.transform.SetParent(parent.transform, false);
-            foreach (var t in components) go.AddComponent(t);
-            return go;
         }
 
         // ---- prefabs: the balls and the heroes' ball skills, the mobs and the battle's effects ----

@@ -5,6 +5,7 @@
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
+using static Host.Scenes;
 
 namespace Host
 {
@@ -167,15 +168,5 @@ namespace Host
             for (int i = 0; i < count; i++) sprites[i] = new Sprite { name = name + i };
             return sprites;
         }
-
-        static GameObject UI(GameObject parent, string name, params System.Type[] components)
-        {
-            var go = new GameObject(name, typeof(RectTransform));
-            go.transform.SetParent(parent.transform, false);
-            foreach (var t in components) go.AddComponent(t);
-            return go;
-        }
-
-        static Button Button(GameObject parent, string name) => UI(parent, name, typeof(Image), typeof(Button)).GetComponent<Button>();
     }
 }

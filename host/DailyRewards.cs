@@ -3,6 +3,7 @@
 // lightning, resources) with the lightning pack's window.
 using UnityEngine;
 using UnityEngine.UI;
+using static Host.Scenes;
 
 namespace Host
 {
@@ -98,15 +99,5 @@ namespace Host
             Button(content, "closeBtn").onClick.AddListener(mgr.CloseLightning);
             window.SetActive(false);
         }
-
-        static GameObject UI(GameObject parent, string name, params System.Type[] components)
-        {
-            var go = new GameObject(name, typeof(RectTransform));
-            go.transform.SetParent(parent.transform, false);
-            foreach (var t in components) go.AddComponent(t);
-            return go;
-        }
-
-        static Button Button(GameObject parent, string name) => UI(parent, name, typeof(Image), typeof(Button)).GetComponent<Button>();
     }
 }

@@ -5,6 +5,7 @@
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
+using static Host.Scenes;
 
 namespace Host
 {
@@ -239,14 +240,6 @@ namespace Host
             }
         }
 
-        static GameObject UI(GameObject parent, string name, params System.Type[] components)
-        {
-            var go = new GameObject(name, typeof(RectTransform));
-            go.transform.SetParent(parent.transform, false);
-            foreach (var t in components) go.AddComponent(t);
-            return go;
-        }
-
         // A counter as the scene holds it before the game writes its value.
         static Text Number(GameObject parent, string name)
         {
@@ -254,7 +247,5 @@ namespace Host
             text.text = "0";
             return text;
         }
-
-        static Button Button(GameObject parent, string name) => UI(parent, name, typeof(Image), typeof(Button)).GetComponent<Button>();
     }
 }

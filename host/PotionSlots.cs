@@ -5,6 +5,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Spine.Unity;
+using static Host.Scenes;
 
 namespace Host
 {
@@ -100,15 +101,5 @@ namespace Host
                 }
             }
         }
-
-        static GameObject UI(GameObject parent, string name, params System.Type[] components)
-        {
-            var go = new GameObject(name, typeof(RectTransform));
-            go.transform.SetParent(parent.transform, false);
-            foreach (var t in components) go.AddComponent(t);
-            return go;
-        }
-
-        static Button Button(GameObject parent, string name) => UI(parent, name, typeof(Image), typeof(Button)).GetComponent<Button>();
     }
 }

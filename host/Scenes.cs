@@ -3,6 +3,7 @@
 // Fields left null are filled by the stand-in as the scene loader would.
 using Spine.Unity;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Host
 {
@@ -25,6 +26,17 @@ namespace Host
 
         /// <summary>A scene's canvas; UIRect fits it to the screen when the scene starts.</summary>
         public static GameObject Canvas(string name = "Canvas") => new GameObject(name, typeof(RectTransform), typeof(Canvas), typeof(UIRect));
+
+        /// <summary>A UI object under the parent (a root when none), with the given components.</summary>
+        public static GameObject UI(GameObject parent, string name, params System.Type[] components)
+        {
+            var go = new GameObject(name, typeof(RectTransform));
+            if (parent != null) go.transform.SetParent(parent.transform, false);
+            foreach (var t in components) go.AddComponent(t);
+            return go;
+        }
+
+        public static Button Button(GameObject parent, string name) => UI(parent, name, typeof(Image), typeof(Button)).GetComponent<Button>();
 
         public static GameObject Child(GameObject parent, string name)
         {

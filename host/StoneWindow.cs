@@ -4,6 +4,7 @@
 // from their add buttons, as the inspector wires them.
 using UnityEngine;
 using UnityEngine.UI;
+using static Host.Scenes;
 
 namespace Host
 {
@@ -11,21 +12,21 @@ namespace Host
     {
         public static void Build(GameObject canvas)
         {
-            var window = StorePage.UI(canvas, "BuyStoneWindow").AddComponent<BuyStoneWindowCtr>();
-            var objs = StorePage.UI(window.gameObject, "objs");
+            var window = UI(canvas, "BuyStoneWindow").AddComponent<BuyStoneWindowCtr>();
+            var objs = UI(window.gameObject, "objs");
             Popups.Set(window, "objs", objs);
-            Popups.Set(window, "BlackMask", StorePage.UI(objs, "BlackMask", typeof(Image)));
-            var contents = StorePage.UI(objs, "contents");
+            Popups.Set(window, "BlackMask", UI(objs, "BlackMask", typeof(Image)));
+            var contents = UI(objs, "contents");
             Popups.Set(window, "contents", contents);
-            Popups.Set(window, "greenObj", StorePage.UI(contents, "green", typeof(Image)));
-            Popups.Set(window, "yellowObj", StorePage.UI(contents, "yellow", typeof(Image)));
-            Popups.Set(window, "purpleObj", StorePage.UI(contents, "purple", typeof(Image)));
-            var buy = StorePage.Button(contents, "buy");
+            Popups.Set(window, "greenObj", UI(contents, "green", typeof(Image)));
+            Popups.Set(window, "yellowObj", UI(contents, "yellow", typeof(Image)));
+            Popups.Set(window, "purpleObj", UI(contents, "purple", typeof(Image)));
+            var buy = Button(contents, "buy");
             Popups.Set(window, "buy", buy);
             Popups.Set(window, "price", StorePage.Label(buy.gameObject, "price", ""));
 
-            var buttons = StorePage.UI(contents, "buttons").AddComponent<BtnContentCtr>();
-            var watchAD = StorePage.Button(buttons.gameObject, "watchAD");
+            var buttons = UI(contents, "buttons").AddComponent<BtnContentCtr>();
+            var watchAD = Button(buttons.gameObject, "watchAD");
             watchAD.gameObject.AddComponent<ADButton>().rewardType = RewardType.watch2Green;
             Popups.Set(buttons, "watchAD", watchAD.gameObject);
             Popups.Set(window, "buy_watch_BtnsCtr", buttons);
@@ -33,11 +34,11 @@ namespace Host
             Popups.Set(window, "watchADIma", watchAD.GetComponent<Image>());
             Popups.Set(window, "yellowWatchAD", new Sprite { name = "yellowWatchAD" });
             Popups.Set(window, "grayWatchAD", new Sprite { name = "grayWatchAD" });
-            var countTime = StorePage.UI(contents, "countTime");
+            var countTime = UI(contents, "countTime");
             Popups.Set(window, "countTime", countTime);
             Popups.Set(window, "nextTime", StorePage.Label(countTime, "nextTime", "Next ad in"));
             Popups.Set(window, "time", StorePage.Label(countTime, "time", ""));
-            StorePage.Button(contents, "close").onClick.AddListener(window.Close_click);
+            Button(contents, "close").onClick.AddListener(window.Close_click);
             objs.SetActive(false);
 
             string[] cards = { "BallDamage", "HP", "PassiveEffect" };

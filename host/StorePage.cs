@@ -8,6 +8,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Spine.Unity;
+using static Host.Scenes;
 
 namespace Host
 {
@@ -135,21 +136,11 @@ namespace Host
             confirm.panel.SetActive(false);
         }
 
-        internal static GameObject UI(GameObject parent, string name, params Type[] components)
-        {
-            var go = new GameObject(name, typeof(RectTransform));
-            go.transform.SetParent(parent.transform, false);
-            foreach (var t in components) go.AddComponent(t);
-            return go;
-        }
-
         internal static Text Label(GameObject parent, string name, string text)
         {
             var label = UI(parent, name).AddComponent<Text>();
             label.text = text;
             return label;
         }
-
-        internal static Button Button(GameObject parent, string name) => UI(parent, name, typeof(Image), typeof(Button)).GetComponent<Button>();
     }
 }

@@ -6,6 +6,7 @@
 // name or tag, and the Resources prefabs they load (tip spots, cut-outs, arrows, new skills).
 using UnityEngine;
 using UnityEngine.UI;
+using static Host.Scenes;
 
 namespace Host
 {
@@ -122,13 +123,5 @@ namespace Host
             });
 
         static RectTransform Rect(GameObject parent, string name, params System.Type[] components) => (RectTransform)UI(parent, name, components).transform;
-
-        static GameObject UI(GameObject parent, string name, params System.Type[] components)
-        {
-            var go = new GameObject(name, typeof(RectTransform));
-            if (parent != null) go.transform.SetParent(parent.transform, false);
-            foreach (var t in components) go.AddComponent(t);
-            return go;
-        }
     }
 }
