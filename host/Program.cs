@@ -1,7 +1,7 @@
 // The start: does Unity's part for the game. It registers the scenes and prefabs, loads scene 0,
 // runs frames and reads typed commands from standard input, one a line:
 //   frames N | wait SECONDS | tap NAME | press X Y | drag X Y | release | key NAME
-//   show [NAME] | prefs | scene | pause | resume | quit
+//   type NAME TEXT | notification ID | show [NAME] | prefs | scene | pause | resume | quit
 using System;
 using System.Linq;
 using System.Text;
@@ -62,6 +62,20 @@ namespace Host
                     return "";
                 case "key":
                     UnityEngine.Input.Key((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
+                    Engine.Frame();
+                    return "";
+                case "type":
+                    var words = arg.Split(new[] { ' ' }, 2);
+                    var field = GameObject.Find(words[0]);
+                    if (field == null) return "no active object " + words[0] + "\n";
+                    var input = field.GetComponent<InputField>();
+                    input.text = words.Length > 1 ? words[1] : "";
+                    input.onEndEdit.Invoke(input.text);
+                    return "";
+                case "notification":
+                    int id = int.Parse(arg);
+                    if (!LocalNotification.Scheduled.ContainsKey(id)) return "reminder " + id + " is not scheduled\n";
+                    LocalNotification.Tap(id);
                     Engine.Frame();
                     return "";
                 case "show":
