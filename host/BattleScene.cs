@@ -54,6 +54,7 @@ namespace Host
             tgm.energyParticle = Load("Battle/EnergyParticle").transform;
             BattleExtras.Build(canvas, hero.GetComponent<HeroController>());
             TutorialCanvas.Battle(canvas, hero);
+            new GameObject("EscapeKeyCtr").AddComponent<EscapeKeyCtr>();
             // Play starts once the intro is over (GameTimeAllUICtr.StartInteract).
             new GameObject("GameStateViewer").AddComponent<GameStateViewer>().gameState = GameState.Clearing;
         }

@@ -34,4 +34,14 @@ public class BattleOptionsTests : GameTest
         Assert.Equal(1, SceneIndex);
         WaitForScene(2);
     }
+
+    [Fact]
+    public void BackKeyOnTheFirstLevelAsksToQuit()
+    {
+        StartBattle();
+        Run("key Escape");
+        Assert.True(GameObject.Find("CanvasTutorial/ConfirmExitWindow(Clone)/uiObjs") != null);
+        Run("tap excitNo");
+        Assert.True(GameObject.Find("ConfirmExitWindow(Clone)") == null);
+    }
 }
