@@ -58,9 +58,10 @@ namespace Host
                 // Overload's name, or the spell's once the row has turned.
                 var selector = item.titleDecription.gameObject.AddComponent<AchievementTextSelector>();
                 selector.m_itemInfo = item;
-                selector.obj1 = Text(item.titleDecription.gameObject, "UnlockGZ").gameObject;
-                selector.obj2 = Text(item.titleDecription.gameObject, "UnlockSpell").gameObject;
+                selector.obj1 = Title(Text(item.titleDecription.gameObject, "UnlockGZ"), "UnlockGZ", item);
+                selector.obj2 = Title(Text(item.titleDecription.gameObject, "UnlockSpell"), "UnlockSpell", item);
             }
+            else Title(item.titleDecription, type.ToString(), item);
             item.currentLevel = Text(row, "currentLevel");
             item.Scale = Text(row, "Scale");
             item.imaScaleFill = Image(row, "imaScaleFill");
@@ -80,6 +81,16 @@ namespace Host
             item.GetRewardBtn = Button(row, "btGet");
             item.btGet = item.GetRewardBtn.gameObject;
             item.btFinish = UI(row, "btFinish", typeof(Image));
+        }
+
+        // The row's title from the language table, its demand put in by the row.
+        static GameObject Title(Text text, string type, AchieveItem item)
+        {
+            var title = text.gameObject.AddComponent<StaticTextLanguageSelector>();
+            title.languagePackageMemberName = "Achieve" + type;
+            title.hasFormatter = true;
+            title.textFormatter = item;
+            return text.gameObject;
         }
 
         static Text Text(GameObject parent, string name) => UI(parent, name, typeof(Text)).GetComponent<Text>();

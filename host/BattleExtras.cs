@@ -210,6 +210,13 @@ namespace Host
         {
             var banner = canvas.transform.Find("BeforeFightingUI/Banner").gameObject;
             Banner(banner.transform.Find("Title").gameObject, 0, "Level", 1f);
+            // The level's number put in by the intro from the language table's title.
+            var intro = canvas.transform.Find("BeforeFightingUI").GetComponent<BeforeFightingUI>();
+            var title = banner.transform.Find("Title").gameObject.AddComponent<StaticTextLanguageSelector>();
+            title.languagePackageMemberName = "LevelTitle";
+            title.hasFormatter = true;
+            title.textFormatter = intro;
+            intro.lanText = title.GetComponent<Text>();
             Banner(banner.transform.Find("Start").gameObject, 1, "Start", 0.2f);
             var end = UI(banner, "EndText");
             Banner(end, 2, "Clear", 1f);
