@@ -29,9 +29,9 @@ namespace Host
             var display = UI(canvas, "PlayerGetAssetDisplay").AddComponent<PlayerGetAssetDisplay>();
             var panel = UI(display.gameObject, "Panel");
             UI(panel, "ScreenBtn", typeof(Image), typeof(Button));
-            // Titles in SetTextDisplay's order: bought, achievement reward, newbie award, new skill.
+            // Titles in SetTextDisplay's order: bought, achievement reward, newbie award, new skill, stones.
             display.AllTitleParent = UI(panel, "Titles").transform;
-            foreach (var title in new[] { "BuySuccess", "AchievementReward", "NewbieAward", "NewSkill" })
+            foreach (var title in new[] { "BuySuccess", "AchievementReward", "NewbieAward", "NewSkill", "StoneReward" })
                 UI(display.AllTitleParent.gameObject, title, typeof(Text)).GetComponent<Text>().text = title;
             UI(panel, "Content", typeof(HorizontalLayoutGroup));
             UI(panel, "ContentStone", typeof(HorizontalLayoutGroup));

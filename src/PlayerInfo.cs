@@ -3,5 +3,5 @@
 /// </summary>
 public static class PlayerInfo
 {
-    public const int PIECE = 2;
+    public const int PIECE = 4;
 }

@@ -156,7 +156,7 @@ public class StoreTests : GameTest
         Assert.False(Shown("BuyStoneWindow/objs"));
         bool bought = diamondsAfter < diamonds;
         Assert.Equal(bought ? stonesAfter : 0, PlayerPrefs.GetInt("UserProfiles." + stone));
-        Assert.Equal(bought, Shown("Titles/NewbieAward"));
+        Assert.Equal(bought, Shown("Titles/StoneReward"));
         // Too few diamonds: the diamond store opens instead.
         Assert.Equal(!bought, Shown("diamondView") && !Shown("CharacterPanel"));
         NoNewErrors();
