@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -27,7 +28,32 @@ public class RateUsCtr : Singleton<RateUsCtr>
     }
     void Start()
     {
+        // The main menu opens: once level 4 is won, or from the third day of play. One prompt at a
+        // time; the other moment waits for a later opening.
+        UserProfiles profile = GameContext.Instance.GetUserProfiles();
+        if (profile.curLevelIndex > 4 && profile.isRateUsEverShowLevel4 == 0)
+        {
+            OpenOnce("Level4", ref profile.isRateUsEverShowLevel4);
+        }
+        else if (DateTime.Today.DayOfYear >= profile.firstLoginDay + 2)
+        {
+            OpenOnce("Day3", ref profile.isRateUsEverShowDay3);
+        }
+    }
 
+    /// <summary>
+    /// Opens the prompt for a moment not shown before while the player has not rated, and saves
+    /// the moment's flag.
+    /// </summary>
+    public void OpenOnce(string ot, ref int everShown)
+    {
+        if (GameContext.Instance.GetUserProfiles().isRated != 0 || everShown != 0)
+        {
+            return;
+        }
+        everShown = 1;
+        GameContext.Instance.SaveUserProfiles();
+        Open(ot);
     }
 
     void Update()

@@ -47,6 +47,7 @@ public class RoleButtonCtr : MonoBehaviour
                     break;
                 case 1:
                     GameAnalytics.NewDesignEvent("ClickFire");
+                    RateUsCtr.Instance.OpenOnce("Fire", ref GameContext.Instance.GetUserProfiles().isRateUsEverShowFire);
                     break;
                 case 2:
                     GameAnalytics.NewDesignEvent("ClickThunder");

@@ -288,6 +288,7 @@ public class UserProfiles
         encodedLevelResult = "0999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999999";//初始结算信息
         // DayOfYear restarts every year, so comparing this across a new year goes backwards.
         lastCheckDay = DateTime.Today.DayOfYear;
+        firstLoginDay = DateTime.Today.DayOfYear;
         // Empty strings, not null, mark times that have not happened yet, so they can be tested
         // without a null check.
         startDatetime = string.Empty;

@@ -169,6 +169,44 @@ public class CloudServicesTests : GameTest, IDisposable
         NoErrorsFromServices();
     }
 
+    [Fact]
+    public void RateUsOpensOnceAtEachMomentUntilRated()
+    {
+        // The third day of play, then the Fire hero chosen: the closed prompt pops in again.
+        BootMenu(("UserProfiles.firstLoginDay", DateTime.Today.DayOfYear - 2), ("UserProfiles.huoyanUnlock", 1));
+        Assert.Contains("design event: RateUsPanelOpenDay3", GameAnalytics.Sent);
+        Run("tap notRate");
+        Engine.Wait(0.5f);
+        Run("tap character/button");
+        Run("tap Right");
+        Run("tap select");
+        Engine.Wait(0.5f);
+        Assert.Equal(Vector3.one, GameObject.Find("RateUsPanel/contents").transform.localScale);
+        Assert.Contains("design event: RateUsPanelOpenFire", GameAnalytics.Sent);
+        Run("tap notRate");
+        // Each once only.
+        Restart();
+        WaitForScene(2);
+        Engine.Frame();
+        Assert.False(Shown("RateUsPanel/contents"));
+
+        // Back on the menu with level 4 won; once rated, no moment opens it.
+        Profile.curLevelIndex = 5;
+        GameContext.Instance.SaveUserProfiles();
+        Restart();
+        WaitForScene(2);
+        Engine.Frame();
+        Assert.Contains("design event: RateUsPanelOpenLevel4", GameAnalytics.Sent);
+        Run("tap rateUsConfirm");
+        Profile.isRateUsEverShowDay3 = Profile.isRateUsEverShowLevel4 = 0;
+        GameContext.Instance.SaveUserProfiles();
+        Restart();
+        WaitForScene(2);
+        Engine.Frame();
+        Assert.False(Shown("RateUsPanel/contents"));
+        NoErrorsFromServices();
+    }
+
     /// <summary>The Adjust SDK hands a session result over as a data map or a JSON string.</summary>
     [Theory]
     [InlineData("true", true)]
