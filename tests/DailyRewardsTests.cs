@@ -124,6 +124,22 @@ public class DailyRewardsTests : GameTest
         AssertNoErrorsOfMine();
     }
 
+    [Fact]
+    public void SignInPaysOnceADay()
+    {
+        BootMenu();
+        Run("tap signInEntry");
+        Run("tap signInBtn");
+        // The claimed button no longer takes raycasts, today or after a restart.
+        Run("tap signInBtn");
+        Assert.Equal(1, PlayerPrefs.GetInt(SignInWindowCtr.CurrentDayID));
+        Restart();
+        WaitForScene(2);
+        Run("tap signInEntry");
+        Run("tap signInBtn");
+        Assert.Equal(1, PlayerPrefs.GetInt(SignInWindowCtr.CurrentDayID));
+    }
+
     [Theory]
     [InlineData(2, 0, 15, 3)]
     [InlineData(6, 500, 20, 7)]

@@ -627,12 +627,15 @@ namespace UnityEngine
         public static void Tap(GameObject target)
         {
             var screen = Camera.main != null ? Camera.main.WorldToScreenPoint(target.transform.position) : target.transform.position;
+            // Unity's raycaster skips a Graphic whose raycastTarget is off: the finger hits nothing.
+            var graphic = target.GetComponent<UI.Graphic>();
+            bool hit = graphic == null || graphic.raycastTarget;
             Input.Press(screen);
-            for (var t = target.transform; t != null; t = t.parent) lastHit.Add(t.gameObject);
-            EventSystems.ExecuteEvents.Pointer(target, screen, true);
+            if (hit) for (var t = target.transform; t != null; t = t.parent) lastHit.Add(t.gameObject);
+            if (hit) EventSystems.ExecuteEvents.Pointer(target, screen, true);
             Frame();
             Input.Release(screen);
-            EventSystems.ExecuteEvents.Pointer(target, screen, false);
+            if (hit) EventSystems.ExecuteEvents.Pointer(target, screen, false);
             Frame();
         }
     }
