@@ -218,6 +218,22 @@ public class GameContext : MonoBehaviour
     }
 
     /// <summary>
+    /// 离开屏幕或退出时存档
+    /// </summary>
+    void OnApplicationPause(bool pause)
+    {
+        if (pause)
+        {
+            SaveAll();
+        }
+    }
+
+    void OnApplicationQuit()
+    {
+        SaveAll();
+    }
+
+    /// <summary>
     /// 进入战斗前应用所选角色的全部升级
     /// </summary>
     public void ApplyAllSpecialUpgrade()

@@ -194,6 +194,19 @@ public class DailyRewardsTests : GameTest
         AssertNoErrorsOfMine();
     }
 
+    [Theory]
+    [InlineData("pause")]
+    [InlineData("quit")]
+    public void AdCoinGoldIsSavedWhenTheAppLeavesOrQuits(string command)
+    {
+        BootMenu(p => p.gold = 100);
+        Engine.Wait(1.1f);
+        Run("tap ADCoinBtn");
+        Engine.Wait(1.1f);
+        Run(command);
+        Assert.Equal(250, PlayerPrefs.GetInt("UserProfiles.gold"));
+    }
+
     [Fact]
     public void OffersShowTheNovicePackThenLightningAndResourcesInTurn()
     {
