@@ -82,8 +82,7 @@ namespace Host
             Button(go, "locked");
             var ctr = go.AddComponent<RoleButtonCtr>();
             ctr.rolesManager = manager;
-            ctr.diamondNotEnough = UI(go, "diamondNotEnough");
-            ctr.diamondNotEnough.SetActive(false);
+            ctr.diamondNotEnough = MainScene.DiamondNotEnough(go);
             Shake(go);
         }
 

@@ -192,6 +192,10 @@ namespace Host
                 },
             };
             ui.buyHpInstance = BuyHpPanel(buyHp, canvas.transform.Find("TopPanel/hp/HpNum"));
+            Button(buyHp, "closeBtn").onClick.AddListener(ui.ClosePanel);
+            // The countdown beside the top bar's stamina counter keeps the counter up to date.
+            var recover = UI(canvas.transform.Find("TopPanel/hp").gameObject, "RecoverTime", typeof(Text));
+            recover.AddComponent<RecoverTime>().powerFullFlag = ui.buyHpInstance.StaminaFull;
         }
 
         // The buy-stamina panel (also on the battle's result panes): buy with diamonds or by ad.
@@ -220,10 +224,21 @@ namespace Host
             var recover = UI(ctr.RecoverStaminaTip, "RecoverTime", typeof(Text));
             if (inBattle) recover.AddComponent<RecoverTimeInGame>().powerFullFlag = ctr.StaminaFull;
             else recover.AddComponent<RecoverTime>().powerFullFlag = ctr.StaminaFull;
-            ctr.diamondNotEnough = UI(buyHp, "diamondNotEnough");
-            ctr.diamondNotEnough.SetActive(false);
+            ctr.diamondNotEnough = DiamondNotEnough(buyHp);
             ctr.topStaminaPos = topStaminaPos;
             return ctr;
+        }
+
+        // The not-enough-diamonds panel (also on the character page): BUY goes to the diamond store.
+        internal static GameObject DiamondNotEnough(GameObject parent)
+        {
+            var panel = UI(parent, "diamondNotEnough");
+            var content = UI(panel, "DiamondNotEnough");
+            Button(content, "BUY");
+            Button(content, "Close");
+            panel.SetActive(false);
+            panel.AddComponent<Back2MainMenu>();
+            return panel;
         }
 
         // The debug panel: its button opens the scroll of inputs and their buttons.
