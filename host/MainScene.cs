@@ -23,8 +23,9 @@ namespace Host
             var store = UI(canvas, "storePanel");
             Popups.Set(ui, "store", new Store { storePanel = store });
             StorePage.Build(store, ui);
+            var slots = PotionSlots.Slots(canvas);
             var ready = SelectSkillPanel(canvas);
-            PotionSlots.Build(canvas.transform.Find("selectSkillPanel").gameObject);
+            PotionSlots.Build(canvas.transform.Find("selectSkillPanel").gameObject, slots);
             Popups.Set(ui, "topPanel", TopPanel(canvas, ready));
             Popups.Set(ui, "bottomPanel", BottomPanel(canvas));
             Popups.Set(ui, "sidePanel", new SidePanel { Setting = Button(canvas, "Setting") });

@@ -13,18 +13,26 @@ namespace Host
     {
         static readonly string[] Names = { "LuckyPotion", "DamagePotion", "MagicPotion" };
 
-        public static void Build(GameObject panel)
+        // The slots are made before the panel, so they start (locked until their level) before the
+        // panel hides itself on its first Start; Build then moves them onto the panel.
+        public static PharmacyManager Slots(GameObject canvas)
         {
-            var select = panel.GetComponent<SelectSkillPanel>();
-            var manager = UI(panel, "Pharmacy").AddComponent<PharmacyManager>();
-            manager.skillPanel = select;
-            select.pharmacyManager = manager;
+            var manager = UI(canvas, "Pharmacy").AddComponent<PharmacyManager>();
             manager.pharmacyCtr = new PharmacyCtr[]
             {
                 Slot<YellowPharmacyCtr>(manager, 0),
                 Slot<RedPharmacy>(manager, 1),
                 Slot<GreenPharmacy>(manager, 2),
             };
+            return manager;
+        }
+
+        public static void Build(GameObject panel, PharmacyManager manager)
+        {
+            var select = panel.GetComponent<SelectSkillPanel>();
+            manager.transform.SetParent(panel.transform, false);
+            manager.skillPanel = select;
+            select.pharmacyManager = manager;
 
             var desc = Window(panel, "propDesc");
             select.propDescChildren = new SelectSkillPanel.PropDescChildren

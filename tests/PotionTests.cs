@@ -92,10 +92,9 @@ public class PotionTests : GameTest
     [InlineData(2, true)]
     public void AtTheUnlockLevelTheLocksOpenAndGiveThreeFreePotions(int progress, bool reveal)
     {
-        // The slots have shown their locks once already, on an earlier level.
-        OpenLevel(1, 0);
-        Profile.curLevelIndex = progress;
-        Run("tap Level2");
+        // The panel's first opening, as after a restart at that progress.
+        OpenLevel(progress, 0);
+        Assert.True(Active("LuckyPotion/lock") && Active("DamagePotion/lock") && Active("MagicPotion/lock"));
         Run("wait 1.5");
         Assert.Equal(reveal, !Active("LuckyPotion/lock"));
         Assert.Equal(Enumerable.Repeat(reveal ? 3 : 0, 3), new[] { Items.LuckyPotionAmount, Items.DamagePotionAmount, Items.MagicPotionAmount });
