@@ -150,6 +150,7 @@ namespace Host
             spell.ActiveSkillBtn = go.GetComponent<Button>();
             var grids = UI(go, "grids").AddComponent<GridAnimationCtr>();
             grids.IsSpell = true;
+            grids.SpellGameObjectsCtr = spell;
             grids.gridPrefab = Resources.Load<GameObject>("Battle/EnergyGrid").GetComponent<GridAnimation>();
             return go;
         }
