@@ -65,6 +65,11 @@ public class HeroController : MonoBehaviour
 
     public void GetHeal(int amount)
     {
+        // 结算后到的回血（连击奖励）不算：星数已按结算时的血量保存和发奖
+        if (TestGameManager.instance.IsGameOver)
+        {
+            return;
+        }
         hp += amount;
         hpText.text = hp.ToString();
         HitEffectManager.instance.PlayHealNumber(amount);

@@ -64,6 +64,14 @@ public class TestGameManager : MonoBehaviour
         get { return curMode; }
     }
 
+    /// <summary>
+    /// 胜负已定（复活后重新开打）
+    /// </summary>
+    public bool IsGameOver
+    {
+        get { return gameOver; }
+    }
+
     void Awake()
     {
         instance = this;

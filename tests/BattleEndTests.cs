@@ -26,7 +26,7 @@ public class BattleEndTests : GameTest
     /// Ends each round as a volley that clears the field does, the mobs killed or (kill false) let
     /// through the bottom, until the battle is won; then the win animation and the stars play.
     /// </summary>
-    static void Win(bool kill = true)
+    static void Win(bool kill = true, Action won = null)
     {
         for (int i = 0; i < 10 && !TestGameManager.instance.currentLevelResult.IsWin; i++)
         {
@@ -38,6 +38,7 @@ public class BattleEndTests : GameTest
             if (!TestGameManager.instance.currentLevelResult.IsWin) TestGameManager.instance.startNextRound();
             Run("wait 0.5");
         }
+        won?.Invoke();
         Run("wait 9");
     }
 
@@ -117,6 +118,19 @@ public class BattleEndTests : GameTest
         Assert.Equal(Math.Max(stars, "0137".IndexOf(best)), GameContext.Instance.GetLevelStars(0));
         Assert.Equal(stars == 1, Shown("WinPanel/replayBtn"));
         Assert.Equal(1, Profile.curLevelIndex);
+        NoEndErrors();
+    }
+
+    [Fact]
+    public void AHealAfterTheLastKillChangesNoStarOfTheResult()
+    {
+        StartBattle(0);
+        Hurt(1);
+        Win(won: () => HeroController.instance.GetHeal(4));
+        Assert.Equal(2, StarsShown);
+        Assert.Equal(2, GameContext.Instance.GetLevelStars(0));
+        Assert.Equal("40", Text("AwardDetail/coinRow/coin"));
+        Assert.Equal(40, Profile.gold);
         NoEndErrors();
     }
 
