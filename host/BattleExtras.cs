@@ -210,10 +210,11 @@ namespace Host
         static void Intro(GameObject canvas)
         {
             var banner = canvas.transform.Find("BeforeFightingUI/Banner").gameObject;
-            Banner(banner.transform.Find("Title").gameObject, 0, "Level", 1f);
+            var titleText = banner.transform.Find("Title").gameObject;
+            Banner(titleText, 0, "Level", 1f);
             // The level's number put in by the intro from the language table's title.
             var intro = canvas.transform.Find("BeforeFightingUI").GetComponent<BeforeFightingUI>();
-            var title = banner.transform.Find("Title").gameObject.AddComponent<StaticTextLanguageSelector>();
+            var title = titleText.AddComponent<StaticTextLanguageSelector>();
             title.languagePackageMemberName = "LevelTitle";
             title.hasFormatter = true;
             title.textFormatter = intro;

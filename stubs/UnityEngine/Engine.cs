@@ -631,8 +631,11 @@ namespace UnityEngine
             var graphic = target.GetComponent<UI.Graphic>();
             bool hit = graphic == null || graphic.raycastTarget;
             Input.Press(screen);
-            if (hit) for (var t = target.transform; t != null; t = t.parent) lastHit.Add(t.gameObject);
-            if (hit) EventSystems.ExecuteEvents.Pointer(target, screen, true);
+            if (hit)
+            {
+                for (var t = target.transform; t != null; t = t.parent) lastHit.Add(t.gameObject);
+                EventSystems.ExecuteEvents.Pointer(target, screen, true);
+            }
             Frame();
             Input.Release(screen);
             if (hit) EventSystems.ExecuteEvents.Pointer(target, screen, false);
