@@ -1,5 +1,6 @@
 // The end of a battle in scene 3: the win panel (PanelID 1: stars, the reward rows, the piggy bank,
-// replay / next and the gold and full-star ad buttons), the lose panel (PanelID 0: replay / exit),
+// replay / next and the gold and full-star ad buttons), the lose panel (PanelID 0: replay / exit,
+// and the star spine of the win flow that the tutorial battles play on it),
 // both with the top bar and buy-stamina panel they use, the win animation, the pause button,
 // "ResurrectLocation" and the "Resurrection" prefab (revive for diamonds or by ad). The panes and
 // their buy-stamina panels are active when the scene is built: their Start hides them. The lose
@@ -64,6 +65,7 @@ namespace Host
             if (id == 0)
             {
                 Button(pane.gameObject, "exitBtn").onClick.AddListener(pane.Exit);
+                StarSpine(pane.gameObject);
             }
             return pane;
         }
@@ -79,14 +81,7 @@ namespace Host
 
             pane.objStars = UI(go, "Stars").transform;
             for (int i = 1; i <= 3; i++) UI(pane.objStars.gameObject, "star" + i, typeof(Image));
-            var stars = UI(go, "StarSpine").AddComponent<GameWinStarSpineCtr>();
-            stars.gameObject.AddComponent<SkeletonGraphic>();
-            stars.oneStarPopOut = "star1_in";
-            stars.twoStarPopOut = "star2_in";
-            stars.threeStarPopOut = "star3_in";
-            stars.oneStar = "star1";
-            stars.twoStar = "star2";
-            stars.threeStar = "star3";
+            StarSpine(go);
             for (int i = 1; i <= 3; i++) UI(go, "Spot" + i).AddComponent<EnterGameTip>().orderID = i;
 
             // The reward rows, in the order of SetAwardDetail: diamond, coin, book, green, yellow, purple.
@@ -112,6 +107,20 @@ namespace Host
             pane.ADCoin = UI(go, "ADCoin", typeof(Image));
             pane.ADCoin.SetActive(false);
             StorePage.PiggyBank(go);
+        }
+
+        // The stars' Spine animation; the lose panel has one too, as the tutorial battles play the win
+        // flow on it.
+        static void StarSpine(GameObject pane)
+        {
+            var stars = UI(pane, "StarSpine").AddComponent<GameWinStarSpineCtr>();
+            stars.gameObject.AddComponent<SkeletonGraphic>();
+            stars.oneStarPopOut = "star1_in";
+            stars.twoStarPopOut = "star2_in";
+            stars.threeStarPopOut = "star3_in";
+            stars.oneStar = "star1";
+            stars.twoStar = "star2";
+            stars.threeStar = "star3";
         }
 
         // An ad button that plays its ad when tapped.

@@ -116,6 +116,23 @@ public class TutorialTests : GameTest
     }
 
     [Fact]
+    public void FirstBattleLostPlaysTheWinFlowOnTheLosePanelWhoseExitLeadsToTheMenuStage()
+    {
+        Boot(("WatchedPlot", 1));
+        WaitForScene(3);
+        Run("wait 3");
+        Engine.Errors.Clear();
+        HeroController.instance.takeDamage(9999, null);
+        Run("wait 9");
+        Assert.Empty(Engine.Errors);
+        Assert.Equal((1, 1), (PlayerPrefs.GetInt("Tutorial1"), Stage));
+        Run("tap LosePanel/exitBtn");
+        WaitForScene(2);
+        Assert.IsType<TutorialClass2_MainScene>(Manager.TutorialClass);
+        WaitTyped(4);
+    }
+
+    [Fact]
     public void MenuStageLiftsTheChapterTheFirstLevelAndFightIntoTheBounceBattle()
     {
         BootMenu(1);
