@@ -78,9 +78,8 @@ public class ADCoinCtr : GameUITool
     {
         get
         {
-            // Only the minute-of-hour is compared, so the cooldown is a difference of minute
-            // fields, not elapsed time.
-            if ((LastTimeStamp - DateTime.Now.Minute) > 0)
+            // Whole minutes since DateTime.MinValue, so the cooldown holds across the hour.
+            if ((LastTimeStamp - (int)(DateTime.Now - DateTime.MinValue).TotalMinutes) > 0)
             {
                 return true;
             }
@@ -126,7 +125,7 @@ public class ADCoinCtr : GameUITool
 
         // Decrement after paying so the reward index above uses the current count.
         WatchTimes -= 1;
-        LastTimeStamp = DateTime.Now.AddMinutes(time).Minute;
+        LastTimeStamp = (int)(DateTime.Now.AddMinutes(time) - DateTime.MinValue).TotalMinutes;
     }
 
     void refreshAsset()

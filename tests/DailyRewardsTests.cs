@@ -208,6 +208,20 @@ public class DailyRewardsTests : GameTest
     }
 
     [Fact]
+    public void DailyAdCoinsCoolDownAMinuteWhateverTheHour()
+    {
+        BootMenu();
+        Engine.Wait(1.1f);
+        Run("tap ADCoinBtn");
+        Engine.Wait(1.1f);
+        Assert.False(Shown("ADCoinBtn"));
+        // A claim at this minute of an earlier hour, as saved when the stamp was the minute field.
+        PlayerPrefs.SetInt("ADCoinCtrLastTimeStamp", DateTime.Now.Minute + 1);
+        Engine.Wait(1.1f);
+        Assert.True(Shown("ADCoinBtn"));
+    }
+
+    [Fact]
     public void OffersShowTheNovicePackThenLightningAndResourcesInTurn()
     {
         BootMenu();
