@@ -284,6 +284,9 @@ public class SignInWindowCtr : GameUITool
         AudioManager.Instance.Play(0);
         getNextDay();
         BlackMask.SetActive(true);
+        // Back from a close's shrink to 0, and a close still running no longer hides the window.
+        windowObjs.transform.DOKill();
+        windowObjs.transform.localScale = Vector3.one;
         windowObjs.SetActive(true);
         EscapeKeyCtr.Instance.AddDirections(() =>
         {

@@ -140,6 +140,23 @@ public class DailyRewardsTests : GameTest
         Assert.Equal(1, PlayerPrefs.GetInt(SignInWindowCtr.CurrentDayID));
     }
 
+    [Fact]
+    public void SignInWindowShowsAgainAfterAClose()
+    {
+        BootMenu();
+        Run("tap signInEntry");
+        Run("tap closeBtn");
+        Engine.Wait(0.5f);
+        Assert.False(Shown("SignInWindow"));
+        Run("tap signInEntry");
+        Assert.Equal(Vector3.one, GameObject.Find("SignInWindow").transform.localScale);
+        // Opened again while the close still shrinks it.
+        Run("tap closeBtn");
+        Run("tap signInEntry");
+        Engine.Wait(0.5f);
+        Assert.Equal(Vector3.one, GameObject.Find("SignInWindow").transform.localScale);
+    }
+
     [Theory]
     [InlineData(2, 0, 15, 3)]
     [InlineData(6, 500, 20, 7)]
