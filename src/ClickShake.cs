@@ -1,5 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 /// <summary>
@@ -17,6 +18,8 @@ public class ClickShake : MonoBehaviour
     public LevelUpButtonType upLevelBtnType;
 
     private bool hasAddListener = false;
+    // The listener Init added last, taken off before Init adds again.
+    private UnityAction shake;
     public enum LevelUpButtonType
     {
         three,
@@ -44,11 +47,12 @@ public class ClickShake : MonoBehaviour
 
     void Init()
     {
+        button.onClick.RemoveListener(shake);
         if (levelBtn != null)
         {
             if (!levelBtn.IsPass)
             {
-                button.onClick.AddListener(delegate
+                button.onClick.AddListener(shake = delegate
                 {
                     AudioManager.Instance.Play(4);
                     // Rewinding on completion snaps the button back to where the shake started.
@@ -58,7 +62,7 @@ public class ClickShake : MonoBehaviour
         }
         else
         {
-            button.onClick.AddListener(delegate {
+            button.onClick.AddListener(shake = delegate {
                 transform.DOShakePosition(duration, 10, 50, 0).OnComplete(delegate { transform.DORewind(true); });
                 // Both language branches pick the same tip: CreatTip(3) for three, CreatTip(2) for
                 // four.
@@ -92,8 +96,8 @@ public class ClickShake : MonoBehaviour
     }
 
     /// <summary>
-    /// Each re-enable calls Init again and adds another listener without removing the old one, so
-    /// several may run per click.
+    /// Each re-enable calls Init again, which takes off the listener it added before, so one runs
+    /// per click.
     /// </summary>
     private void OnEnable()
     {

@@ -160,6 +160,18 @@ public class MainMenuTests : GameTest
     }
 
     [Fact]
+    public void ALockedLevelShakesOnceAClickAfterTheMapIsOpenedAgain()
+    {
+        BootMenu(p => p.curLevelIndex = 1);
+        Run("tap ChapterEnterMapBtn");
+        Run("tap backToMainUI_btn");
+        Run("tap ChapterEnterMapBtn");
+        Run("tap Chapter1/Map/Level3");
+        // One shake tween on the icon, not one for each time the map was shown.
+        Assert.Equal(1, DG.Tweening.DOTween.Kill(Find("Chapter1/Map/Level3").transform));
+    }
+
+    [Fact]
     public void StaminaRecoversOverTimeAndCountsDown()
     {
         BootMenu(p => p.stamina = 7);
