@@ -17,7 +17,8 @@ public class UIPanelAnimationCtr : MonoBehaviour
     void OnEnable()
     {
         // The scale is reset to 0.2 before the tween starts, so every enable pops in from the same
-        // size even after an interrupted tween.
+        // size even after an interrupted tween, which is killed first.
+        GetComponent<RectTransform>().DOKill();
         SetStartLocalScale( GetComponent<RectTransform>());
         PopOutAnimation(GetComponent<RectTransform>());
         

@@ -160,12 +160,19 @@ public class MainMenuTests : GameTest
     }
 
     [Fact]
-    public void ALockedLevelShakesOnceAClickAfterTheMapIsOpenedAgain()
+    public void TheMapShownAgainPopsTheFirstLevelInOnceAndALockedLevelShakesOnce()
     {
         BootMenu(p => p.curLevelIndex = 1);
         Run("tap ChapterEnterMapBtn");
+        int popped = 0;
+        Find("Chapter1/Map/Level1").GetComponent<UIPanelAnimationCtr>().action.AddListener(() => popped++);
+        // Left and shown again while the first level still pops in.
+        Engine.Wait(0.3f);
         Run("tap backToMainUI_btn");
         Run("tap ChapterEnterMapBtn");
+        Engine.Wait(1);
+        Assert.Equal(1, popped);
+        Assert.Equal(Vector3.one, Find("Chapter1/Map/Level1").transform.localScale);
         Run("tap Chapter1/Map/Level3");
         // One shake tween on the icon, not one for each time the map was shown.
         Assert.Equal(1, DG.Tweening.DOTween.Kill(Find("Chapter1/Map/Level3").transform));
