@@ -28,13 +28,15 @@ public static class PlayerPrefsExtend
             switch (localFields[loop_e].FieldType.Name)
             {
                 case "String":
-                    CryptoPrefs.SetString(fieldInfoName, localFields[loop_e].GetValue(o).ToString());
+                    // A null string is stored as empty, so the fields after it are still saved.
+                    CryptoPrefs.SetString(fieldInfoName, Convert.ToString(localFields[loop_e].GetValue(o)));
                     break;
                 case "Int32":
                 case "Int64":
                 case "Int":
                 case "uInt":
-                    CryptoPrefs.SetInt(fieldInfoName, (int)localFields[loop_e].GetValue(o));
+                    // Converted, not unboxed, so a long field is stored as an int too.
+                    CryptoPrefs.SetInt(fieldInfoName, Convert.ToInt32(localFields[loop_e].GetValue(o)));
                     break;
                 case "Float":
                 case "Single":
@@ -70,7 +72,7 @@ public static class PlayerPrefsExtend
                 case "Int64":
                 case "Int":
                 case "uInt":
-                    localFileds[loop_e].SetValue(t, CryptoPrefs.GetInt(fieldInfoName, 0));
+                    localFileds[loop_e].SetValue(t, Convert.ChangeType(CryptoPrefs.GetInt(fieldInfoName, 0), localFileds[loop_e].FieldType));
                     break;
                 case "Float":
                 case "Single":
