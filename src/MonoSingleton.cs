@@ -20,10 +20,10 @@ public abstract class MonoSingleton<T> : MonoBehaviour where T : MonoSingleton<T
         // found.
         get
         {
-            // ?? tests for true null, not Unity's destroyed-object null, so a destroyed instance
-            // is returned unchanged.
-            instance = instance ?? FindObjectOfType<T>() as T;
-            instance = instance ?? new GameObject(typeof(T) + "").AddComponent<T>();
+            // Unity's == null, unlike ??, also takes a destroyed instance for null, so it is found
+            // or created again.
+            instance = instance != null ? instance : FindObjectOfType<T>() as T;
+            instance = instance != null ? instance : new GameObject(typeof(T) + "").AddComponent<T>();
             return instance;
         }
     }
