@@ -41,9 +41,8 @@ public class GameUITool : MonoBehaviour {
         Debug.Log("<color=Cyan>" + str + "</color>");
     }
     public static Vector2 ScreenSpaceCam2ScreenSpaceOverlay(Transform ui, Camera cam, RectTransform yoursRectInOverlayCanvas) {
-        // TransformPoint of the object's own localPosition applies the offset twice unless the
-        // parent is at the origin; callers should expect that position.
-        Vector3 worldPosition = ui.TransformPoint(ui.localPosition);
+        // The element's own world position, wherever its parent stands.
+        Vector3 worldPosition = ui.position;
         Vector2 screenPosition = RectTransformUtility.WorldToScreenPoint(cam, worldPosition);
 
         var yourNewPositionInTheOverlayCanvas = Vector2.zero;
