@@ -151,9 +151,11 @@ public class PlayerGetAssetDisplay : MonoBehaviour
     {
         if (!fly)
         {
-            // Skipping leaves the hidden fly templates under the Canvas; only the references are
-            // dropped.
+            // Skipping destroys the hidden fly templates under the Canvas, then drops the
+            // references.
             fly = true;
+            foreach (var template in new[] { diamondFly, coinFly, staminaFly, greenStoneFly, purpleStoneFly, yellowStoneFly })
+                if (template != null) Destroy(template);
             ClearFlyings();
             return;
         }
