@@ -21,7 +21,7 @@ public class ContentAnimation : MonoBehaviour {
     public void DoAnimaion()
     {
         // InOutBack overshoots a little past endSpacing before it settles.
-        DOTween.To(() => verticalLayout.spacing, x => verticalLayout.spacing = x, endSpacing, 0.8f).SetEase(Ease.InOutBack);
+        DOTween.To(() => verticalLayout.spacing, x => verticalLayout.spacing = x, endSpacing, 0.8f).SetEase(Ease.InOutBack).SetTarget(verticalLayout);
     }
 
     /// <summary>
@@ -35,6 +35,8 @@ public class ContentAnimation : MonoBehaviour {
             verticalLayout = GetComponent<VerticalLayoutGroup>();
             verticalLayout.spacing = startSpacing;
         }
+        // A spacing tween still running would drive the spacing back to the end value.
+        verticalLayout.DOKill();
             verticalLayout.spacing = startSpacing;
         if (scrollRect != null)
         {
