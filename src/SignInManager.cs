@@ -126,6 +126,7 @@ public class SignInManager : MonoBehaviour
             lastSignDate = DateTime.Today;
             lastSignIndex++;
         }
+        nextSignIndex = lastSignIndex + 1;
     }
 
     /// <summary>
