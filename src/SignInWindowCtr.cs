@@ -69,8 +69,8 @@ public class SignInWindowCtr : GameUITool
             if (canWatch())
             {
                 // Once today's sign-in is done, id has already moved on, so the doubled reward
-                // goes to yesterday's id, id - 1.
-                int rwdid = PlayerPrefs.GetInt("SignInToday") != 1 ? id : id - 1;
+                // goes to the id before it, day 7's when id started again from 0 after day 7.
+                int rwdid = PlayerPrefs.GetInt("SignInToday") != 1 ? id : (id + 6) % 7;
                 doubleRwdBtn.GetComponent<ButtonSpriteCtr>().SetSprite(false);
                 // Marked as claimed before the ad plays, so an ad that fails or is skipped still
                 // uses up today's claim.

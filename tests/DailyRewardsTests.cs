@@ -177,6 +177,18 @@ public class DailyRewardsTests : GameTest
     }
 
     [Fact]
+    public void DoubleRewardAfterARestartPaysTheDayClaimedToday()
+    {
+        // Day 7 was claimed today; the game starts again and the ad doubles it.
+        BootMenu(p => { p.gold = 500; p.diamond = 20; }, (SignInWindowCtr.CurrentDayID, 7), ("SignInToday", 1),
+            (SignInWindowCtr.LastSignDayNormal, DateTime.Today.DayOfYear));
+        Run("tap signInEntry");
+        Run("tap doubleRwdBtn");
+        Engine.Wait(1.1f);
+        Assert.Equal((1000, 40), (Profile.gold, Profile.diamond));
+    }
+
+    [Fact]
     public void DoubleRewardWithoutAReadyAdShowsTheTip()
     {
         BootMenu(p => p.gold = 0);
