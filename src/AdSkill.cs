@@ -9,6 +9,7 @@ using UnityEngine;
 public class AdSkill : MonoBehaviour
 {
     bool isOn;
+    bool isFiring;
     public GameObject adSkillBallPrefab;
 
     GameObject[] balls;
@@ -40,10 +41,11 @@ public class AdSkill : MonoBehaviour
     public void Reset()
     {
         isOn = false;
-        // Every call instantiates BallNum new balls and drops the references to the previous ones,
-        // which stay in the scene inactive.
+        // Every call instantiates BallNum new balls in place of the previous ones, which are
+        // destroyed.
         for (int i = 0; i < balls.Length; i++)
         {
+            Destroy(balls[i]);
             balls[i] = Instantiate(adSkillBallPrefab) as GameObject;
             // The balls sit in a row from startTran at 0.75 spacing, e.g. ball 3 is 2.25 units to
             // the right.
@@ -63,6 +65,7 @@ public class AdSkill : MonoBehaviour
             return;
         }
         isOn = true;
+        isFiring = true;
         DisableInteract();
         StartCoroutine(_Fire());
     }
@@ -79,6 +82,7 @@ public class AdSkill : MonoBehaviour
             // 0.5 s wind-up.
             yield return new WaitForSeconds(0.07f);
         }
+        isFiring = false;
 
     }
 
@@ -112,8 +116,8 @@ public class AdSkill : MonoBehaviour
             Fire();
         }
 
-        // reset once every ball is gone
-        if (isOn)
+        // reset once every ball is shot and gone
+        if (isOn && !isFiring)
         {
             int activeBallCount = 0;
             for (int i = 0; i < balls.Length; i++)

@@ -239,6 +239,23 @@ public class BattleExtrasTests : GameTest
         NoErrorFrom("AdSkill");
     }
 
+    [Fact]
+    public void ASecondVolleyDuringTheWindUpIsIgnored()
+    {
+        StartBattle();
+        Run("key S");
+        Run("frames 3");
+        Run("key S");
+        // Each ball is pushed once: a force of 500 for one frame.
+        float fastest = 0;
+        for (int i = 0; i < 90; i++)
+        {
+            Engine.Frame();
+            fastest = Math.Max(fastest, Resources.FindObjectsOfTypeAll<AdSkillBullet>().Max(b => b.GetComponent<Rigidbody2D>().velocity.y));
+        }
+        Assert.Equal(500 / 60f, fastest, 2);
+    }
+
     [Theory]
     [InlineData("Damage")]
     [InlineData("Lucky")]
