@@ -83,10 +83,11 @@ public class BaseUnit : MonoBehaviour
     {
         if (!lightningBody)
         {
-            // The lightning object is created once and reused; later hits only reposition it and
-            // the coroutine hides it after 0.7 s.
+            // The lightning object is created once and reused; later hits show it again and
+            // reposition it, and the coroutine hides it after 0.7 s.
             lightningBody = Instantiate(lightningGO);
         }
+        lightningBody.SetActive(true);
         lightningBody.transform.SetParent(transform);
         lightningBody.transform.position = animationController.transform.position;
         lightningBody.transform.localScale = Vector3.one;
@@ -703,7 +704,7 @@ public class BaseUnit : MonoBehaviour
     public void tryDie()
     {
         curState = UnitState.die;
-        animationController.playHit();
+        animationController.playDie();
     }
 
 

@@ -344,6 +344,25 @@ public class BattleTests : GameTest
     }
 
     [Fact]
+    public void TheLightningShowsOnEveryStrike()
+    {
+        StartBattle(0, p => p.curBullet = 2, Level(new[] { Row(3, 2) }, Row(), Row(), Row(), Row(), Row()));
+        var skill = BulletsManager.instance.curSkill;
+        skill.EffectRate = 100;
+        var near = Mobs.Single(m => m.transform.localPosition.x == 0.9f);
+        near.currenthp = 100;
+        for (int strike = 0; strike < 2; strike++)
+        {
+            skill.OnNormalHit(Mobs[0], near.transform.position + Vector3.left * 0.45f, false);
+            Assert.True(near.transform.Find("Lightning(Clone)").gameObject.activeSelf);
+            // The stun lasts a round.
+            SkipRound();
+            SkipRound();
+            Assert.False(near.transform.Find("Lightning(Clone)").gameObject.activeSelf);
+        }
+    }
+
+    [Fact]
     public void TheSheepTurnsBackWhenItsBuffEnds()
     {
         StartBattle(0, data: Level(new[] { Row(1) }, Row(), Row(), Row(), Row()));
