@@ -148,6 +148,8 @@ public class NewEnemyTipsCtr : MonoBehaviour
         transform.Find("GameObject").gameObject.SetActive(false);
         transform.Find("Panel").gameObject.SetActive(false);
         
+        // A close within 0.3 s of opening drops the pending pause.
+        CancelInvoke(nameof(SetTipsAsLastSibling));
         Time.timeScale = 1f;
         // Counts closes, not opens, and Open uses it to pick the next enemy.
         times++;

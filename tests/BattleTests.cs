@@ -8,7 +8,7 @@ using Xunit;
 public class BattleTests : GameTest
 {
     /// <summary>Boots to the main menu, then enters the level's battle as the level-start panel does.</summary>
-    void StartBattle(int level, Action<UserProfiles> profile = null, LevelData data = null)
+    void StartBattle(int level, Action<UserProfiles> profile = null, LevelData data = null, float wait = 4.5f)
     {
         BootMenu();
         Profile.curGameLevelIndex = level;
@@ -18,7 +18,7 @@ public class BattleTests : GameTest
         if (data != null) GameContext.Instance.levelTable.levels[level] = data;
         GameContext.Instance.ApplyAllSpecialUpgrade();
         Engine.LoadNow(3);
-        Run("wait 4.5");
+        Run("wait " + wait);
     }
 
     void BootMenu(params (string key, int value)[] prefs)
@@ -433,6 +433,18 @@ public class BattleTests : GameTest
 
         Engine.LoadNow(3);
         Run("wait 5");
+        Assert.Null(GameObject.Find("NewEnemyTips/GameObject"));
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void ClosingTheNewEnemyWindowAtOnceLeavesTheGameRunning()
+    {
+        // The window's Start hides it in the first frame; it opens once the battle is under way.
+        StartBattle(2, p => p.mobTipsRecord1 = 0, wait: 0.1f);
+        for (int i = 0; i < 600 && GameObject.Find("NewEnemyTips/GameObject") == null; i++) Engine.Frame();
+        Run("tap Confirm");
+        Run("wait 1");
         Assert.Null(GameObject.Find("NewEnemyTips/GameObject"));
         Assert.Equal(1f, Time.timeScale);
     }
