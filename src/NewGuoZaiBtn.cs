@@ -123,6 +123,11 @@ public class NewGuoZaiBtn : MonoBehaviour,IPointerDownHandler {
     /// </summary>
     public void SetProgress(int cur,int max)
     {
+        // This can be called before Start has set profiles.
+        if (profiles==null)
+        {
+            profiles = GameContext.Instance.GetUserProfiles();
+        }
         float progress = cur * 1.0f / max;
         energyBar.fillAmount = progress;
         int eTimes = cur / max;
@@ -148,11 +153,6 @@ public class NewGuoZaiBtn : MonoBehaviour,IPointerDownHandler {
                 source.Play();
                 prefull = false;
             }
-        }
-        // This can be called before Start has set profiles.
-        if (profiles==null)
-        {
-            profiles = GameContext.Instance.GetUserProfiles();
         }
         profiles.gzEnergyleft = eCur;
         ResetGZ(profiles.guoZaiAmount,profiles.gzEnergyleft,max);
