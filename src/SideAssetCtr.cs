@@ -41,7 +41,8 @@ public class SideAssetCtr : MonoBehaviour
 
     private void Update()
     {
-        if (Input.GetKeyDown(KeyCode.I))
+        // A debug key: SlideIn pays the last chest again, so release builds ignore it.
+        if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.I))
         {
             SlideIn();
         }

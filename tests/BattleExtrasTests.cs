@@ -350,6 +350,9 @@ public class BattleExtrasTests : GameTest
         Assert.Equal(round + 1, GridManager.instance.currentRound);
         Assert.False(BulletsManager.instance.IsShooting);
         Assert.True(GameContext.Instance.chestMgr.IsChestRedeemed(5));
+        Run("key I");
+        Run("wait 2");
+        Assert.Equal((150, 11), (Profile.gold, Profile.diamond));
         Volley(540, 700);
         Run("wait 0.5");
         Assert.Equal(round + 2, GridManager.instance.currentRound);
