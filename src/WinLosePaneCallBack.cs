@@ -790,6 +790,7 @@ public class WinLosePaneCallBack : MonoBehaviour
             // Example: a first payout of 30 gold against 50 gold for three stars credits 20 more.
             reward.diamondReward = award.diamondReward - lastAward.diamondReward;
             reward.goldReward = award.goldReward - lastAward.goldReward;
+            reward.bookPageReward = award.bookPageReward - lastAward.bookPageReward;
             reward.dmgStone = award.dmgStone - lastAward.dmgStone;
             reward.hpStone = award.hpStone - lastAward.hpStone;
             reward.effectStone = award.effectStone - lastAward.effectStone;

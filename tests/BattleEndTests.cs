@@ -229,6 +229,8 @@ public class BattleEndTests : GameTest
         {
             p.curLevelIndex = 5;
             p.encodedLevelResult = "000000" + p.encodedLevelResult.Substring(6);
+            GameContext.Instance.levelTable.levels[0].star2reward.bookPageReward = 1;
+            GameContext.Instance.levelTable.levels[0].star3reward.bookPageReward = 3;
         });
         Hurt(1);
         Win();
@@ -242,6 +244,8 @@ public class BattleEndTests : GameTest
         Assert.Equal(3, GameContext.Instance.GetLevelStars(0));
         Assert.Equal(3, StarsShown);
         Assert.Equal((60, 5), (Profile.gold, Profile.diamond));
+        Assert.Equal("+3", Text("AwardDetail/bookRow/book"));
+        Assert.Equal(3, Profile.BookPage);
         Assert.Equal(1, GameContext.Instance.GetAchieveProfiles().perfectCompleteLevel);
 
         Run("tap goldRwdBtn/button");
