@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Scales the object uniformly, then multiplies each child particle system's start size and
-/// renderer length/velocity scales by that scale's magnitude.
+/// renderer length/velocity scales by that scale.
 /// </summary>
 public class ScaleParticles : MonoBehaviour {
     public float ScaleSize = 1f;
@@ -37,14 +37,13 @@ public class ScaleParticles : MonoBehaviour {
 
         var particleSystems = this.gameObject.GetComponentsInChildren<ParticleSystem>();
         foreach (var particleSystem in particleSystems) {
-            // The magnitude of (s, s, s) is s·√3, so ScaleSize 1 still gives about 1.732× the
-            // original size.
-            particleSystem.startSize = initialSizes[idx++] * this.gameObject.transform.localScale.magnitude;
+            // ScaleSize 1 keeps the original size.
+            particleSystem.startSize = initialSizes[idx++] * ScaleSize;
 
             var particleSystemRender = particleSystem.GetComponent<ParticleSystemRenderer>();
             if (particleSystemRender) {
-                particleSystemRender.lengthScale = initialSizes[idx++] * this.gameObject.transform.localScale.magnitude;
-                particleSystemRender.velocityScale = initialSizes[idx++] * this.gameObject.transform.localScale.magnitude;
+                particleSystemRender.lengthScale = initialSizes[idx++] * ScaleSize;
+                particleSystemRender.velocityScale = initialSizes[idx++] * ScaleSize;
             }
         }
     }
