@@ -8,7 +8,7 @@ public class DieEffectPlayer : UnityEngine.MonoBehaviour
     /// <summary>
     /// Name of the Spine animation played once on track 0.
     /// </summary>
-    [TrackEntryDelegate]
+    [SpineAnimation]
     public string effectName;
 
     protected SkeletonAnimation skeletonAnimation;

@@ -3,18 +3,18 @@ using UnityEngine;
 
 public class GameWinStarSpineCtr : MonoBehaviour
 {
-    [Spine.Unity.TrackEntryDelegate]
+    [Spine.Unity.SpineAnimation]
     public string oneStarPopOut;
-    [Spine.Unity.TrackEntryDelegate]
+    [Spine.Unity.SpineAnimation]
     public string twoStarPopOut;
-    [Spine.Unity.TrackEntryDelegate]
+    [Spine.Unity.SpineAnimation]
     public string threeStarPopOut;
 
-    [Spine.Unity.TrackEntryDelegate]
+    [Spine.Unity.SpineAnimation]
     public string oneStar;
-    [Spine.Unity.TrackEntryDelegate]
+    [Spine.Unity.SpineAnimation]
     public string twoStar;
-    [Spine.Unity.TrackEntryDelegate]
+    [Spine.Unity.SpineAnimation]
     public string threeStar;
 
     SkeletonGraphic _spineAnimation;
