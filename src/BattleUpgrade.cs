@@ -232,6 +232,7 @@ public class BattleUpgrade : MonoBehaviour
             HeroController.instance.GetHeal(increment);
             isHealing = false;
         };
+        accHp += increment;
         comboRewardCtrl.SetHPReward(increment);
         comboRewardCtrl.Show();
     }
