@@ -247,9 +247,9 @@ public class BulletSkill : SimpleSkill
 
     public void TriggerEffect(BaseUnit tgt)
     {
-        // Random.Range(0, 100) yields 0..99 and the test is inclusive, so a rate of 5 passes on 6
-        // of 100 values and a rate of 0 still passes on 1.
-        if (Random.Range(0, 100) <= EffectRate) {
+        // Random.Range(0, 100) yields 0..99, so a rate of 5 passes on 5 of 100 values and a rate
+        // of 0 never.
+        if (Random.Range(0, 100) < EffectRate) {
                         BuffEntity buffEntity = new BuffEntity (buff);
                         tgt.AddBuff (buffEntity);
                 }
