@@ -98,6 +98,8 @@ public class ComboWidiget : MonoBehaviour {
 	/// disabled.
 	/// </summary>
 	public void Hide(){
+		// A scale-up still running would show the text again.
+		StopAllCoroutines ();
 		isShowing = false;
 		bg.gameObject.SetActive (false);
 		text.gameObject.SetActive (false);
