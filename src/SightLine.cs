@@ -21,6 +21,8 @@ public class SightLine : MonoBehaviour
 
     private void OnEnable()
     {
+        // Disabling the component alone does not stop the loop started at the last enable.
+        if (playSightLine != null) StopCoroutine(playSightLine);
         playSightLine = StartCoroutine(PlaySightLine(0.05f));
     }
 
