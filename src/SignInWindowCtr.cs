@@ -46,6 +46,8 @@ public class SignInWindowCtr : GameUITool
         signInBtn.onClick.AddListener(() =>
         {
             AudioManager.Instance.Play(0);
+            // Today's reward is paid once; a click that still reaches the grey button pays nothing.
+            if (PlayerPrefs.GetInt("SignInToday") == 1) return;
             // The list of reward ids runs 0 to 6; id reaching 7 only after the day-7 claim, then
             // stored and taken mod 7 on the next load.
             signInButtonCtrs[id].SignIn();
@@ -66,6 +68,8 @@ public class SignInWindowCtr : GameUITool
         doubleRwdBtn.onClick.AddListener(() =>
         {
             AudioManager.Instance.Play(0);
+            // The double reward too is claimed once a day.
+            if (PlayerPrefs.GetInt("DoubleRwdADToday") == 1) return;
             if (canWatch())
             {
                 // Once today's sign-in is done, id has already moved on, so the doubled reward
