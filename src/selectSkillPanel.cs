@@ -119,11 +119,12 @@ public class SelectSkillPanel : ITextFormatter, ITextFormatterDynamic
     }
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.O))
+        // Test keys for the potion windows, in the editor only.
+        if (Application.isEditor && Input.GetKeyDown(KeyCode.O))
         {
             autoOpenProDesc(UnityEngine.Random.Range(0, 3));
         }
-        if (Input.GetKeyDown(KeyCode.P))
+        if (Application.isEditor && Input.GetKeyDown(KeyCode.P))
         {
             OpenBuyPharmacyEntry(UnityEngine.Random.Range(0, 3));
         }
@@ -187,7 +188,7 @@ public class SelectSkillPanel : ITextFormatter, ITextFormatterDynamic
        
         LevelData levelData = GameContext.Instance.GetSelectedLevelData();
         staminaText.text = levelData.stamina.ToString();
-        // staminaNeed is stored from the level data, but Fight deducts a fixed 2.
+        // staminaNeed is stored from the level data; Fight deducts it.
         staminaNeed = levelData.stamina;
 
         EnterGameTip[] startBgs = GetComponentsInChildren<EnterGameTip>();
@@ -269,7 +270,7 @@ public class SelectSkillPanel : ITextFormatter, ITextFormatterDynamic
         {
             // When the deduction fails, the UI state is stored and the buy-stamina panel opens;
             // enterGame stays false, so the player can try again.
-            if (!GameContext.Instance.DeDuctStamina(2))
+            if (!GameContext.Instance.DeDuctStamina(staminaNeed))
             {
                 Debug.Log("Not Stamina To Play Game...");
                 CanvasRoot.Instance.StoreTotalUIState();
@@ -487,7 +488,7 @@ public class SelectSkillPanel : ITextFormatter, ITextFormatterDynamic
         }
         , null, () =>
          {
-             CloseCurPharmacyWindow();
+             CloseCurrentPharmacy_click();
          });
 
     }

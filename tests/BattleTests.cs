@@ -76,11 +76,13 @@ public class BattleTests : GameTest
     // ---- job 1: start a level from the level-start panel ----
 
     [Theory]
-    [InlineData(10, 0, 8)]
+    [InlineData(10, 0, 7)]
     [InlineData(0, 1, 0)]
     public void FightSpendsStaminaAppliesTheHeroAndEntersTheBattle(int stamina, int infinite, int left)
     {
         BootMenu(("LastSelectRoleID", 1));
+        // The level's own cost is paid, the one its panel shows.
+        GameContext.Instance.levelTable.levels[2].stamina = 3;
         Profile.curLevelIndex = 2;
         Profile.encodedLevelResult = "770" + new string('9', 298);
         Profile.stamina = stamina;
