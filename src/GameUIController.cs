@@ -88,6 +88,11 @@ public class GameUIController : MonoBehaviour
     private bool allowAddDiamondNumber = true;
     private bool allowAddHpNumber = true;
     private bool allowAddCoinNumber = true;
+    /// <summary>
+    /// Set while the map's back-to-main-menu entry is on the escape-key stack, so the map's back
+    /// button pops only an entry that was pushed.
+    /// </summary>
+    private bool mapEscapeEntryPushed;
 
     void Awake()
     {
@@ -174,8 +179,9 @@ public class GameUIController : MonoBehaviour
             {
                 UnityAction action = null;
                 action = delegate
-                { BackToMainMenu(); };
+                { BackToMainMenu(); mapEscapeEntryPushed = false; };
                 SolbeLor.Singleton<EscapeKeyCtr>.Instance.AddDirections(action);
+                mapEscapeEntryPushed = true;
             }
             AudioManager.Instance.Play(0);
 
@@ -249,7 +255,9 @@ public class GameUIController : MonoBehaviour
         chapter.backToMainUI_btn.onClick.AddListener(() => {
             BackToMainMenu();
             AudioManager.Instance.Play(0);
-            SolbeLor.Singleton<EscapeKeyCtr>.Instance.PopOut();
+            if (mapEscapeEntryPushed)
+                SolbeLor.Singleton<EscapeKeyCtr>.Instance.PopOut();
+            mapEscapeEntryPushed = false;
         });
     }
 
@@ -466,7 +474,9 @@ public class GameUIController : MonoBehaviour
             SolbeLor.Singleton<EscapeKeyCtr>.Instance.AddDirections(() => //back to mainmenu
             {
                 BackToMainMenu();
+                mapEscapeEntryPushed = false;
             });
+            mapEscapeEntryPushed = true;
             // This field is set to 100 on EscapeKeyCtr right after the back-to-main-menu entry is
             // pushed.
             SolbeLor.Singleton<EscapeKeyCtr>.Instance.Back2MainPageDirInStack = 100;
@@ -572,15 +582,17 @@ public class GameUIController : MonoBehaviour
         if (currentOpenPanel != null)
         {
             // The panel is deactivated and the field is cleared only when the scale tween
-            // completes. The background is hidden at once, so for closeDuration seconds the panel
-            // is still shrinking with no backdrop.
+            // completes, unless another panel was opened meanwhile. The background is hidden at
+            // once, so for closeDuration seconds the panel is still shrinking with no backdrop.
+            GameObject closing = currentOpenPanel;
             currentOpenPanel.transform
                 .DOScale(0, closeDuration)
                 .SetEase(animationCloseCurve)
                 .OnComplete(() =>
                     {
-                        currentOpenPanel.SetActive(false);
-                        currentOpenPanel = null;
+                        closing.SetActive(false);
+                        if (currentOpenPanel == closing)
+                            currentOpenPanel = null;
                     });
             popOutPanel.BgPanel.SetActive(false);
             AudioManager.Instance.Play(0);
@@ -591,13 +603,15 @@ public class GameUIController : MonoBehaviour
     {
         if (currentOpenPanel != null)
         {
+            GameObject closing = currentOpenPanel;
             currentOpenPanel.transform
                 .DOScale(0, closeDuration)
                 .SetEase(animationCloseCurve)
                 .OnComplete(() => 
                     { 
-                        currentOpenPanel.SetActive(false);
-                        currentOpenPanel = null; 
+                        closing.SetActive(false);
+                        if (currentOpenPanel == closing)
+                            currentOpenPanel = null; 
                     });
             popOutPanel.BgPanel.SetActive(false);
             AudioManager.Instance.Play(0);

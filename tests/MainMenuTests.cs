@@ -141,6 +141,21 @@ public class MainMenuTests : GameTest
     }
 
     [Fact]
+    public void MapBackButtonLeavesTheBackKeysQuitDialog()
+    {
+        BootMenu(null, ("Tutorial", 100));
+        // Chapter 1's map takes a back-key entry; the back key uses it up.
+        Run("tap ChapterEnterMapBtn");
+        Run("key Escape");
+        Assert.True(Shown("ChapterOverview"));
+        // Chapter 3's map takes none, so its back button removes none.
+        Run("tap ChapterEnterMapBtn3");
+        Run("tap backToMainUI_btn");
+        Run("key Escape");
+        Assert.True(Shown("Canvas/ConfirmExitWindow(Clone)"));
+    }
+
+    [Fact]
     public void LockedLevelShakesReachedLevelOpensThePanel()
     {
         BootMenu(p => { p.curLevelIndex = 1; p.encodedLevelResult = "70" + new string('9', 299); });
