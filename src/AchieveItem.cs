@@ -48,6 +48,8 @@ public class AchieveItem : ITextFormatter, IComparable<AchieveItem>
 
     private AchieveListItem itlistItem;
     public Transform framePos;
+    /// <summary>The content prefab the last init put under framePos.</summary>
+    private GameObject content;
 
     private PlayerGetAssetDisplay panelContentCtr;
 
@@ -206,10 +208,13 @@ public class AchieveItem : ITextFormatter, IComparable<AchieveItem>
 
         // 将具体实例化开辟的内容物品改为预制体通过配置获得
 
-        GameObject content = Instantiate(spriteSources.contentSpritesPrefabs[GetIndex(m_type)], framePos);
+        if (content != null)
+        {
+            Destroy(content);
+        }
+        content = Instantiate(spriteSources.contentSpritesPrefabs[GetIndex(m_type)], framePos);
 
-        // Each init instantiates another content prefab under framePos, so repeated refreshes add
-        // more children.
+        // Each init replaces the content prefab under framePos with a new one.
         var content_framePos=content.GetComponent<FramePos>();
         content_framePos.shining.SetActive(false);
 

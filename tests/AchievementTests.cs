@@ -105,6 +105,7 @@ public class AchievementTests : GameTest
         Assert.False(Shown("PlayerGetAssetDisplay/Panel"));
         Assert.Equal("60/200", Text("killEnemy/Scale"));
         Assert.Equal("2", Text("killEnemy/currentLevel"));
+        Assert.Equal(1, GameObject.Find("killEnemy/framePos").transform.childCount);
         Assert.True(Shown("killEnemy/btNotGet") && !Shown("killEnemy/btGet"));
         Assert.Equal("15", Text("diamond/DiamondNum"));
         Assert.Equal("300", Text("coin/CoinNum"));
