@@ -25,6 +25,8 @@ public class StoreCategory : MonoBehaviour
     void Awake()
     {
         Instance = this;
+        //关于store的物品的存储
+        storeLists = GameContext.Instance.storeConfig.GetStoreUIData();
 
         categoryBtns[0].onClick.AddListener(delegate () {
             GameAnalyticsSDK.GameAnalytics.NewDesignEvent("ClickGoldBar");
@@ -70,8 +72,6 @@ public class StoreCategory : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        //关于store的物品的存储
-        storeLists = GameContext.Instance.storeConfig.GetStoreUIData();
     }
 
     // Update is called once per frame
