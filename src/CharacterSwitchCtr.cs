@@ -58,8 +58,8 @@ public class CharacterSwitchCtr : MonoBehaviour
 
         Debug.Log(RolesManager.CurrentRoleID);
 
-        // Going left back from a coming-soon id restores the normal view.
-        if (curID > 2)
+        // Going left back from a coming-soon id to id 2 restores the normal view.
+        if (curID == 2)
         {
             SwitchToNormalCharacter();
         }
