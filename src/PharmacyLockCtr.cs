@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Spine.Unity;
 
 public class PharmacyLockCtr : MonoBehaviour {
-    [TrackEntryDelegate]
+    [SpineAnimation]
     public string OpenLockAnime;
     private SkeletonGraphic m_skeletonGraphic;
     [SerializeField] private PharmacyCtr pharmacyCtr;
