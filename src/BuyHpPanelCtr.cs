@@ -75,8 +75,8 @@ public class BuyHpPanelCtr : ITextFormatter
         BuyBtn.onClick.AddListener(delegate ()
         {
             GameAnalytics.NewDesignEvent("ClicktPurchaseSrength");
-            // Check only opens the confirm panel; the actual charge is made in Deducting after the
-            // fly-in animation.
+            // Check only opens the confirm panel; the actual charge is made in Deducting when the
+            // purchase is confirmed.
             Check(5, ref GameContext.Instance.GetUserProfiles().stamina, ref currentLimitTimes, ref GameContext.Instance.GetUserProfiles().diamond, 10);
         });
         GrayBuyBtn.onClick.AddListener(delegate ()
@@ -98,6 +98,11 @@ public class BuyHpPanelCtr : ITextFormatter
             getStamina.panel.SetActive(false);
             Debug.Log("Get stamia success");
             GameAnalytics.NewDesignEvent("PurchaseStrengthFinish");
+            // Charges 20 diamonds for 10 stamina, while Check's cost of 5 is not used; Check
+            // also tests for 20 diamonds. The charge comes before the fly-in, so a buy made
+            // meanwhile is checked against the new balance.
+            Deducting(20, ref GameContext.Instance.GetUserProfiles().stamina, ref currentLimitTimes, ref GameContext.Instance.GetUserProfiles().diamond, 10);
+            RefreshRemaneTimes();
             GameObject temp = Instantiate(getStamina.datili, GameObject.Find("Canvas").transform);
             // Child 0 is removed from the copy before it flies to the stamina counter.
             Destroy(temp.transform.GetChild(0).gameObject);
@@ -107,10 +112,6 @@ public class BuyHpPanelCtr : ITextFormatter
             {
                 AudioManager.Instance.Play(10);
                 Destroy(temp);
-                // Charges 20 diamonds for 10 stamina, while Check's cost of 5 is not used; Check
-                // also tests for 20 diamonds.
-                Deducting(20, ref GameContext.Instance.GetUserProfiles().stamina, ref currentLimitTimes, ref GameContext.Instance.GetUserProfiles().diamond, 10);
-                RefreshRemaneTimes();
                 if (GameUIController.Instance != null)
                 {
                     GameUIController.Instance.RefreshUserInfo();
