@@ -489,8 +489,8 @@ public class PlayerAttributeContentCtr : MonoBehaviour
     void SetProgress(int currentValue, int needValue)
     {
         currentProgress.text = currentValue + "/" + needValue;
-        // A stone cost of zero gives a float division by zero, so the fill is not a finite number.
-        fillAmount.fillAmount = (float)currentValue / (float)needValue;
+        // A stone cost of zero (the placeholder's empty card) shows an empty bar.
+        fillAmount.fillAmount = needValue == 0 ? 0 : (float)currentValue / (float)needValue;
     }
 
     //星星

@@ -286,8 +286,8 @@ public class UpgradeEffectList
     public static List<UpgradeEffectItem> GetEffectList(int curlv)
     {
         var list = new List<UpgradeEffectItem>();
-        // Current level as text and the literal next label, e.g. level 2 gives "2" and "2+1".
-        UpgradeEffectItem itm = new UpgradeEffectItem(UpgradeType.LEVEL, curlv + string.Empty, $"{curlv}+1");
+        // Current and next level as text, e.g. level 2 gives "2" and "3".
+        UpgradeEffectItem itm = new UpgradeEffectItem(UpgradeType.LEVEL, curlv + string.Empty, $"{curlv + 1}");
         list.Add(itm);
         return list;
     }
