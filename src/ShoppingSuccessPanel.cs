@@ -88,9 +88,10 @@ public class ShoppingSuccessPanel : MonoBehaviour
     {
         if (diamondFly != null)
         {
-            // Diamonds fly as 5 clones and the template diamondFly is never destroyed here; coin
-            // and stamina fly as one object each.
+            // Diamonds fly as 5 clones and the template diamondFly is destroyed once they are made;
+            // coin and stamina fly as one object each.
             MoreFlyingGameobject(diamondFly, diamondFly.transform.parent, 5, diamondPos.position, 0.5f);
+            Destroy(diamondFly);
         }
 
         if (coinFly != null)
