@@ -40,11 +40,11 @@ public class PharmacyCtr : MonoBehaviour {
     private CombatItemManager itemInfo;
     protected PharmacyState pharmacyState;
     [SerializeField] private SkeletonGraphic pharmacyAnima;
-    [TrackEntryDelegate]
+    [SpineAnimation]
     public string hover;
-    [TrackEntryDelegate]
+    [SpineAnimation]
     public string ClickMe;
-    [TrackEntryDelegate]
+    [SpineAnimation]
     public string HasChoosed;
     [SerializeField] private PharmacyLockCtr chainLock;
 

@@ -74,8 +74,4 @@ namespace Spine.Unity
     {
         public SpineAnimation(string startsWith = "", string dataField = "", bool includeNone = true, bool fallbackToTextField = false) { }
     }
-
-    /// <summary>Marks a string field that names an animation for a track entry, as the game's fields use it.</summary>
-    [AttributeUsage(AttributeTargets.Field)]
-    public class TrackEntryDelegateAttribute : PropertyAttribute { }
 }
