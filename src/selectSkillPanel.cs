@@ -119,12 +119,12 @@ public class SelectSkillPanel : ITextFormatter, ITextFormatterDynamic
     }
     void Update()
     {
-        // Test keys for the potion windows, in the editor only.
-        if (Application.isEditor && Input.GetKeyDown(KeyCode.O))
+        // Test keys for the potion windows, in debug builds only.
+        if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.O))
         {
             autoOpenProDesc(UnityEngine.Random.Range(0, 3));
         }
-        if (Application.isEditor && Input.GetKeyDown(KeyCode.P))
+        if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.P))
         {
             OpenBuyPharmacyEntry(UnityEngine.Random.Range(0, 3));
         }
