@@ -14,8 +14,6 @@ namespace Host
             mask.AddComponent<UnityEngine.UI.Image>();
             mask.SetActive(false);
             var contents = Scenes.UI(go, "contents");
-            // Pops back in from the closing's zero scale when opened again.
-            contents.AddComponent<PopOutWindowAnima>().PopOutTime = 0.3f;
             Popups.Label(contents, "title", "RateUs");
             Popups.Button(contents, "rateUsConfirm", "RateUs").onClick.AddListener(rate.RateUs);
             Popups.Button(contents, "notRate", "No").onClick.AddListener(rate.NotRate);

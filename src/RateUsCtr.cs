@@ -65,6 +65,9 @@ public class RateUsCtr : Singleton<RateUsCtr>
     public void Open(string ot)
     {
         blackMask.SetActive(true);
+        // Back from a close's shrink to 0, and a close still running no longer hides the prompt.
+        contents.transform.DOKill();
+        contents.transform.localScale = Vector3.one;
         contents.SetActive(true);
         // Back key calls Close, which does not pop the stack itself, unlike the button paths.
         Singleton<EscapeKeyCtr>.Instance.AddDirections(() => {
