@@ -50,7 +50,7 @@ public class AbilityPatch : ScriptableObject
     /// <summary>
     /// Stub triggers skip the probability test and the immune check and fire the events only.
     /// </summary>
-    public void ApplyTriggersOnStub(SimpleSkill sill, StubUnit stub)
+    public void ApplyTriggersOnStub(SimpleSkill skill, StubUnit stub)
     {
         for (int i = 0; i < abilityTriggers.Length; i++)
         {
