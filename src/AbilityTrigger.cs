@@ -40,8 +40,8 @@ public class AbilityTrigger : ScriptableObject {
             if (buffTempl != null) {
                 // A fresh BuffEntity per unit keeps each unit's countdown separate from the shared
                 // template.
-                BuffEntity setonfire = new BuffEntity(buffTempl);
-                unit.AddBuff(setonfire);
+                BuffEntity buff = new BuffEntity(buffTempl);
+                unit.AddBuff(buff);
             }
 
         }
