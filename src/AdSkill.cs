@@ -46,7 +46,7 @@ public class AdSkill : MonoBehaviour
         for (int i = 0; i < balls.Length; i++)
         {
             Destroy(balls[i]);
-            balls[i] = Instantiate(adSkillBallPrefab) as GameObject;
+            balls[i] = Instantiate(adSkillBallPrefab);
             // The balls sit in a row from startTran at 0.75 spacing, e.g. ball 3 is 2.25 units to
             // the right.
             Vector3 newPos = startTran.position + new Vector3(i * padding, 0, 0);
