@@ -231,12 +231,12 @@ public class BaseUnit : MonoBehaviour
         // One step covers 0.9 units scaled by mob scale and speed multiplier, spread over about
         // 0.3 s. At 60 fps with both multipliers at 1, each frame moves about 0.05.
         var distance = 0.9f * TestGameManager.instance.globalMobScale * TestGameManager.instance.mobSpeedMultiply;
-        var DIS = distance;
+        var stepDistance = distance;
         float time = 0.3F;
         float delta = 0;
         while (true)
         {
-            delta = (Time.deltaTime / time) * DIS;
+            delta = (Time.deltaTime / time) * stepDistance;
             // The last frame moves only the remaining distance, so a step never overshoots before
             // the warning check runs.
             if (distance < delta)
@@ -286,7 +286,7 @@ public class BaseUnit : MonoBehaviour
     {
         tryWalk();
         SoundManager.instance.PlayAt(transform.position, BuffChargeSound);
-        this.animationController.GetComponent<MeshRenderer>().sortingOrder = ((int)(SortingLayerIndex.Mobs + 2)); ;
+        this.animationController.GetComponent<MeshRenderer>().sortingOrder = ((int)(SortingLayerIndex.Mobs + 2));
         StartCoroutine(_charge());
         isChargeing = true;
     }
