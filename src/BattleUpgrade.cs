@@ -144,12 +144,12 @@ public class BattleUpgrade : MonoBehaviour
                 {
 
 
-                    BulletSkill saveSkill =
+                    BulletSkill skill =
                         BulletsManager.instance.curSkill;
 
-                    saveSkill.ResizeBulletList(saveSkill.normalBullets.Count +
+                    skill.ResizeBulletList(skill.normalBullets.Count +
                                                increment);
-                    saveSkill.ResizeSuperBulletList(saveSkill.superBullets.Count +
+                    skill.ResizeSuperBulletList(skill.superBullets.Count +
                                                increment);
 
                     BulletsManager.instance.OnUpgradeBulletAmount = null;
