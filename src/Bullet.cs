@@ -40,7 +40,7 @@ public class Bullet : MonoBehaviour
     /// Must run before launchBall or resetBall, since BallRb2d is only fetched here; bulletSkill
     /// may be null for non-skill shots.
     /// </summary>
-    public void Instiate(BulletSkill bulletSkill)
+    public void Init(BulletSkill bulletSkill)
     {
         BallRb2d = GetComponent<Rigidbody2D>();
         visualEffect = GetComponent<ParticleEffectPlayer>();
@@ -146,15 +146,14 @@ public class Bullet : MonoBehaviour
             bool isHitCenter = false;
             
             BaseUnit baseUnit = collision.gameObject.GetComponent<BaseUnit>();
-            Vector2 vRangeX = default;
             // Only the half-width is used: a hit counts as centred when the bullet's x lies inside
             // the brick's collider width and the bullet is below the brick's centre.
-            vRangeX.x=collision.gameObject.GetComponent<BoxCollider2D>().size.x/2;
+            float halfWidth=collision.gameObject.GetComponent<BoxCollider2D>().size.x/2;
             float brickY = collision.transform.position.y;
             float unitX=   collision.transform.position.x;
             float bulletX=   transform.position.x;
             float bulletY=  transform.position.y;
-            if (bulletX>unitX-vRangeX.x&&bulletX<unitX+ vRangeX.x&& bulletY  < brickY)
+            if (bulletX>unitX-halfWidth&&bulletX<unitX+ halfWidth&& bulletY  < brickY)
             {
               
                 isHitCenter = true;

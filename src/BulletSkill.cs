@@ -63,7 +63,7 @@ public class BulletSkill : SimpleSkill
         for (int i = 0; i < length; i++)
         {
             Bullet bullet = GameObject.Instantiate(bulletsPrefab).GetComponent<Bullet>();
-            bullet.Instiate(this); // Adapter
+            bullet.Init(this); // Adapter
             bullet.OnHit = OnNormalHit; // Register Handler
             bullet.type = Bullet.bulletType.normal;
             // Override 
@@ -86,7 +86,7 @@ public class BulletSkill : SimpleSkill
         for (int i = 0; i < increasement; i++)
         {
             var bullet = GameObject.Instantiate(bulletsPrefab).GetComponent<Bullet>();
-            bullet.Instiate(this); // Adapter
+            bullet.Init(this); // Adapter
             bullet.OnHit = OnNormalHit; // Register Handler
             bullet.type = Bullet.bulletType.normal;
             // Override
@@ -113,7 +113,7 @@ public class BulletSkill : SimpleSkill
         for (int i = 0; i < length; i++)
         {
             var bullet = GameObject.Instantiate(superBulletPrefab).GetComponent<Bullet>();
-            bullet.Instiate(this);
+            bullet.Init(this);
             bullet.OnHit = OnSuperHit;
             bullet.type = Bullet.bulletType.ultra;
             // Super bullets start at double the skill damage.
@@ -150,7 +150,7 @@ public class BulletSkill : SimpleSkill
         for (int i = 0; i < increasement; i++)
         {
             var bullet = GameObject.Instantiate(superBulletPrefab).GetComponent<Bullet>();
-            bullet.Instiate(this); // Adapter
+            bullet.Init(this); // Adapter
             bullet.OnHit = OnSuperHit; // Register Handler
             bullet.type = Bullet.bulletType.ultra;
             // override
