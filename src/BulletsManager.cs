@@ -191,18 +191,18 @@ public class BulletsManager : MonoBehaviour
 
     }
 
-    internal void OnBulletOut(Bullet testBall)
+    internal void OnBulletOut(Bullet bullet)
     {
         //第一个出界子弹，保存out坐标
         if (NoneBulletsRecycled())
         {
             // The first bullet out in a round sets the saved position and rotation.
-            TestGameManager.instance.saveInitPosRot(testBall.transform);
+            TestGameManager.instance.saveInitPosRot(bullet.transform);
         }
         //运动中的子弹出界会导致，子弹出界又发射
-        if (testBall.IsLaunch)
+        if (bullet.IsLaunch)
         {
-            testBall.resetBall();
+            bullet.resetBall();
             //当前回合中失活的子弹增加
             totalDeactiveBullets++;
         }
