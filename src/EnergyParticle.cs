@@ -19,18 +19,18 @@ public class EnergyParticle : MonoBehaviour {
 
     private Vector3 curPoint;
 
-    public void Init(Vector3 s, Transform e)
+    public void Init(Vector3 from, Transform to)
     {
-        transform.position = s;
+        transform.position = from;
 
         segmentCount = 1;
-        startPoint = s;
+        startPoint = from;
         // Random offset up to random units; it bends the path differently for each particle.
-        Vector3 cPos = Random.insideUnitCircle * random;
-        controlPoint = s + cPos;
-        endTran = e;
+        Vector3 controlOffset = Random.insideUnitCircle * random;
+        controlPoint = from + controlOffset;
+        endTran = to;
         // The end point is taken once here; a target that moves later is not followed.
-        endPoint = e.position;
+        endPoint = to.position;
 
         startPoint.z = 0;
         controlPoint.z = 0;
@@ -59,6 +59,6 @@ public class EnergyParticle : MonoBehaviour {
 
     private Vector3 CalcCurrentPoint()
     {
-        return AlneLinUtils.CalculateCubicBezierPoint((float)segmentCount / (float)segment, startPoint, controlPoint, endPoint);
+        return AlneLinUtils.CalculateCubicBezierPoint((float)segmentCount / segment, startPoint, controlPoint, endPoint);
     }
 }
