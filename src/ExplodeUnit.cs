@@ -47,10 +47,10 @@ public class ExplodeUnit:BaseUnit
         {
             for (int i = 0; i < hits.Length; i++)
             {
-                BaseUnit bs = hits[i].GetComponent<BaseUnit>();
-                if (bs && bs != this)
+                BaseUnit unit = hits[i].GetComponent<BaseUnit>();
+                if (unit && unit != this)
                 {
-                    bs.takeDelayDamage(explodeDamage, 0.2f);
+                    unit.takeDelayDamage(explodeDamage, 0.2f);
                 }
             }
         }
