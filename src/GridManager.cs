@@ -78,9 +78,9 @@ public class GridManager : MonoBehaviour
         }
     }
 
-    internal void removeEnemy(GameObject gameObject)
+    internal void removeEnemy(GameObject enemy)
     {
-        BaseUnit unit = gameObject.GetComponent<BaseUnit>();
+        BaseUnit unit = enemy.GetComponent<BaseUnit>();
 
         //抛出小方块
         if (unit is TreasureChestUnit)
@@ -96,7 +96,7 @@ public class GridManager : MonoBehaviour
             {
                 for (int a = 0; a < n; a++)
                 {
-                    TestGameManager.instance.CreateEnergyParticle(gameObject.transform.position, gzpaneltran);
+                    TestGameManager.instance.CreateEnergyParticle(enemy.transform.position, gzpaneltran);
                 }                
             }
         }
@@ -104,7 +104,7 @@ public class GridManager : MonoBehaviour
         if (enemyList.Contains(unit))
         {
             enemyList.Remove(unit);
-            Destroy(gameObject);
+            Destroy(enemy);
             // Only after the last enemy is removed does the game cancel auto mode.
             if(enemyList.Count == 0)
             {
@@ -157,7 +157,6 @@ public class GridManager : MonoBehaviour
         //deploy
         List<int> deploy = mobDeploy[currentRound];
 
-        int nowRound = currentRound;
         for (int i = 0; i < deploy.Count; i++)
         {
             // Cells marked by an earlier boss in this or the previous round are skipped so no unit
@@ -196,7 +195,7 @@ public class GridManager : MonoBehaviour
 
                 //生成object
                 GameObject g1 = Instantiate(mob);
-                g1.name = "enemy" + nowRound + "_" + i;
+                g1.name = "enemy" + currentRound + "_" + i;
                 g1.transform.SetParent(enemies.transform);
 
                 g1.transform.localScale = g1.transform.localScale * mobScale;
@@ -214,7 +213,7 @@ public class GridManager : MonoBehaviour
                 }
 
                 HitEffectManager.instance.PlayMobSpawn(g1.transform.position);
-                GameContext.Instance.UpdateMobEnterTips((deploy[i]));
+                GameContext.Instance.UpdateMobEnterTips(deploy[i]);
             }
 
 
@@ -260,7 +259,6 @@ public class GridManager : MonoBehaviour
         {
 
             List<int> deploy = preSpawnedMobs[rows];
-            int nowRound = rows;
             for (int i = 0; i < deploy.Count; i++)
             {
                 GameObject mob = getMobPrefabByIndex(deploy[i]);
@@ -279,7 +277,7 @@ public class GridManager : MonoBehaviour
 
 
                 GameObject g1 = Instantiate(mob);
-                g1.name = "enemy" + nowRound + "_" + i;
+                g1.name = "enemy" + rows + "_" + i;
                 g1.transform.SetParent(enemies.transform);
                 g1.transform.localScale = g1.transform.localScale * mobScale;
                 //                预先生成的怪值
@@ -297,13 +295,13 @@ public class GridManager : MonoBehaviour
                 }
 
                 HitEffectManager.instance.PlayMobSpawn(g1.transform.position);
-                GameContext.Instance.UpdateMobEnterTips((deploy[i]));
-                BaseUnit bu = g1.GetComponent<BaseUnit>();
-                if (bu != null)
+                GameContext.Instance.UpdateMobEnterTips(deploy[i]);
+                BaseUnit unit = g1.GetComponent<BaseUnit>();
+                if (unit != null)
                 {
-                    if (bu.PreCheckAttackCondition())
+                    if (unit.PreCheckAttackCondition())
                     {
-                        bu.ShowAttackWarning();
+                        unit.ShowAttackWarning();
                     }
                 }
             }
