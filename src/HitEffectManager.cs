@@ -55,12 +55,12 @@ public class HitEffectManager : MonoBehaviour {
         PoolManager.Pools["sfxPool"].Despawn(go, 0.5f);
     }
 
-    public void PlayEnergyParticle(Transform pos)
+    public void PlayEnergyParticle(Transform target)
     {
         Transform go = PoolManager.Pools["sfxPool"].Spawn("Fx_NengLiang_blast");
-        go.transform.position = pos.position;
+        go.transform.position = target.position;
         // Parented to the target so the blast follows it while it plays.
-        go.transform.SetParent(pos);
+        go.transform.SetParent(target);
         // The despawn parent puts the effect back under the pool after 0.5 s, so it is not left
         // attached to a target that may itself be destroyed or despawned.
         PoolManager.Pools["sfxPool"].Despawn(go, 0.5f, PoolManager.Pools["sfxPool"].transform);
@@ -147,7 +147,7 @@ public class HitEffectManager : MonoBehaviour {
     {
         // Instantiated without pooling and never destroyed here, so the prefab must clean itself
         // up.
-        GameObject go = GameObject.Instantiate(effect as GameObject);
+        GameObject go = GameObject.Instantiate(effect);
         go.transform.position = pos;
         go.transform.rotation = Quaternion.Euler(new Vector3(0, 0, Random.Range(0, 1f) * 360f));
     }
