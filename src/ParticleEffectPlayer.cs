@@ -126,9 +126,9 @@ public class ParticleEffectPlayer : MonoBehaviour
 		}
 	}
 
-	public void Stop(float mil){
+	public void Stop(float delay){
 		// Invoke finds the method by name; the no-argument Stop is the one that runs.
-		Invoke ("Stop", mil);
+		Invoke ("Stop", delay);
 	}
 
     public void Roate(float rad)
