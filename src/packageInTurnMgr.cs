@@ -54,7 +54,6 @@ public class packageInTurnMgr : MonoBehaviour
     public static UnityAction OnLightingBuySuccess;  // 精华礼包购买成功
     #endregion
 
-    #region Step 1
     #region Unity 生命周期
     // Use this for initialization
     void Start()
@@ -374,8 +373,6 @@ public class packageInTurnMgr : MonoBehaviour
         init();
         GameUIController.Instance.CloseAnime(content.transform, () => { buylightningWindow.SetActive(false); }, false);
     }
-    #endregion
-    #region Step 2
     #region Private
     TimeSpan newBie24HoursSpan;
     private void updateNewBie24hours()
@@ -420,7 +417,6 @@ public class packageInTurnMgr : MonoBehaviour
             }
         });
     }
-    #endregion
     #endregion
 
 
