@@ -167,9 +167,9 @@ public class SelectSkillPanel : ITextFormatter, ITextFormatterDynamic
     {
     }
 
-    internal void InitPanel(int v)
+    internal void InitPanel(int levelIndex)
     {
-        currentLevelIndex = v;
+        currentLevelIndex = levelIndex;
         // Texts are refreshed only after a language selector has been registered through
         // SetLanguageSelector.
         if (selector != null)
@@ -195,7 +195,7 @@ public class SelectSkillPanel : ITextFormatter, ITextFormatterDynamic
         foreach (EnterGameTip startBg in startBgs)
         {
             // Every tip shows the result of the profile's current level, not the one passed in as
-            // v.
+            // levelIndex.
             startBg.SetBg_Spot_Star(startBg.orderID, GameContext.Instance.GetLevelResult(GameContext.Instance.GetUserProfiles().curGameLevelIndex));
         }
         //Check药剂解锁
@@ -258,8 +258,8 @@ public class SelectSkillPanel : ITextFormatter, ITextFormatterDynamic
                     Back2Shop.gotoCoinShop = false;
 
                     GameContext.Instance.ApplyAllSpecialUpgrade();
-                    com.adjust.sdk.AdjustEvent verificaPagamento = new com.adjust.sdk.AdjustEvent("YOUR_ADJUST_EVENT_TOKEN");
-                    com.adjust.sdk.Adjust.trackEvent(verificaPagamento);
+                    com.adjust.sdk.AdjustEvent adjustEvent = new com.adjust.sdk.AdjustEvent("YOUR_ADJUST_EVENT_TOKEN");
+                    com.adjust.sdk.Adjust.trackEvent(adjustEvent);
                     UnityEngine.SceneManagement.SceneManager.LoadScene(4);
                     AudioManager.Instance.Play(0);
                     GameContext.Instance.UpdateStaminaRecover();
