@@ -28,7 +28,7 @@ public class LockTipsCtr : MonoBehaviour
     {
         // State is read once in Start; later changes in roleCtr do not show until this object
         // starts again.
-        SetTipsState(roleCtr.Check1Passed, roleCtr.Check2Passed);
+        SetTipsState(roleCtr.LevelCheckPassed, roleCtr.StarCheckPassed);
     }
 
     private void SetTipsState(bool check1, bool check2)

@@ -77,7 +77,7 @@ public class RoleCtr : MonoBehaviour
         get { return M_Unlockchar.star; }
     }
 
-    public bool Check1Passed
+    public bool LevelCheckPassed
     {
         get
         {
@@ -87,7 +87,7 @@ public class RoleCtr : MonoBehaviour
     }
 
 
-    public bool Check2Passed
+    public bool StarCheckPassed
     {
         get
         {
@@ -219,15 +219,15 @@ public class RoleCtr : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows this role only when v is true. Shadows are always hidden, and the focused flagged role
+    /// Shows this role only when active is true. Shadows are always hidden, and the focused flagged role
     /// is forced active.
     /// </summary>
-    internal void SetActive(bool v, RoleID id)
+    internal void SetActive(bool active, RoleID id)
     {
 
-        transform.GetChild(0).gameObject.SetActive(v);
+        transform.GetChild(0).gameObject.SetActive(active);
 
-        GameUITool.SetActive(v, ActivedRole);
+        GameUITool.SetActive(active, ActivedRole);
 
         if (IsFireOrLigting)
         {
