@@ -67,7 +67,7 @@ public class RolesManager : SolbeLor.Singleton<RolesManager>
 
     void Start()
     {
-        OnClick();
+        UpdateArrowButtons();
 
         Left.onClick.AddListener(() =>
         {
@@ -75,9 +75,9 @@ public class RolesManager : SolbeLor.Singleton<RolesManager>
             currentRoleID--;
 
             Right.gameObject.SetActive(true);
-            // OnClick runs before the clamp below, so arrow visibility is based on the unclamped
-            // index.
-            OnClick();
+            // UpdateArrowButtons runs before the clamp below, so arrow visibility is based on the
+            // unclamped index.
+            UpdateArrowButtons();
             if (currentRoleID <= 0)
             {
                 currentRoleID = 0;
@@ -104,7 +104,7 @@ public class RolesManager : SolbeLor.Singleton<RolesManager>
             currentRoleID++;
 
             Left.gameObject.SetActive(true);
-            OnClick();
+            UpdateArrowButtons();
 
             // Clamps to the last index so Roles[id] stays in range.
             if (currentRoleID >= Roles.Length)
@@ -147,7 +147,7 @@ public class RolesManager : SolbeLor.Singleton<RolesManager>
         return Roles.Length;
     }
 
-    private void OnClick()
+    private void UpdateArrowButtons()
     {
         if (currentRoleID <= 0)
         {
