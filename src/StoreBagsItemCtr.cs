@@ -148,7 +148,7 @@ public class StoreBagsItemCtr : MonoBehaviour
             }
             // The popup callback is set before the purchase request, so the success path that runs
             // later calls back into this tile's own handler.
-            PlayerGetAssetDisplay.ShoppingDetailsShow = new UnityEngine.Events.UnityAction(PopOutShoppingDetails);
+            PlayerGetAssetDisplay.ShoppingDetailsShow = PopOutShoppingDetails;
             itemInfo.OnBuyRequest.Invoke();
         });
         Init(itemInfo);
@@ -157,20 +157,20 @@ public class StoreBagsItemCtr : MonoBehaviour
     private void PopOutShoppingDetails()
     {
         AudioManager.Instance.Play(AudioManager.AUDIOID.FLIP);
-        PackageGenerater thePGMnger = FindObjectOfType<PackageGenerater>();
+        PackageGenerater packageGenerater = FindObjectOfType<PackageGenerater>();
         // The reward popup is deferred: it runs only when the package generator reports a
         // successful purchase, not when the button is clicked.
-        thePGMnger.RegetStoreList().BuyPackageSucceed = delegate ()
+        packageGenerater.RegetStoreList().BuyPackageSucceed = delegate ()
         {
             if (IsShowAwardsDetail)
             {
                 if(goodsID == GoodsId.NovicePack199)
                 {
                     Debug.Log("获得新手礼包");
-                    packageInTurnMgr thePIMnger = GameUITool.FindObjectInScene<packageInTurnMgr>();
+                    packageInTurnMgr inTurnMgr = GameUITool.FindObjectInScene<packageInTurnMgr>();
                     // Sets the novice flag on the scene's package rotation manager after the
                     // novice bundle is bought.
-                    thePIMnger.NewBiePackageEnable  = 1;
+                    inTurnMgr.NewBiePackageEnable  = 1;
                 }
                 shopSuccessPanel.SetActive().SetAwardsContent(awardPanleContent).SetContentsImageInfo().FullScreenClick.AddListener(delegate () {
                     GameUIController.Instance.RefreshUserInfo();
@@ -203,11 +203,11 @@ public class StoreBagsItemCtr : MonoBehaviour
                     shopSuccessPanel.SetActive().SetAwardsContent(awardPanleContent).SetContentsImageInfo().FullScreenClick.AddListener(delegate () {
                         GameUIController.Instance.RefreshUserInfo();
                     });
-                    packageInTurnMgr thePIMnger = GameUITool.FindObjectInScene<packageInTurnMgr>();
+                    packageInTurnMgr inTurnMgr = GameUITool.FindObjectInScene<packageInTurnMgr>();
                     // Turns on the rotation manager's resource flag and re-runs its Init after the
                     // skill bundle.
-                    thePIMnger.ResourcesEnable = 2;
-                    thePIMnger.Init();
+                    inTurnMgr.ResourcesEnable = 2;
+                    inTurnMgr.Init();
                 }
             }
         };
