@@ -137,7 +137,7 @@ public class StoreItemCtr : MonoBehaviour
                 }
             }
             AudioManager.Instance.Play(AudioManager.AUDIOID.CLICK);
-            PlayerGetAssetDisplay.ShoppingDetailsShow = new UnityEngine.Events.UnityAction(PopOutShoppingDetails);
+            PlayerGetAssetDisplay.ShoppingDetailsShow = PopOutShoppingDetails;
             itemInfo.OnBuyRequest.Invoke();
         });
         InitThisItemInfo(itemInfo, thisItemType);
@@ -204,7 +204,7 @@ public class StoreItemCtr : MonoBehaviour
                 // 150), but the label shows only the base amount.
                 int goldText = storeUIListItem.isDouble ? storeUIListItem.pack.goldReward + extraRewardValue : storeUIListItem.pack.goldReward;
                 text1.text = storeUIListItem.pack.goldReward.ToString();
-                text_price.text = storeUIListItem.priceString.ToString();
+                text_price.text = storeUIListItem.priceString;
                 objHot.SetActive(storeUIListItem.isDouble);
                 m_extraReward.gameObject.SetActive(storeUIListItem.isDouble);
                 transform.GetComponentInChildren<StoreGoodsTagCtr>().TagSetFalse(storeUIListItem.isDouble);
@@ -214,7 +214,7 @@ public class StoreItemCtr : MonoBehaviour
             case ItemType.diamond:
                 int diamondText = storeUIListItem.isDouble ? storeUIListItem.pack.diamondReward+ extraRewardValue : storeUIListItem.pack.diamondReward;
                 text1.text = storeUIListItem.pack.diamondReward.ToString();
-                text_price.text = storeUIListItem.priceString.ToString();
+                text_price.text = storeUIListItem.priceString;
                 objHot.SetActive(storeUIListItem.isDouble);
                 m_extraReward.gameObject.SetActive(storeUIListItem.isDouble);
                 transform.GetComponentInChildren<StoreGoodsTagCtr>().TagSetFalse(storeUIListItem.isDouble);
@@ -242,11 +242,11 @@ public class StoreItemCtr : MonoBehaviour
         m_extraReward.text = extraRewardString;
     }
 
-    private int getExtraReward(GoodsId m_goodsId)
+    private int getExtraReward(GoodsId goodsId)
     {
-        Debug.Log(m_goodsId.ToString());
-        // The dictionary indexer throws KeyNotFoundException if m_goodsId has no entry.
-        return GameContext.Instance.storeConfig.firstPurchaseReward[m_goodsId];
+        Debug.Log(goodsId.ToString());
+        // The dictionary indexer throws KeyNotFoundException if goodsId has no entry.
+        return GameContext.Instance.storeConfig.firstPurchaseReward[goodsId];
     }
 
     /// <summary>
@@ -259,7 +259,7 @@ public class StoreItemCtr : MonoBehaviour
         {
             case ItemType.coin:
                 text1.text = storeUIListItem.pack.goldReward.ToString();
-                text_price.text = storeUIListItem.priceString.ToString();
+                text_price.text = storeUIListItem.priceString;
                 awardPanleContent = new AwardsForPlayer();
                 awardPanleContent.contentInfoDic.Add(AwardsForPlayer.AwardItem.coin, storeUIListItem.pack.goldReward);
                 objHot.SetActive(storeUIListItem.isDouble);
@@ -268,7 +268,7 @@ public class StoreItemCtr : MonoBehaviour
                 break;
             case ItemType.diamond:
                 text1.text = storeUIListItem.pack.diamondReward.ToString();
-                text_price.text = storeUIListItem.priceString.ToString();
+                text_price.text = storeUIListItem.priceString;
                 awardPanleContent = new AwardsForPlayer();
                 awardPanleContent.contentInfoDic.Add(AwardsForPlayer.AwardItem.diamond, storeUIListItem.pack.diamondReward);
                 objHot.SetActive(storeUIListItem.isDouble);
