@@ -14,14 +14,14 @@ public class PharmacyManager : MonoBehaviour {
         skillPanel.OpenBuyPharmacyEntry(id);
     }
 
-    internal void playUnlock(int v)
+    internal void playUnlock(int id)
     {
-        pharmacyCtr[v].playUnlock();
+        pharmacyCtr[id].playUnlock();
     }
 
-    internal void openProDesc(int iD)
+    internal void openProDesc(int id)
     {
-        skillPanel.autoOpenProDesc(iD);
+        skillPanel.autoOpenProDesc(id);
     }
 
     [ContextMenu("扣除幸运1")]
