@@ -100,8 +100,8 @@ public class PiggyBankCtr : GameUITool
         WithDraw();
         // Looks up the bank in the scene so the label resets even when this instance is not the
         // one on screen.
-        PiggyBankCtr t = FindObjectInScene<PiggyBankCtr>();
-        t.valueText.text = "0/" + maxValue;
+        PiggyBankCtr bank = FindObjectInScene<PiggyBankCtr>();
+        bank.valueText.text = "0/" + maxValue;
     }
 
     public void GetGold()
