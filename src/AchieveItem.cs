@@ -443,9 +443,9 @@ public class AchieveItem : ITextFormatter, IComparable<AchieveItem>
     /// Picks the content prefab slot. UnlockGZ, UnlockSpell and none share slot 3; an unlisted type
     /// returns -1, which would index outside the array.
     /// </summary>
-    private int GetIndex(AchievementEnum index)
+    private int GetIndex(AchievementEnum type)
     {
-        switch (index)
+        switch (type)
         {
             case AchievementEnum.FinishLevel:
                 return 0;
