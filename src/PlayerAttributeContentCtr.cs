@@ -490,7 +490,7 @@ public class PlayerAttributeContentCtr : MonoBehaviour
     {
         currentProgress.text = currentValue + "/" + needValue;
         // A stone cost of zero (the placeholder's empty card) shows an empty bar.
-        fillAmount.fillAmount = needValue == 0 ? 0 : (float)currentValue / (float)needValue;
+        fillAmount.fillAmount = needValue == 0 ? 0 : (float)currentValue / needValue;
     }
 
     //星星

@@ -200,7 +200,7 @@ public class PlayerSkillContentCtr : MonoBehaviour
     {
         currentProgress.text = currentValue + "/" + needValue;
         // Example: 8 of 19 fills 0.42. A needValue of 0 gives a non-finite fill.
-        fillAmount.fillAmount = (float)currentValue / (float)needValue;
+        fillAmount.fillAmount = (float)currentValue / needValue;
     }
     
     private void SetScore(int score)
