@@ -20,7 +20,7 @@ public class RedPointPoolManager : MonoBehaviour
                 _instance = (Instantiate(Resources.Load("RedPoint/RedPointPoolManager")) as GameObject).GetComponent<RedPointPoolManager>();
                 if (_instance.redPointCtrs == null)
                 {
-                    _instance.redPointCtrs = new Dictionary<string, RedPointCtr>(); ;
+                    _instance.redPointCtrs = new Dictionary<string, RedPointCtr>();
 
                 }
                 return _instance;
