@@ -81,15 +81,15 @@ public class BuyHpPanelCtr : ITextFormatter
         });
         GrayBuyBtn.onClick.AddListener(delegate ()
         {
-            bool diamondNotEnough = false;
+            bool noBuysLeft = false;
             // With no buys left the grey button shows tip 6, otherwise tip 5.
             if (currentLimitTimes <= 0)
             {
-                diamondNotEnough = true;
+                noBuysLeft = true;
 
             }
             AudioManager.Instance.Play(4);
-            int tip = diamondNotEnough ? 6 : 5;//这里要检测次数用尽
+            int tip = noBuysLeft ? 6 : 5;//这里要检测次数用尽
             GameObject topTip = GamePopOutTips.Instance.CreatTip(tip);
             topTip.gameObject.transform.SetParent(gameObject.transform);
         });
@@ -397,14 +397,14 @@ public class BuyHpPanelCtr : ITextFormatter
         get { return adFlyingOnComplete; }
         set { adFlyingOnComplete = value; }
     }
-    void MoreFlyingGameobject(GameObject obj, Vector3 starPos,int num, Vector3 target, float time, int assetType = 21)
+    void MoreFlyingGameobject(GameObject obj, Vector3 startPos,int num, Vector3 target, float time, int assetType = 21)
     {
         Queue<GameObject> flying = new Queue<GameObject>();
         for (int i = 0; i < num; i++)
         {
             GameObject temp = Instantiate(obj, GameObject.Find("Canvas").transform);
             temp.transform.SetAsLastSibling();
-            temp.transform.position = starPos;
+            temp.transform.position = startPos;
             temp.gameObject.SetActive(true);
             flying.Enqueue(temp);
         }
