@@ -413,11 +413,11 @@ public class AchieveItem : ITextFormatter, IComparable<AchieveItem>
     /// </summary>
     public int CompareTo(AchieveItem other)
     {
-        if((int)this.m_State> (int)other.m_State)
+        if(this.m_State> other.m_State)
         {
             return 1;
         }
-        else if((int)this.m_State< (int)other.m_State)
+        else if(this.m_State< other.m_State)
         {
             return -1;
         }
