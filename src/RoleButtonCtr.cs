@@ -112,7 +112,7 @@ public class RoleButtonCtr : MonoBehaviour
         {
             AudioManager.Instance.Play(4);
             GamePopOutTips.Instance.CreatTip(8);
-            DoShake shake = base.GetComponentInChildren<DoShake>();
+            DoShake shake = GetComponentInChildren<DoShake>();
             shake.ShakeSelf();
         });
 
