@@ -413,11 +413,11 @@ public class AchieveItem : ITextFormatter, IComparable<AchieveItem>
     /// </summary>
     public int CompareTo(AchieveItem other)
     {
-        if((int)this.m_State> (int)other.m_State)
+        if(this.m_State> other.m_State)
         {
             return 1;
         }
-        else if((int)this.m_State< (int)other.m_State)
+        else if(this.m_State< other.m_State)
         {
             return -1;
         }
@@ -443,9 +443,9 @@ public class AchieveItem : ITextFormatter, IComparable<AchieveItem>
     /// Picks the content prefab slot. UnlockGZ, UnlockSpell and none share slot 3; an unlisted type
     /// returns -1, which would index outside the array.
     /// </summary>
-    private int GetIndex(AchievementEnum index)
+    private int GetIndex(AchievementEnum type)
     {
-        switch (index)
+        switch (type)
         {
             case AchievementEnum.FinishLevel:
                 return 0;
