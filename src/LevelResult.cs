@@ -31,9 +31,7 @@ public class LevelResult{
 
     }
     public bool IsWin { get=> isWin;set=>isWin=value; }
-    public int NeedKill { get => NeedKill1; set => NeedKill1 = value; }
-
-    public int NeedKill1 { get => needKill; set => needKill = value; }
+    public int NeedKill { get => needKill; set => needKill = value; }
 
     public void AddKill(int n){
         killedEnemies += n;
@@ -118,12 +116,12 @@ public class LevelResult{
         int star;
         GetStar(out star);
         GameContext ctx = GameContext.Instance;
-        int hstar = ctx.GetLevelStars(ctx.GetUserProfiles().curGameLevelIndex);
-        if (star <= hstar)
+        int bestStar = ctx.GetLevelStars(ctx.GetUserProfiles().curGameLevelIndex);
+        if (star <= bestStar)
         {
-            AchievementReward myr = new AchievementReward();
-            myr.goldReward = 30;
-            return myr;
+            AchievementReward replayReward = new AchievementReward();
+            replayReward.goldReward = 30;
+            return replayReward;
         }
         else
         {
