@@ -86,8 +86,8 @@ public class NewEnemyPuTaoYaLanPackageData
     /// </summary>
     public string GetFont(string fontInfo)
     {
-        string[] strarraty = fontInfo.Split(',');
-        return strarraty[0];
+        string[] parts = fontInfo.Split(',');
+        return parts[0];
     }
 
     /// <summary>
@@ -96,8 +96,7 @@ public class NewEnemyPuTaoYaLanPackageData
     /// </summary>
     public int GetFontSize(string fontInfo)
     {
-        string[] strarraty = fontInfo.Split(',');
-        string fontInfoString = strarraty[1];
-        return Convert.ToInt32(fontInfoString);
+        string[] parts = fontInfo.Split(',');
+        return Convert.ToInt32(parts[1]);
     }
 }
