@@ -60,7 +60,7 @@ public class NewEnemyTipsCtr : MonoBehaviour
         newEnemyTipsIcon = newEnemyTipsGameObject.transform.GetChild(0).GetComponent<Image>();
         confirmBtn.onClick.AddListener(() =>
         {
-            AudioManager.Instance.Play(0);
+            AudioManager.Instance.Play(AudioManager.ButtonClick);
             CloseNewEnemyWindow();
             SolbeLor.Singleton<EscapeKeyCtr>.Instance.PopOut();
         });
@@ -122,7 +122,7 @@ public class NewEnemyTipsCtr : MonoBehaviour
 
         SolbeLor.Singleton<EscapeKeyCtr>.Instance.AddDirections(() =>
         {
-            AudioManager.Instance.Play(0);
+            AudioManager.Instance.Play(AudioManager.ButtonClick);
             CloseNewEnemyWindow();
         });
         SetNewEnemyInfo(enemyID);
@@ -164,16 +164,16 @@ public class NewEnemyTipsCtr : MonoBehaviour
         var dataArray = (Array) targetLanPackage.GetType().GetField("dataArray").GetValue(targetLanPackage);
         int i = 0;
         object enemyInfo;
-        Type enemyTips;
+        Type entryType;
         int index;
         // No bound check: if no entry's Index matches enemyID, GetValue goes out of range and
         // throws.
         while (true)
         {
             enemyInfo = dataArray.GetValue(i);
-            enemyTips = enemyInfo.GetType();
+            entryType = enemyInfo.GetType();
             //词条ID
-            index = (int) enemyTips.GetProperty("Index").GetValue(enemyInfo);
+            index = (int) entryType.GetProperty("Index").GetValue(enemyInfo);
             //找到对应的ID就break
             if (index == enemyID) break;
             i++;
@@ -181,41 +181,41 @@ public class NewEnemyTipsCtr : MonoBehaviour
 
         //赋词条
 
-        EnemyText.enemyName.text = enemyTips.GetProperty("Item").GetValue(enemyInfo).ToString();
+        EnemyText.enemyName.text = entryType.GetProperty("Item").GetValue(enemyInfo).ToString();
         // Package text stores line breaks as a literal backslash-n, which is turned into real
         // newlines here.
-        EnemyText.enemyDesc.text = enemyTips.GetProperty("Desc").GetValue(enemyInfo).ToString().Replace("\\n","\n");
-        EnemyText.enemyAttlevel.text = enemyTips.GetProperty("Attlevel").GetValue(enemyInfo).ToString();
-        EnemyText.enemyHplevel.text = enemyTips.GetProperty("Hplevel").GetValue(enemyInfo).ToString();
+        EnemyText.enemyDesc.text = entryType.GetProperty("Desc").GetValue(enemyInfo).ToString().Replace("\\n","\n");
+        EnemyText.enemyAttlevel.text = entryType.GetProperty("Attlevel").GetValue(enemyInfo).ToString();
+        EnemyText.enemyHplevel.text = entryType.GetProperty("Hplevel").GetValue(enemyInfo).ToString();
 
         //赋字体
-        var FontMethod = enemyTips.GetMethod("GetFont");
+        var FontMethod = entryType.GetMethod("GetFont");
         //赋字体大小
-        var FontSizeMethod = enemyTips.GetMethod("GetFontSize");
+        var FontSizeMethod = entryType.GetMethod("GetFontSize");
         //找到字体信息
-        object[] paras = {enemyTips.GetProperty("Namefontinfo").GetValue(enemyInfo).ToString()};
+        object[] nameFontArgs = {entryType.GetProperty("Namefontinfo").GetValue(enemyInfo).ToString()};
         //找到字体信息
-        object[] paras1 = {enemyTips.GetProperty("Descfontinfo").GetValue(enemyInfo).ToString()};
+        object[] descFontArgs = {entryType.GetProperty("Descfontinfo").GetValue(enemyInfo).ToString()};
         //找到字体信息
-        object[] paras2 = {enemyTips.GetProperty("Attandhpfontinfo").GetValue(enemyInfo).ToString()};
+        object[] attAndHpFontArgs = {entryType.GetProperty("Attandhpfontinfo").GetValue(enemyInfo).ToString()};
         // Each font info string goes through the entry's own GetFont and GetFontSize; the attack
         // and HP texts share the third one.
-        object FontInfo = FontMethod.Invoke(enemyInfo, paras);
-        object FontInfo1 = FontMethod.Invoke(enemyInfo, paras1);
-        object FontInfo2 = FontMethod.Invoke(enemyInfo, paras2);
+        object nameFont = FontMethod.Invoke(enemyInfo, nameFontArgs);
+        object descFont = FontMethod.Invoke(enemyInfo, descFontArgs);
+        object attAndHpFont = FontMethod.Invoke(enemyInfo, attAndHpFontArgs);
         //找到字体大小信息
-        object size = FontSizeMethod.Invoke(enemyInfo, paras);
-        object size1 = FontSizeMethod.Invoke(enemyInfo, paras1);
-        object size2 = FontSizeMethod.Invoke(enemyInfo, paras2);
-        EnemyText.enemyName.font = StaticTextLanguagePackageManager.Instance.GetFont(FontInfo.ToString());
+        object nameFontSize = FontSizeMethod.Invoke(enemyInfo, nameFontArgs);
+        object descFontSize = FontSizeMethod.Invoke(enemyInfo, descFontArgs);
+        object attAndHpFontSize = FontSizeMethod.Invoke(enemyInfo, attAndHpFontArgs);
+        EnemyText.enemyName.font = StaticTextLanguagePackageManager.Instance.GetFont(nameFont.ToString());
         // The unboxing cast needs GetFontSize to return int exactly.
-        EnemyText.enemyName.fontSize = (int) size;
-        EnemyText.enemyDesc.font = StaticTextLanguagePackageManager.Instance.GetFont(FontInfo1.ToString());
-        EnemyText.enemyDesc.fontSize = (int) size1;
-        EnemyText.enemyAttlevel.font = StaticTextLanguagePackageManager.Instance.GetFont(FontInfo2.ToString());
-        EnemyText.enemyAttlevel.fontSize = (int) size2;
-        EnemyText.enemyHplevel.font = StaticTextLanguagePackageManager.Instance.GetFont(FontInfo2.ToString());
-        EnemyText.enemyHplevel.fontSize = (int) size2;
+        EnemyText.enemyName.fontSize = (int) nameFontSize;
+        EnemyText.enemyDesc.font = StaticTextLanguagePackageManager.Instance.GetFont(descFont.ToString());
+        EnemyText.enemyDesc.fontSize = (int) descFontSize;
+        EnemyText.enemyAttlevel.font = StaticTextLanguagePackageManager.Instance.GetFont(attAndHpFont.ToString());
+        EnemyText.enemyAttlevel.fontSize = (int) attAndHpFontSize;
+        EnemyText.enemyHplevel.font = StaticTextLanguagePackageManager.Instance.GetFont(attAndHpFont.ToString());
+        EnemyText.enemyHplevel.fontSize = (int) attAndHpFontSize;
 
         //曝光怪兽图片
         EnemyNickIcon.sprite = sprites[enemyID];
