@@ -37,7 +37,7 @@ public class PlayerPositiveSkillCtr : MonoBehaviour
     {
         InitFrameAndItem();
         skillButton.onClick.AddListener(() => {
-            AudioManager.Instance.Play(0);
+            AudioManager.Instance.Play(AudioManager.ButtonClick);
             if (!IsLock)
             {
                 SetActiveSkillDescWindow(true);
@@ -104,13 +104,13 @@ public class PlayerPositiveSkillCtr : MonoBehaviour
             {
                 case SkillType.Overload:
                     {
-                        if (GameContext.Instance.GetUserProfiles().curLevelIndex > 3 && PlayerPrefs.GetInt("RedPointOverloadHasShowed") == 0 )
+                        if (GameContext.Instance.GetUserProfiles().curLevelIndex > GameContext.Instance.UnlockMagicSkillLevel && PlayerPrefs.GetInt("RedPointOverloadHasShowed") == 0 )
                             return true;
                         return false;
                     }
                 case SkillType.Spell:
                     {
-                        if (GameContext.Instance.GetUserProfiles().curLevelIndex > 10 && PlayerPrefs.GetInt("RedPointSpellHasShowed") == 0)
+                        if (GameContext.Instance.GetUserProfiles().curLevelIndex > GameContext.Instance.UnlockSpellLevel && PlayerPrefs.GetInt("RedPointSpellHasShowed") == 0)
                             return true;
                         return false;
                     }
@@ -174,7 +174,7 @@ public class PlayerPositiveSkillCtr : MonoBehaviour
 
     public void CloseSkillDescWindow()
     {
-        AudioManager.Instance.Play(0);
+        AudioManager.Instance.Play(AudioManager.ButtonClick);
         Transform content = upGradeSkillWindow.transform.GetChild(0).transform;
 
         content.DOScale(0, closeDuration)
