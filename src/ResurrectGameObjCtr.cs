@@ -91,7 +91,7 @@ public class ResurrectGameObjCtr : MonoBehaviour,IObservable
 
         GrayButton.onClick.AddListener(() =>
         {
-            AudioManager.Instance.Play(4);
+            AudioManager.Instance.Play(AudioManager.ButtonClosed);
             GamePopOutTips.Instance.CreatTip(0);
             DoShake shake = base.GetComponentInChildren<DoShake>();
             shake.ShakeSelf();
