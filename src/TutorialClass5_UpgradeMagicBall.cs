@@ -31,7 +31,7 @@ class TutorialClass5_UpgradeMagicBall : TutorialClass
                 // screen to be open.
                 manager.GoUpgrade.onClick.AddListener(() =>
                 {
-                    AudioManager.Instance.Play(0);
+                    AudioManager.Instance.Play(AudioManager.ButtonClick);
                     GameUIController.Instance.GotoCharacterStage();
                     GameUITool.SetActive(false, manager.GoUpgrade.gameObject, manager.animaThumbSpine.transform.GetChild(0).gameObject);
 
