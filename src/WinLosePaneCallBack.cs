@@ -141,14 +141,14 @@ public class WinLosePaneCallBack : MonoBehaviour
 	    addHpBtn = Hp.Find("Button").GetComponent<Button>();
 	    addHpBtn.onClick.AddListener(() =>
 	    {
-		    AudioManager.Instance.Play(0);
+		    AudioManager.Instance.Play(AudioManager.ButtonClick);
 		    GameAnalytics.NewDesignEvent("ClicktSrengthStatusBar");
 		    OpenBuyHpPanel();
 	    });
 	    addCoinBtn = top_Coin.Find("addcoinButton").GetComponent<Button>();
 	    addCoinBtn.onClick.AddListener(() =>
 	    {
-		    AudioManager.Instance.Play(0);
+		    AudioManager.Instance.Play(AudioManager.ButtonClick);
 		    GameAnalytics.NewDesignEvent("ClickGoldBar");
 		    // The scene load is queued until the end of the frame, so the static flags set after
 		    // it are still seen by the shop scene.
@@ -159,7 +159,7 @@ public class WinLosePaneCallBack : MonoBehaviour
 	    addDiamondBtn = top_Diamond.Find("adddiamondButton").GetComponent<Button>();
 	    addDiamondBtn.onClick.AddListener((() =>
 	    {
-		    AudioManager.Instance.Play(0);
+		    AudioManager.Instance.Play(AudioManager.ButtonClick);
 		    GameAnalytics.NewDesignEvent("ClickDiamondBar");
 			SceneManager.LoadScene(1);
 		    Back2Shop.gotoDiamondShop = true;
@@ -447,7 +447,7 @@ public class WinLosePaneCallBack : MonoBehaviour
     /// 点击屏幕直接离开本关回侧边栏
     public void Exit()
     {
-	    AudioManager.Instance.Play(0);
+	    AudioManager.Instance.Play(AudioManager.ButtonClick);
 	    // Blocks repeated taps once leaving or restarting has begun; the flag is set after the
 	    // action is set up.
 	    if (hasClickExit)
@@ -489,7 +489,7 @@ public class WinLosePaneCallBack : MonoBehaviour
     /// </summary>
     public void OnRestartClick()
     {
-	    AudioManager.Instance.Play(0);
+	    AudioManager.Instance.Play(AudioManager.ButtonClick);
 
 	    if (hasClickExit)
 	    {
@@ -522,10 +522,10 @@ public class WinLosePaneCallBack : MonoBehaviour
 	    //无限体力的情况下直接挑战
 	    if (IsInfiniteStamina)
 	    {
-		    GameObject staminaFlyPos = Instantiate(staminaPrefab, GameObject.Find("restartFlyHpPos").transform);
-		    staminaFlyPos.transform.position = GameObject.Find("StaminaPosition").transform.position;
+		    GameObject staminaFly = Instantiate(staminaPrefab, GameObject.Find("restartFlyHpPos").transform);
+		    staminaFly.transform.position = GameObject.Find("StaminaPosition").transform.position;
 
-		    staminaFlyPos.transform.DOMove(staminaPrefabMoveToReplay.position, 0.6f).OnComplete(() =>
+		    staminaFly.transform.DOMove(staminaPrefabMoveToReplay.position, 0.6f).OnComplete(() =>
 		    {
 			    effectReplay.freeze = false;
 			    effectReplay.AnimationState.SetAnimation(0, "animation", false);
@@ -562,9 +562,9 @@ public class WinLosePaneCallBack : MonoBehaviour
 		    {
 			    //当成功扣除本次的体力之后   重置头顶UI的体力值
 			    staminaTextTop.text = GameContext.Instance.GetUserProfiles().Stamina.ToString();
-			    GameObject staminaFlyPos = Instantiate(staminaPrefab, GameObject.Find("restartFlyHpPos").transform);
-			    staminaFlyPos.transform.position = GameObject.Find("StaminaPosition").transform.position;
-			    staminaFlyPos.transform.DOMove(staminaPrefabMoveToReplay.position, 0.6f).OnComplete(() =>
+			    GameObject staminaFly = Instantiate(staminaPrefab, GameObject.Find("restartFlyHpPos").transform);
+			    staminaFly.transform.position = GameObject.Find("StaminaPosition").transform.position;
+			    staminaFly.transform.DOMove(staminaPrefabMoveToReplay.position, 0.6f).OnComplete(() =>
 			    {
 				    effectReplay.freeze = false;
 				    effectReplay.AnimationState.SetAnimation(0, "animation", false);
@@ -782,7 +782,6 @@ public class WinLosePaneCallBack : MonoBehaviour
 
             // lastAward is assigned only in OpenWinUI on a win; the difference below reads it, so
             // this path depends on that win having run first.
-            AchievementReward lastAward = this.lastAward;
             AchievementReward reward = new AchievementReward();
 
             // The full-star bonus credits only the difference between the three-star reward and
@@ -844,15 +843,15 @@ public class WinLosePaneCallBack : MonoBehaviour
     /// 创建一定数量的物体一个一个飞
     /// </summary>
     /// <param name="obj">Object.</param>
-    /// <param name="starPos">Star position.</param>
+    /// <param name="startPos">Start position.</param>
     /// <param name="num">Number.</param>
     /// <param name="target">Target.</param>
     /// <param name="time">Time.</param>
     /// <param name="assetType">Sound played on arrival.</param>
     /// <param name="isSingleImage">Whether the object has no child image to hide.</param>
-    void MoreFlyingGameobject(GameObject obj,Vector3 starPos,int num,Vector3 target,float time, int assetType = 21, bool isSingleImage = false) {
+    void MoreFlyingGameobject(GameObject obj,Vector3 startPos,int num,Vector3 target,float time, int assetType = 21, bool isSingleImage = false) {
 
-        // Every copy is created at once at starPos, then FlyOneByOne launches them 0.06s apart;
+        // Every copy is created at once at startPos, then FlyOneByOne launches them 0.06s apart;
         // the 0.3f interval it is passed is not used for that gap.
         Queue<GameObject> flying = new Queue<GameObject>();
         if (!isSingleImage)
@@ -864,7 +863,7 @@ public class WinLosePaneCallBack : MonoBehaviour
                 // Multi-part objects have their inner image hidden while in flight; this needs at
                 // least two levels of children.
                 go.transform.GetChild(0).GetChild(0).gameObject.SetActive(false);
-                go.transform.position = starPos;
+                go.transform.position = startPos;
                 go.gameObject.SetActive(true);
                 flying.Enqueue(go);
             }
@@ -875,7 +874,7 @@ public class WinLosePaneCallBack : MonoBehaviour
             {
                 GameObject go = Instantiate(obj, GameObject.Find("Canvas").transform);
                 go.transform.SetAsLastSibling();
-                go.transform.position = starPos;
+                go.transform.position = startPos;
                 go.gameObject.SetActive(true);
                 flying.Enqueue(go);
             }
