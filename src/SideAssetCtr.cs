@@ -123,7 +123,7 @@ public class SideAssetCtr : MonoBehaviour
     /// <summary>
     /// assetType is the sound id played as each icon lands; it defaults to 21.
     /// </summary>
-    void MoreFlyingGameobject(GameObject obj, Vector3 starPos, int num, Vector3 target, float time, int assetType = 21,
+    void MoreFlyingGameobject(GameObject obj, Vector3 startPos, int num, Vector3 target, float time, int assetType = 21,
         bool isSingleImage = true)
     {
         Queue<GameObject> flyingObject = new Queue<GameObject>();
@@ -140,7 +140,7 @@ public class SideAssetCtr : MonoBehaviour
                 // only the rest of the icon is shown.
                 clone.transform.GetChild(0).GetChild(0).gameObject.SetActive(false);
 
-                clone.transform.position = starPos;
+                clone.transform.position = startPos;
                 clone.gameObject.SetActive(true);
                 flyingObject.Enqueue(clone);
             }
@@ -153,7 +153,7 @@ public class SideAssetCtr : MonoBehaviour
 
                 clone.transform.SetAsLastSibling();
 
-                clone.transform.position = starPos;
+                clone.transform.position = startPos;
                 clone.gameObject.SetActive(true);
                 flyingObject.Enqueue(clone);
             }
@@ -170,8 +170,8 @@ public class SideAssetCtr : MonoBehaviour
         while (flying.Count > 0)
         {
             GameObject flyObj = flying.Dequeue();
-            var move_scale = DOTween.Sequence();
-            move_scale.Append(flyObj.transform.DOMove(target, time))
+            var sequence = DOTween.Sequence();
+            sequence.Append(flyObj.transform.DOMove(target, time))
                 .OnComplete(() =>
                 {
                     AudioManager.Instance.Play(assetType);
