@@ -20,17 +20,17 @@ public class GameWinStarCtr : MonoBehaviour
     /// <param name="boolScore"></param>
     void InitStar(bool[] boolScore)
     {
-        int temp = 0;
+        int starCount = 0;
         if (boolScore == null)
         {
-            temp = 0;
+            starCount = 0;
         }
         // Star count is the number of true entries; a null array counts as 0.
         for (int i = 0; boolScore != null && i < boolScore.Length; i++)
         {
             if (boolScore[i] == true)
             {
-                temp++;
+                starCount++;
             }
         }
 
@@ -38,7 +38,7 @@ public class GameWinStarCtr : MonoBehaviour
         // least four children.
         for (int i = 0; i < transform.childCount; i++)
         {
-            if (i == temp)
+            if (i == starCount)
             {
                 transform.GetChild(i).gameObject.SetActive(true);
             }

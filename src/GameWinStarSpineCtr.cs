@@ -46,16 +46,16 @@ public class GameWinStarSpineCtr : MonoBehaviour
     }
     public void PlayStarAnimation(bool[] boolScore)
     {
-        int temp = 0;
+        int starCount = 0;
         if (boolScore == null)
         {
-            temp = 0;
+            starCount = 0;
         }
         for (int i = 0; boolScore != null && i < boolScore.Length; i++)
         {
             if (boolScore[i] == true)
             {
-                temp++;
+                starCount++;
             }
         }
         if (spineAnimationState == null)
@@ -63,7 +63,7 @@ public class GameWinStarSpineCtr : MonoBehaviour
             spineAnimationState = _spineAnimation.AnimationState;
         }
         // More than three true entries fall through and play nothing.
-        switch (temp)
+        switch (starCount)
         {
             case 0:
                 break;
