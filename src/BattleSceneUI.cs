@@ -37,7 +37,6 @@ public class BattleSceneUI : Singleton<BattleSceneUI>
     /// </summary>
     public GameObject Warning(Vector3 pos,Transform parent)
     {
-        var temp = Instantiate(warning,pos,Quaternion.identity,parent);
-        return temp;
+        return Instantiate(warning,pos,Quaternion.identity,parent);
     }
 }

@@ -68,8 +68,7 @@ namespace PRILENORBulletJam
             // answers.
             get
             {
-                var a = GetComponentInChildren<GridAnimationCtr>(true);
-                return a.CanReleaseAEnergy;
+                return GetComponentInChildren<GridAnimationCtr>(true).CanReleaseAEnergy;
             }
         }
 
