@@ -130,11 +130,11 @@ public class NewGuoZaiBtn : MonoBehaviour,IPointerDownHandler {
         }
         float progress = cur * 1.0f / max;
         energyBar.fillAmount = progress;
-        int eTimes = cur / max;
-        int eCur = cur % max;
-        if(eTimes > 0)
+        int gainedUses = cur / max;
+        int energyLeft = cur % max;
+        if(gainedUses > 0)
         {
-            AddGZAmount(eTimes);
+            AddGZAmount(gainedUses);
             GetOneMoreEffect();
             // prefull makes the full sound play only once until an increase sound plays again.
             if (source != null && !prefull)
@@ -154,7 +154,7 @@ public class NewGuoZaiBtn : MonoBehaviour,IPointerDownHandler {
                 prefull = false;
             }
         }
-        profiles.gzEnergyleft = eCur;
+        profiles.gzEnergyleft = energyLeft;
         ResetGZ(profiles.guoZaiAmount,profiles.gzEnergyleft,max);
         if(!CanUse())
             CannotUseState();
@@ -196,7 +196,7 @@ public class NewGuoZaiBtn : MonoBehaviour,IPointerDownHandler {
     {
         icon.material = null;
         effect.enabled = true;
-        var track = effect.AnimationState.SetAnimation(0, "ready_birth", false);
+        effect.AnimationState.SetAnimation(0, "ready_birth", false);
     }
     void ActiveState()
     {
