@@ -72,8 +72,8 @@ public class ComboWidiget : MonoBehaviour {
 		
 		// Steps 0.1 per frame, roughly ten frames; float accumulation means the last step may land
 		// just under 1 rather than exactly on it.
-		for (float tt = 0; tt <= 1; tt += 0.1f) {
-			bg.localScale = Vector3.one * tt;
+		for (float scale = 0; scale <= 1; scale += 0.1f) {
+			bg.localScale = Vector3.one * scale;
 			yield return null;
 		}
 
