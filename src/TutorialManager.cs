@@ -630,14 +630,14 @@ public class TutorialManager : MonoBehaviour
         //对应findfield好象得让下面的字段食public才能实现
         System.Array contents = ((System.Array)tipsPackage.GetType().GetField("dataArray").GetValue(tipsPackage));
         var len = contents.Length;
-        string[] puTaoYaContents = new string[len];
+        string[] tipsContents = new string[len];
         for (int i = 0; i < len; i++)
         {
-            var tryToConvert = contents.GetValue(i);
-            var type = tryToConvert.GetType();
-            puTaoYaContents[i] = type.GetProperty("Content").GetValue(tryToConvert, null).ToString();
+            var row = contents.GetValue(i);
+            var type = row.GetType();
+            tipsContents[i] = type.GetProperty("Content").GetValue(row, null).ToString();
         }
-        return puTaoYaContents;
+        return tipsContents;
     }
 
     /// <summary>
