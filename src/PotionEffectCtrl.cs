@@ -201,12 +201,12 @@ public class PotionEffectCtrl : MonoBehaviour
                                     };
 
         System.Func<IEnumerator> quickPotionSeq = actions[Random.Range(0, actions.Length)];
-        StartCoroutine(Wrapper(quickPotionSeq));
+        StartCoroutine(DrinkThenStartGame(quickPotionSeq));
     }
 
-    IEnumerator Wrapper(System.Func<IEnumerator> e)
+    IEnumerator DrinkThenStartGame(System.Func<IEnumerator> potionSequence)
     {
-        yield return StartCoroutine(e());
+        yield return StartCoroutine(potionSequence());
         // The start flow runs only after the potion pause has ended.
         startGameFlow();
     }
