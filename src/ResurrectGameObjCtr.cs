@@ -108,9 +108,9 @@ public class ResurrectGameObjCtr : MonoBehaviour,IObservable
         InitADButton();
 
         //方便链接
-        BuySpellTips[] bst = Resources.FindObjectsOfTypeAll<BuySpellTips>();
+        BuySpellTips[] spellTips = Resources.FindObjectsOfTypeAll<BuySpellTips>();
         // Only the first BuySpellTips found is subscribed.
-        foreach(BuySpellTips temp in bst)
+        foreach(BuySpellTips temp in spellTips)
         {
            
                 AddObserver(temp);
@@ -118,8 +118,8 @@ public class ResurrectGameObjCtr : MonoBehaviour,IObservable
             
         }
 
-        BuySkillTips[] bskl = Resources.FindObjectsOfTypeAll<BuySkillTips>();
-        foreach (BuySkillTips temp in bskl)
+        BuySkillTips[] skillTips = Resources.FindObjectsOfTypeAll<BuySkillTips>();
+        foreach (BuySkillTips temp in skillTips)
         {
            
                 AddObserver(temp);
