@@ -231,13 +231,13 @@ public class TutorialManager : MonoBehaviour
         {
             if (TutorialUIData.Is18_9)
             {
-                string path = (PlayerPrefs.GetInt("Tutorial") + 1).ToString();
-                return "GuideTipsPos/18_9/Class" + path;
+                string classNumber = (PlayerPrefs.GetInt("Tutorial") + 1).ToString();
+                return "GuideTipsPos/18_9/Class" + classNumber;
             }
             else
             {
-                string path = (PlayerPrefs.GetInt("Tutorial") + 1).ToString();
-                return "GuideTipsPos/16_9/Class" + path;
+                string classNumber = (PlayerPrefs.GetInt("Tutorial") + 1).ToString();
+                return "GuideTipsPos/16_9/Class" + classNumber;
             }
         }
     }
