@@ -227,7 +227,7 @@ public class ComboRewardCtrl : MonoBehaviour
 		Vector3 flyTargetPos = allIconFlyPos[curIconIndex].position;
 		curFlyIcon.enabled = true;
 
-		int closureInt = curIconIndex;
+		int flownIconIndex = curIconIndex;
 
 		SoundManager.instance.PlayBattleUpgrade();
 
@@ -235,7 +235,7 @@ public class ComboRewardCtrl : MonoBehaviour
 		curFlyIcon.transform.DOScale(0.3f, 0.5f).OnComplete(() =>
 		{
 			curFlyIcon.enabled = false;
-			switch (closureInt)
+			switch (flownIconIndex)
 			{
 				case 1:
 					crtRate.text = "+" + crtRateTotal + "%";
@@ -263,7 +263,7 @@ public class ComboRewardCtrl : MonoBehaviour
 
 		// Copied so the completion callback updates the counter for this flight even if a later
 		// Set* call changes curIconIndex within the 0.5 s tween.
-		int closureInt = curIconIndex;
+		int flownIconIndex = curIconIndex;
 
 		SoundManager.instance.PlayBattleUpgrade();
 
@@ -271,7 +271,7 @@ public class ComboRewardCtrl : MonoBehaviour
 		curFlyIcon.transform.DOScale(0.3f, 0.5f).OnComplete(()=> {
 			curFlyIcon.enabled = false;
 			// Only indexes 1-3 have a counter; the others just fly and vanish.
-			switch (closureInt)
+			switch (flownIconIndex)
 			{
 				case 1:
 					crtRate.text = "+" + crtRateTotal + "%";
