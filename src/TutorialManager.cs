@@ -552,8 +552,8 @@ public class TutorialManager : MonoBehaviour
     {
         GuideTips.GetComponent<RectTransform>().SetParent(FullScreenTranslucentBlack.GetComponent<RectTransform>());
         ClearGuidPos();
-        GameObject posOjb = CreatGuidePos();
-        GuideTips.GetComponent<RectTransform>().SetParent(posOjb.GetComponent<RectTransform>());
+        GameObject posObj = CreatGuidePos();
+        GuideTips.GetComponent<RectTransform>().SetParent(posObj.GetComponent<RectTransform>());
         GuideTips.GetComponent<RectTransform>().localPosition = Vector2.zero;
     }
 
