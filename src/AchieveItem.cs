@@ -103,7 +103,7 @@ public class AchieveItem : ITextFormatter, IComparable<AchieveItem>
         btNotGet.GetComponent<Button>().onClick.AddListener(
             () =>
             {
-                AudioManager.Instance.Play(4);
+                AudioManager.Instance.Play(AudioManager.ButtonClosed);
                 DoShake doShake = GetComponentInChildren<DoShake>();
                 doShake.ShakeSelf();
                 GamePopOutTips.Instance.CreatTip(9);

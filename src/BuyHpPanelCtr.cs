@@ -88,7 +88,7 @@ public class BuyHpPanelCtr : ITextFormatter
                 noBuysLeft = true;
 
             }
-            AudioManager.Instance.Play(4);
+            AudioManager.Instance.Play(AudioManager.ButtonClosed);
             int tip = noBuysLeft ? 6 : 5;//这里要检测次数用尽
             GameObject topTip = GamePopOutTips.Instance.CreatTip(tip);
             topTip.gameObject.transform.SetParent(gameObject.transform);
@@ -263,7 +263,7 @@ public class BuyHpPanelCtr : ITextFormatter
                 GrayBuyBtn.onClick.AddListener(delegate
                 {
                     //播放声音
-                    AudioManager.Instance.Play(4);
+                    AudioManager.Instance.Play(AudioManager.ButtonClosed);
                     transform.GetComponentInChildren<DoShake>().ShakeSelf();
                     GameObject topTip = GamePopOutTips.Instance.CreatTip(0);//壶灵不足tips
                     topTip.gameObject.transform.SetParent(gameObject.transform);
@@ -278,7 +278,7 @@ public class BuyHpPanelCtr : ITextFormatter
                     GrayBuyBtn.onClick.RemoveAllListeners();
                     GrayBuyBtn.onClick.AddListener(delegate
                     {
-                        AudioManager.Instance.Play(4);
+                        AudioManager.Instance.Play(AudioManager.ButtonClosed);
                         transform.GetComponentInChildren<DoShake>().ShakeSelf();
                         GameObject topTip = GamePopOutTips.Instance.CreatTip(5);
                         topTip.gameObject.transform.SetParent(gameObject.transform);

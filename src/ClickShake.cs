@@ -54,7 +54,7 @@ public class ClickShake : MonoBehaviour
             {
                 button.onClick.AddListener(shake = delegate
                 {
-                    AudioManager.Instance.Play(4);
+                    AudioManager.Instance.Play(AudioManager.ButtonClosed);
                     // Rewinding on completion snaps the button back to where the shake started.
                     transform.DOShakePosition(duration, 10, 50, 0).OnComplete(delegate { transform.DORewind(true); });
                 });

@@ -110,21 +110,21 @@ public class GameUIController : MonoBehaviour
     {
         //UI
         topPanel.hp.button.onClick.AddListener(() => {
-            AudioManager.Instance.Play(0);
+            AudioManager.Instance.Play(AudioManager.ButtonClick);
             GameAnalyticsSDK.GameAnalytics.NewDesignEvent("ClicktSrengthStatusBar");
             OpenBuyHpPanel();
         });
         // The coin bar returns to the main menu first so the store opens from a known page state.
         // It then raises the coin event so listeners can pick the coin category.
         topPanel.coin.button.onClick.AddListener(() => {
-            AudioManager.Instance.Play(0);
+            AudioManager.Instance.Play(AudioManager.ButtonClick);
             GameAnalyticsSDK.GameAnalytics.NewDesignEvent("ClickGoldBar");
             BackToMainMenu();
             ClickStoreButton();
             clickTopCoinButton.Invoke();
         });
         topPanel.diamond.button.onClick.AddListener(() => {
-            AudioManager.Instance.Play(0);
+            AudioManager.Instance.Play(AudioManager.ButtonClick);
             GameAnalyticsSDK.GameAnalytics.NewDesignEvent("ClickDiamondBar");
             BackToMainMenu();
             GotoDiamondStore();
@@ -132,7 +132,7 @@ public class GameUIController : MonoBehaviour
         bottomPanel.chooseLevel.button.onClick.AddListener(() => {
             SetUIBGActive(true);
             ClickBattleButton();
-            AudioManager.Instance.Play(0);
+            AudioManager.Instance.Play(AudioManager.ButtonClick);
             // Raised on every tab except achievement and store, so listeners tied to those tabs
             // can reset.
             onClickOtherContentExceptAchievement.Invoke();
@@ -141,14 +141,14 @@ public class GameUIController : MonoBehaviour
         bottomPanel.character.button.onClick.AddListener(() => {
             SetUIBGActive(false);
             ClickCharacterBtn();
-            AudioManager.Instance.Play(0);
+            AudioManager.Instance.Play(AudioManager.ButtonClick);
             onClickOtherContentExceptAchievement.Invoke();
             onClickOtherExceptStore.Invoke();
             RedPointPoolManager.Instance.RemoveRedPointFromList("RedPointCharacter");
         });
         bottomPanel.achievement.button.onClick.AddListener(() => {
             SetUIBGActive(true);
-            AudioManager.Instance.Play(0);
+            AudioManager.Instance.Play(AudioManager.ButtonClick);
             ClickAchieveBtn();
             onClickAchievementContent.Invoke();
             onClickOtherExceptStore.Invoke();
@@ -156,13 +156,13 @@ public class GameUIController : MonoBehaviour
         });
         bottomPanel.store.button.onClick.AddListener(() => {
             SetUIBGActive(true);
-            AudioManager.Instance.Play(0);
+            AudioManager.Instance.Play(AudioManager.ButtonClick);
             ClickStoreButton();
         });
         sidePanel.Setting.onClick.AddListener(() => {
             OpenPanel(popOutPanel.settingPanel.SetPanel);
             SolbeLor.Singleton<EscapeKeyCtr>.Instance.AddDirections(() => ClosePanelForEscapeKey());
-            AudioManager.Instance.Play(0);
+            AudioManager.Instance.Play(AudioManager.ButtonClick);
         });
 
 
@@ -183,7 +183,7 @@ public class GameUIController : MonoBehaviour
                 SolbeLor.Singleton<EscapeKeyCtr>.Instance.AddDirections(action);
                 mapEscapeEntryPushed = true;
             }
-            AudioManager.Instance.Play(0);
+            AudioManager.Instance.Play(AudioManager.ButtonClick);
 
             // While the tutorial value is still 0, finishing the first level button's panel
             // animation also hides the main-menu tutorial tips.
@@ -200,61 +200,61 @@ public class GameUIController : MonoBehaviour
             GameInfo.ChapterID = 1;
             PlayerPrefs.SetInt("LastPlayingChapter", GameInfo.ChapterID);
             ClickChapterBtn();
-            AudioManager.Instance.Play(0);
+            AudioManager.Instance.Play(AudioManager.ButtonClick);
         });
         chapter.ChapterEnterMapBtn3.onClick.AddListener(() => {
             GameInfo.ChapterID = 2;
             PlayerPrefs.SetInt("LastPlayingChapter", GameInfo.ChapterID);
             ClickChapterBtn();
-            AudioManager.Instance.Play(0);
+            AudioManager.Instance.Play(AudioManager.ButtonClick);
         });
         chapter.ChapterEnterMapBtn4.onClick.AddListener(() => {
             GameInfo.ChapterID = 3;
             PlayerPrefs.SetInt("LastPlayingChapter", GameInfo.ChapterID);
             ClickChapterBtn();
-            AudioManager.Instance.Play(0);
+            AudioManager.Instance.Play(AudioManager.ButtonClick);
         });
         chapter.ChapterEnterMapBtn5.onClick.AddListener(() => {
             GameInfo.ChapterID = 4;
             PlayerPrefs.SetInt("LastPlayingChapter", GameInfo.ChapterID);
             ClickChapterBtn();
-            AudioManager.Instance.Play(0);
+            AudioManager.Instance.Play(AudioManager.ButtonClick);
         });
         chapter.ChapterEnterMapBtn6.onClick.AddListener(() => {
             GameInfo.ChapterID = 5;
             PlayerPrefs.SetInt("LastPlayingChapter", GameInfo.ChapterID);
             ClickChapterBtn();
-            AudioManager.Instance.Play(0);
+            AudioManager.Instance.Play(AudioManager.ButtonClick);
         });
         chapter.ChapterEnterMapBtn7.onClick.AddListener(() => {
             GameInfo.ChapterID = 6;
             PlayerPrefs.SetInt("LastPlayingChapter", GameInfo.ChapterID);
             ClickChapterBtn();
-            AudioManager.Instance.Play(0);
+            AudioManager.Instance.Play(AudioManager.ButtonClick);
         });
         chapter.ChapterEnterMapBtn8.onClick.AddListener(() => {
             GameInfo.ChapterID = 7;
             PlayerPrefs.SetInt("LastPlayingChapter", GameInfo.ChapterID);
             ClickChapterBtn();
-            AudioManager.Instance.Play(0);
+            AudioManager.Instance.Play(AudioManager.ButtonClick);
         });
         chapter.ChapterEnterMapBtn9.onClick.AddListener(() => {
             GameInfo.ChapterID = 8;
             PlayerPrefs.SetInt("LastPlayingChapter", GameInfo.ChapterID);
             ClickChapterBtn();
-            AudioManager.Instance.Play(0);
+            AudioManager.Instance.Play(AudioManager.ButtonClick);
         });
         chapter.ChapterEnterMapBtn10.onClick.AddListener(() => {
             GameInfo.ChapterID = 9;
             PlayerPrefs.SetInt("LastPlayingChapter", GameInfo.ChapterID);
             ClickChapterBtn();
-            AudioManager.Instance.Play(0);
+            AudioManager.Instance.Play(AudioManager.ButtonClick);
         });
         // The back button pops the escape-key entry pushed when the map was entered, so a later
         // back-key press does not repeat the return.
         chapter.backToMainUI_btn.onClick.AddListener(() => {
             BackToMainMenu();
-            AudioManager.Instance.Play(0);
+            AudioManager.Instance.Play(AudioManager.ButtonClick);
             if (mapEscapeEntryPushed)
                 SolbeLor.Singleton<EscapeKeyCtr>.Instance.PopOut();
             mapEscapeEntryPushed = false;
@@ -595,7 +595,7 @@ public class GameUIController : MonoBehaviour
                             currentOpenPanel = null;
                     });
             popOutPanel.BgPanel.SetActive(false);
-            AudioManager.Instance.Play(0);
+            AudioManager.Instance.Play(AudioManager.ButtonClick);
         }
     }
 
@@ -614,7 +614,7 @@ public class GameUIController : MonoBehaviour
                             currentOpenPanel = null; 
                     });
             popOutPanel.BgPanel.SetActive(false);
-            AudioManager.Instance.Play(0);
+            AudioManager.Instance.Play(AudioManager.ButtonClick);
             // Removes the escape-key entry pushed when the panel was opened, keeping the back-key
             // stack in step with the open panels.
             SolbeLor.Singleton<EscapeKeyCtr>.Instance.PopOut();
@@ -631,7 +631,7 @@ public class GameUIController : MonoBehaviour
         transform.DOScale(0, closeDuration)
             .SetEase(animationCloseCurve)
                 .OnComplete(() => onComplete.Invoke());
-        AudioManager.Instance.Play(0);
+        AudioManager.Instance.Play(AudioManager.ButtonClick);
         if (click) {
             // Only a click pops the escape-key stack. When the close came from the back key, the
             // stack has already handled that entry.

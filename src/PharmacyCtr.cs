@@ -147,7 +147,7 @@ public class PharmacyCtr : MonoBehaviour {
     //选择药水
     public virtual void Choose()
     {
-        AudioManager.Instance.Play(0);
+        AudioManager.Instance.Play(AudioManager.ButtonClick);
         // Choosing an already chosen slot does nothing beyond the click sound.
         if (pharmacyState != PharmacyState.HasChoosed)
         {

@@ -67,7 +67,7 @@ public class PiggyBankCtr : GameUITool
 
     public void PurchaseRequest()
     {
-        AudioManager.Instance.Play(0);
+        AudioManager.Instance.Play(AudioManager.ButtonClick);
         Debug.Log("Purchase PiggyButton pressed");
         GameAnalytics.NewDesignEvent("ClickPurchaseGoldenPig");
         if (CurrentValue >= maxValue)

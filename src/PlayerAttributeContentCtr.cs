@@ -153,7 +153,7 @@ public class PlayerAttributeContentCtr : MonoBehaviour
                 if (shake != null){
                     shake.ShakeSelf();
                 }
-                AudioManager.Instance.Play(4);
+                AudioManager.Instance.Play(AudioManager.ButtonClosed);
                 RefreshUpgradePanel();
             }
             // 教学方案3新流程   20180507

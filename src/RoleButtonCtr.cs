@@ -78,7 +78,7 @@ public class RoleButtonCtr : MonoBehaviour
                     GameAnalytics.NewDesignEvent("ClickBuyIceChar");
                     break;
             }
-            AudioManager.Instance.Play(0);
+            AudioManager.Instance.Play(AudioManager.ButtonClick);
             // CheckDiamondIsEnough shows the not-enough tip itself when it returns false.
             if (CheckDiamondIsEnough(NeedDiamond))
             {
@@ -110,7 +110,7 @@ public class RoleButtonCtr : MonoBehaviour
         });
         locked.onClick.AddListener(() =>
         {
-            AudioManager.Instance.Play(4);
+            AudioManager.Instance.Play(AudioManager.ButtonClosed);
             GamePopOutTips.Instance.CreatTip(8);
             DoShake shake = GetComponentInChildren<DoShake>();
             shake.ShakeSelf();

@@ -139,7 +139,7 @@ public class SelectSkillPanel : ITextFormatter, ITextFormatterDynamic
             transform.gameObject.SetActive(false);
         });
         topBar.SetActive(false);
-        AudioManager.Instance.Play(0);
+        AudioManager.Instance.Play(AudioManager.ButtonClick);
 		// Pops the escape-key entry for this panel so Escape no longer targets it after closing.
 		EscapeKeyCtr.Instance.PopOut();
         //close all pharmacies
@@ -261,7 +261,7 @@ public class SelectSkillPanel : ITextFormatter, ITextFormatterDynamic
                     com.adjust.sdk.AdjustEvent adjustEvent = new com.adjust.sdk.AdjustEvent("YOUR_ADJUST_EVENT_TOKEN");
                     com.adjust.sdk.Adjust.trackEvent(adjustEvent);
                     UnityEngine.SceneManagement.SceneManager.LoadScene(4);
-                    AudioManager.Instance.Play(0);
+                    AudioManager.Instance.Play(AudioManager.ButtonClick);
                     GameContext.Instance.UpdateStaminaRecover();
                 });
             });
@@ -348,7 +348,7 @@ public class SelectSkillPanel : ITextFormatter, ITextFormatterDynamic
         // The price is computed here but not shown in the description window.
         int price = GetPrice(order);
         setPropWindowContents(order);
-        AudioManager.Instance.Play(0);
+        AudioManager.Instance.Play(AudioManager.ButtonClick);
         currentOpeningWindow = propDescObj;
         propDescObj.SetActive(true);
         // Registers the close action for Escape; closing by button has to pop this entry (see
@@ -392,7 +392,7 @@ public class SelectSkillPanel : ITextFormatter, ITextFormatterDynamic
 
     public void CloseCurPharmacyWindow()
     {
-        AudioManager.Instance.Play(0);
+        AudioManager.Instance.Play(AudioManager.ButtonClick);
         // Scales child 1 of whichever window opened last; both pharmacy windows must keep their
         // content panel at that index.
         Transform tr = currentOpeningWindow.transform.GetChild(1);
@@ -405,7 +405,7 @@ public class SelectSkillPanel : ITextFormatter, ITextFormatterDynamic
     public void OpenBuyPharmacyEntry(int order)
     {
         setBuyPharmacyWindowContents(order);
-        AudioManager.Instance.Play(0);
+        AudioManager.Instance.Play(AudioManager.ButtonClick);
         currentOpeningWindow = buyPropWindowObj;
         buyPropWindowObj.SetActive(true);
         price_buyProp.text = GetPrice(order).ToString();
@@ -444,7 +444,7 @@ public class SelectSkillPanel : ITextFormatter, ITextFormatterDynamic
         buyPropWindow.buy.onClick.RemoveAllListeners();
         buyPropWindow.buy.onClick.AddListener(() =>
         {
-            AudioManager.Instance.Play(0);
+            AudioManager.Instance.Play(AudioManager.ButtonClick);
             buyPharmacy(id);
         });
     }
