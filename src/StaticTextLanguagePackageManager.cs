@@ -76,86 +76,77 @@ public class StaticTextLanguagePackageManager : MonoBehaviour
         switch (LanguageIDRecord.LanguageID)
         {
             case 0:
-                LanguageItemData tmpConfig = new()
+                return new()
                 {
                     Item = enLanguage.dataArray[index].Item,
                     Content = enLanguage.dataArray[index].Content,
                     Font = enLanguage.dataArray[index].Font,
                     Fontsize = enLanguage.dataArray[index].Fontsize
                 };
-                return tmpConfig;
             case 1:
-                LanguageItemData tmpConfig2 = new()
+                return new()
                 {
                     Item = zhLanguage.dataArray[index].Item,
                     Content = zhLanguage.dataArray[index].Content,
                     Font = zhLanguage.dataArray[index].Font,
                     Fontsize = zhLanguage.dataArray[index].Fontsize
                 };
-                return tmpConfig2;
             case 2:
-                LanguageItemData tmpConfig3 = new()
+                return new()
                 {
                     Item = fanLanguage.dataArray[index].Item,
                     Content = fanLanguage.dataArray[index].Content,
                     Font = fanLanguage.dataArray[index].Font,
                     Fontsize = fanLanguage.dataArray[index].Fontsize
                 };
-                return tmpConfig3;
             case 3:
-                LanguageItemData tmpConfig4 = new()
+                return new()
                 {
                     Item = faYu.dataArray[index].Item,
                     Content = faYu.dataArray[index].Content,
                     Font = faYu.dataArray[index].Font,
                     Fontsize = faYu.dataArray[index].Fontsize
                 };
-                return tmpConfig4;
             case 4:
-                LanguageItemData tmpConfig5 = new()
+                return new()
                 {
                     Item = deYu.dataArray[index].Item,
                     Content = deYu.dataArray[index].Content,
                     Font = deYu.dataArray[index].Font,
                     Fontsize = deYu.dataArray[index].Fontsize
                 };
-                return tmpConfig5;
             case 5:
-                LanguageItemData tmpConfig6 = new()
+                return new()
                 {
                     Item = xiBan.dataArray[index].Item,
                     Content = xiBan.dataArray[index].Content,
                     Font = xiBan.dataArray[index].Font,
                     Fontsize = xiBan.dataArray[index].Fontsize
                 };
-                return tmpConfig6;
             case 6:
-                LanguageItemData tmpConfig7 = new()
+                return new()
                 {
                     Item = puTao.dataArray[index].Item,
                     Content = puTao.dataArray[index].Content,
                     Font = puTao.dataArray[index].Font,
                     Fontsize = puTao.dataArray[index].Fontsize
                 };
-                return tmpConfig7;
             case 7:
-                LanguageItemData tmpConfig8 = new()
+                return new()
                 {
                     Item = tuErQi.dataArray[index].Item,
                     Content = tuErQi.dataArray[index].Content,
                     Font = tuErQi.dataArray[index].Font,
                     Fontsize = tuErQi.dataArray[index].Fontsize
                 };
-                return tmpConfig8;
             case 8:
-                LanguageItemData tmpConfig9 = new()
+                return new()
                 {
                     Item = russian.dataArray[index].Item,
                     Content = russian.dataArray[index].Content,
                     Font = russian.dataArray[index].Font,
                     Fontsize = russian.dataArray[index].Fontsize
                 };
-                return tmpConfig9;
             // A language ID outside 0 to 8 gives null, which callers read without checking.
             default:
                 return null;
