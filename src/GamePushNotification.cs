@@ -54,41 +54,38 @@ public class GamePushNotification : MonoBehaviour
 		{
 			int value = instance.MAX_STAMINA - userProfiles.Stamina;
 			TimeSpan timeSpan = new TimeSpan(value, 0, 0);
-			LocalNotification.SendNotification(1, timeSpan, "⚡⚡ Energy is refilled！Start to fight! ⚡⚡", title, color, isSound: true, isVibrate: true, isIcon: true, string.Empty, null, "default", new LocalNotification.Action("Energy", "title", this));
+			LocalNotification.SendNotification(1, timeSpan, msgEnergy, title, color, isSound: true, isVibrate: true, isIcon: true, string.Empty, null, "default", new LocalNotification.Action("Energy", "title", this));
 			DateTime now = DateTime.Now;
-			PushLog(now.Add(timeSpan), timeSpan, "⚡⚡ Energy is refilled！Start to fight! ⚡⚡");
+			PushLog(now.Add(timeSpan), timeSpan, msgEnergy);
 		}
 		// Tomorrow at 19:00 local time; the delay is measured from now, so pausing at 23:00 gives
 		// 20 hours.
-		DateTime date = DateTime.Today.AddDays(1.0).AddHours(19.0);
-		TimeSpan timeSpan2 = date.Subtract(DateTime.Now);
+		DateTime day1 = DateTime.Today.AddDays(1.0).AddHours(19.0);
+		TimeSpan delay1 = day1.Subtract(DateTime.Now);
 		// Picks one of the two day-one messages with equal odds on each pause.
-		string text = (!(UnityEngine.Random.Range(0f, 1f) < 0.5f)) ? "🚨🚨Ghost Knight is attacking your homeland! Destroy him!🚨🚨" : "🚨🚨Your homeland is being attacked! Eliminate monsters now!🚨🚨";
-		LocalNotification.SendNotification(2, timeSpan2, text, title, color, isSound: true, isVibrate: true, isIcon: true, string.Empty, null, "default", new LocalNotification.Action("24h", "title", this));
-		PushLog(date, timeSpan2, text);
-		DateTime date2 = DateTime.Today.AddDays(2.0).AddHours(19.0);
-		TimeSpan timeSpan3 = date2.Subtract(DateTime.Now);
-		string message = "⚔️⚔️Your magic hero is restored, he wants to fight!⚔️⚔️";
-		LocalNotification.SendNotification(3, timeSpan3, message, title, color, isSound: true, isVibrate: true, isIcon: true, string.Empty, null, "default", new LocalNotification.Action("d2", "title", this));
-		PushLog(date2, timeSpan3, "⚔️⚔️Your magic hero is restored, he wants to fight!⚔️⚔️");
-		DateTime date3 = DateTime.Today.AddDays(5.0).AddHours(19.0);
-		TimeSpan timeSpan4 = date3.Subtract(DateTime.Now);
-		string message2 = "❤️❤️Life is short, but today is not. Your magic hero is missing you! ❤️❤️";
-		LocalNotification.SendNotification(4, timeSpan4, message2, title, color, isSound: true, isVibrate: true, isIcon: true, string.Empty, null, "default", new LocalNotification.Action("d5", "title", this));
-		PushLog(date3, timeSpan4, msg5d);
-		DateTime date4 = DateTime.Today.AddDays(7.0).AddHours(19.0);
-		TimeSpan timeSpan5 = date4.Subtract(DateTime.Now);
-		string message3 = "🎁🎁You received a big prize.Come back to claim it!🎁🎁";
-		LocalNotification.SendNotification(5, timeSpan5, message3, title, color, isSound: true, isVibrate: true, isIcon: true, string.Empty, null, "default", new LocalNotification.Action("d7", "title", this));
-		PushLog(date4, timeSpan5, "🎁🎁You received a big prize.Come back to claim it!🎁🎁");
+		string text = (!(UnityEngine.Random.Range(0f, 1f) < 0.5f)) ? msg24H2 : msg24H1;
+		LocalNotification.SendNotification(2, delay1, text, title, color, isSound: true, isVibrate: true, isIcon: true, string.Empty, null, "default", new LocalNotification.Action("24h", "title", this));
+		PushLog(day1, delay1, text);
+		DateTime day2 = DateTime.Today.AddDays(2.0).AddHours(19.0);
+		TimeSpan delay2 = day2.Subtract(DateTime.Now);
+		LocalNotification.SendNotification(3, delay2, msg2d, title, color, isSound: true, isVibrate: true, isIcon: true, string.Empty, null, "default", new LocalNotification.Action("d2", "title", this));
+		PushLog(day2, delay2, msg2d);
+		DateTime day5 = DateTime.Today.AddDays(5.0).AddHours(19.0);
+		TimeSpan delay5 = day5.Subtract(DateTime.Now);
+		LocalNotification.SendNotification(4, delay5, msg5d, title, color, isSound: true, isVibrate: true, isIcon: true, string.Empty, null, "default", new LocalNotification.Action("d5", "title", this));
+		PushLog(day5, delay5, msg5d);
+		DateTime day7 = DateTime.Today.AddDays(7.0).AddHours(19.0);
+		TimeSpan delay7 = day7.Subtract(DateTime.Now);
+		LocalNotification.SendNotification(5, delay7, msg7d, title, color, isSound: true, isVibrate: true, isIcon: true, string.Empty, null, "default", new LocalNotification.Action("d7", "title", this));
+		PushLog(day7, delay7, msg7d);
 		// Friday at 19:00 is skipped when it falls on the same calendar day as one of the other
 		// dated reminders. Comparing DayOfYear ignores the year, so days a year apart also match.
-		DateTime dateTime = DayOfNextWeekAndHour(5, 19);
-		if (dateTime.DayOfYear != date4.DayOfYear && dateTime.DayOfYear != date2.DayOfYear && dateTime.DayOfYear != date3.DayOfYear && dateTime.DayOfYear != date.DayOfYear)
+		DateTime friday = DayOfNextWeekAndHour(5, 19);
+		if (friday.DayOfYear != day7.DayOfYear && friday.DayOfYear != day2.DayOfYear && friday.DayOfYear != day5.DayOfYear && friday.DayOfYear != day1.DayOfYear)
 		{
-			TimeSpan timeSpan6 = dateTime.Subtract(DateTime.Now);
-			LocalNotification.SendNotification(6, timeSpan6, "🎉🎉Happy Friday night every one! Let‘s play for fun!🎉🎉", title, color, isSound: true, isVibrate: true, isIcon: true, string.Empty, null, "default", new LocalNotification.Action("Friday", "title", this));
-			PushLog(dateTime, timeSpan6, "🎉🎉Happy Friday night every one! Let‘s play for fun!🎉🎉");
+			TimeSpan fridayDelay = friday.Subtract(DateTime.Now);
+			LocalNotification.SendNotification(6, fridayDelay, msgFriday, title, color, isSound: true, isVibrate: true, isIcon: true, string.Empty, null, "default", new LocalNotification.Action("Friday", "title", this));
+			PushLog(friday, fridayDelay, msgFriday);
 		}
 	}
 
@@ -123,16 +120,15 @@ public class GamePushNotification : MonoBehaviour
 	public DateTime DayOfNextWeekAndHour(int dayofweek, int h)
 	{
 		DateTime today = DateTime.Today;
-		int num = 1;
-		DateTime dateTime = today.AddDays(num - Convert.ToInt32(today.DayOfWeek.ToString("d")));
-		DateTime dateTime2 = dateTime.AddDays(dayofweek - 1);
-		dateTime2 = dateTime2.AddHours(h);
-		if (DateTime.Now < dateTime2)
+		DateTime monday = today.AddDays(1 - Convert.ToInt32(today.DayOfWeek.ToString("d")));
+		DateTime thisWeek = monday.AddDays(dayofweek - 1);
+		thisWeek = thisWeek.AddHours(h);
+		if (DateTime.Now < thisWeek)
 		{
-			return dateTime2;
+			return thisWeek;
 		}
-		DateTime dateTime3 = today.AddDays(1 - Convert.ToInt32(today.DayOfWeek.ToString("d")) + 7);
-		return dateTime3.AddDays(dayofweek - 1).AddHours(h);
+		DateTime nextMonday = today.AddDays(1 - Convert.ToInt32(today.DayOfWeek.ToString("d")) + 7);
+		return nextMonday.AddDays(dayofweek - 1).AddHours(h);
 	}
 
 	/// <summary>
