@@ -12,8 +12,8 @@ public class GamePopOutTips : MonoBehaviour
             // yet; Awake then overwrites _instance with the same component.
             if (_instance == null)
             {
-                var temp = Instantiate(Resources.Load("GameTipsPool")) as GameObject;
-                _instance = temp.GetComponent<GamePopOutTips>();
+                var pool = Instantiate(Resources.Load("GameTipsPool")) as GameObject;
+                _instance = pool.GetComponent<GamePopOutTips>();
                 return _instance;
             }
             return _instance;
@@ -75,9 +75,9 @@ public class GamePopOutTips : MonoBehaviour
             GetTipsLocation();
         }
 
-        var temp = Instantiate(tip, TipsLocation.transform);
-        temp.GetComponent<TipInGame>().SetText(tips);
-        return temp;
+        var tipObject = Instantiate(tip, TipsLocation.transform);
+        tipObject.GetComponent<TipInGame>().SetText(tips);
+        return tipObject;
     }
 
     /// <summary>
@@ -85,12 +85,12 @@ public class GamePopOutTips : MonoBehaviour
     /// </summary>
     void GetTipsLocation()
     {
-        var temp = GameObject.Find("GameUITipsLocation");
-        if (temp == null)
+        var location = GameObject.Find("GameUITipsLocation");
+        if (location == null)
         {
-            temp = GameObject.Find("Canvas");
+            location = GameObject.Find("Canvas");
         }
-        TipsLocation = temp;
+        TipsLocation = location;
     }
 
     /// <summary>
@@ -103,13 +103,13 @@ public class GamePopOutTips : MonoBehaviour
             GameRunTimeTips = new List<string>();
             tipsLanguage = LanguageIDRecord.LanguageID;
 
-            var temp = GetTipsPackage();
+            var package = GetTipsPackage();
 
             // Reflection is used because each language package is a different type; each must
             // expose a public field named dataArray whose elements have a Tips property.
-            System.Type type = temp.GetType();
+            System.Type type = package.GetType();
 
-            var dataArray = type.GetField("dataArray").GetValue(temp) as System.Array;
+            var dataArray = type.GetField("dataArray").GetValue(package) as System.Array;
 
 
             // Reads the element type from entry 0, so an empty dataArray throws here.
@@ -119,9 +119,9 @@ public class GamePopOutTips : MonoBehaviour
             {
                 var classesObject = dataArray.GetValue(i);
 
-                string tipsAaray = classType.GetProperty("Tips").GetValue(classesObject, null).ToString();
+                string tipText = classType.GetProperty("Tips").GetValue(classesObject, null).ToString();
 
-                GameRunTimeTips.Add(tipsAaray);
+                GameRunTimeTips.Add(tipText);
             }
 
             return GameRunTimeTips[index];
@@ -139,7 +139,7 @@ public class GamePopOutTips : MonoBehaviour
     Object GetTipsPackage()
     {
         // Order of language IDs must match LanguageIDRecord; an unknown ID returns null and
-        // GetTips then fails on temp.GetType().
+        // GetTips then fails on package.GetType().
         switch (LanguageIDRecord.LanguageID)
         {
             case 0:
