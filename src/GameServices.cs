@@ -47,7 +47,7 @@ public static class CloudSaveService
     {
         GameContext context = GameContext.Instance;
         // Requires a GameObject named GameContext that carries the CombatItemManager.
-        CombatItemManager combat = GameObject.Find("GameContext").GetComponent<CombatItemManager>(); ;
+        CombatItemManager combat = GameObject.Find("GameContext").GetComponent<CombatItemManager>();
 
         var data = new CloudSaveData();
 
