@@ -9,9 +9,9 @@ public class AndroidSDKCall : MonoBehaviour {
 	void Start ()
     {
         //安卓log的方式
-        AndroidJavaClass CT = new AndroidJavaClass("android.util.Log");
+        AndroidJavaClass log = new AndroidJavaClass("android.util.Log");
         // Log.e returns an int, which is why CallStatic is typed to int.
-        CT.CallStatic<int>("e", "UnityAndroidTest", "ErrorTest");
+        log.CallStatic<int>("e", "UnityAndroidTest", "ErrorTest");
     }
 	
 	// Update is called once per frame
