@@ -33,8 +33,7 @@ public class LogoCtr : MonoBehaviour
 
         // Default 1 means sound is on. The off value stored by MusicVolumeCtr is -1, which Unity
         // clamps to volume 0.
-        var i = PlayerPrefs.GetInt("Music",1);
-        audioSource.volume = i;
+        audioSource.volume = PlayerPrefs.GetInt("Music",1);
     }
 
     void Update()
