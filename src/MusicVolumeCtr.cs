@@ -88,10 +88,7 @@ public class MusicVolumeCtr : MonoBehaviour
         // Fill follows the handle position: 0 at onPos and 1 at offPos.
         transform.DOLocalMoveX(endV, t).OnUpdate(delegate
         {
-            float x;
-            var v = onPos.localPosition;
-            x = Mathf.InverseLerp(v.x, offPos.localPosition.x, transform.localPosition.x);
-            fill.fillAmount = x;
+            fill.fillAmount = Mathf.InverseLerp(onPos.localPosition.x, offPos.localPosition.x, transform.localPosition.x);
         }).OnComplete(() =>
         {
             // Swaps the sprite only after the tween ends; a click during the tween starts a second
