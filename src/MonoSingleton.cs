@@ -22,7 +22,7 @@ public abstract class MonoSingleton<T> : MonoBehaviour where T : MonoSingleton<T
         {
             // Unity's == null, unlike ??, also takes a destroyed instance for null, so it is found
             // or created again.
-            instance = instance != null ? instance : FindObjectOfType<T>() as T;
+            instance = instance != null ? instance : FindObjectOfType<T>();
             instance = instance != null ? instance : new GameObject(typeof(T) + "").AddComponent<T>();
             return instance;
         }
