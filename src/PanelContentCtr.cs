@@ -102,16 +102,16 @@ public class PanelContentCtr : MonoBehaviour
     {
         if (m_awardPanle.contentInfoDic.ContainsKey(AwardsForPlayer.AwardItem.coin))
         {
-            GameObject go1 = CreatContentObj(contentSprite.coin, m_awardPanle.contentInfoDic[AwardsForPlayer.AwardItem.coin]);
+            GameObject coinIcon = CreatContentObj(contentSprite.coin, m_awardPanle.contentInfoDic[AwardsForPlayer.AwardItem.coin]);
             // The copy is parented to Canvas and hidden until the click, so it outlives the
             // destroyed rows and can fly across the whole screen. Green stones get no flying copy.
-            coinFly = GameObject.Instantiate(go1, GameObject.Find("Canvas").transform);
+            coinFly = GameObject.Instantiate(coinIcon, GameObject.Find("Canvas").transform);
             coinFly.SetActive(false);
         }
         if (m_awardPanle.contentInfoDic.ContainsKey(AwardsForPlayer.AwardItem.diamond))
         {
-            GameObject go2 = CreatContentObj(contentSprite.diamond, m_awardPanle.contentInfoDic[AwardsForPlayer.AwardItem.diamond]);
-            diamondFly = GameObject.Instantiate(go2, GameObject.Find("Canvas").transform);
+            GameObject diamondIcon = CreatContentObj(contentSprite.diamond, m_awardPanle.contentInfoDic[AwardsForPlayer.AwardItem.diamond]);
+            diamondFly = GameObject.Instantiate(diamondIcon, GameObject.Find("Canvas").transform);
             diamondFly.SetActive(false);
         }
         if (m_awardPanle.contentInfoDic.ContainsKey(AwardsForPlayer.AwardItem.greenStone))
