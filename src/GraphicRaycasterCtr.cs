@@ -45,8 +45,7 @@ public class GraphicRaycasterCtr : MonoBehaviour
 
                 //Raycast using the Graphics Raycaster and mouse click position
                 m_Raycaster.Raycast(m_PointerEventData, results);
-                int tempInt = results.Count;
-                GameUITool.Log(tempInt.ToString());
+                GameUITool.Log(results.Count.ToString());
                 //For every result returned, output the name of the GameObject on the Canvas hit by the Ray
                 foreach (RaycastResult result in results)
                 {
@@ -77,8 +76,7 @@ public class GraphicRaycasterCtr : MonoBehaviour
 
                 //Raycast using the Graphics Raycaster and mouse click position
                 m_Raycaster.Raycast(m_PointerEventData, results);
-                int tempInt = results.Count;
-                GameUITool.Log(tempInt.ToString());
+                GameUITool.Log(results.Count.ToString());
                 //For every result returned, output the name of the GameObject on the Canvas hit by the Ray
                 foreach (RaycastResult result in results)
                 {
