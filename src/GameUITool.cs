@@ -33,8 +33,7 @@ public class GameUITool : MonoBehaviour {
         }
     }
     public static Vector2 WorldPoint2ScreenPoint(Transform transform) {
-        Vector2 screenpoint = RectTransformUtility.WorldToScreenPoint(Camera.main, transform.position);
-        return screenpoint;
+        return RectTransformUtility.WorldToScreenPoint(Camera.main, transform.position);
     }
 
     public static void Log(string str) {
@@ -174,23 +173,23 @@ public class GameUITool : MonoBehaviour {
         System.Collections.Generic.Queue<GameObject> flying = new System.Collections.Generic.Queue<GameObject>();
         if (!isSingleImage) {
             for (int i = 0; i < num; i++) {
-                var temp = Object.Instantiate(obj, GameObject.Find("Canvas").transform);
-                temp.transform.SetAsLastSibling();
+                var flyer = Object.Instantiate(obj, GameObject.Find("Canvas").transform);
+                flyer.transform.SetAsLastSibling();
                 // Multi-part prefabs have a child that is hidden while flying; single images skip
                 // this.
-                temp.transform.GetChild(0).GetChild(0).gameObject.SetActive(false);
-                temp.transform.position = starPos;
-                temp.gameObject.SetActive(true);
-                flying.Enqueue(temp);
+                flyer.transform.GetChild(0).GetChild(0).gameObject.SetActive(false);
+                flyer.transform.position = starPos;
+                flyer.gameObject.SetActive(true);
+                flying.Enqueue(flyer);
             }
         }
         else {
             for (int i = 0; i < num; i++) {
-                var temp = Object.Instantiate(obj, GameObject.Find("Canvas").transform);
-                temp.transform.SetAsLastSibling();
-                temp.transform.position = starPos;
-                temp.gameObject.SetActive(true);
-                flying.Enqueue(temp);
+                var flyer = Object.Instantiate(obj, GameObject.Find("Canvas").transform);
+                flyer.transform.SetAsLastSibling();
+                flyer.transform.position = starPos;
+                flyer.gameObject.SetActive(true);
+                flying.Enqueue(flyer);
             }
         }
         // The 0.3 passed as the interval is not used; items leave 0.06 s apart.
