@@ -18,29 +18,29 @@ public static class PlayerPrefsExtend
     {
         Type t = o.GetType();
         FieldInfo[] localFields = t.GetFields();
-        for (int loop_e = 0; loop_e < localFields.Length; loop_e++)
+        for (int i = 0; i < localFields.Length; i++)
         {
             // Example: Save("cfg", configs) writes "cfg.music", "cfg.sound" and so on. GetValue
             // must be given the same name to find them.
-            var fieldInfoName = name + "." + localFields[loop_e].Name;
+            var fieldInfoName = name + "." + localFields[i].Name;
             // Matched on the CLR type name. Fields of any unlisted type, bool included, are
             // skipped on both save and load.
-            switch (localFields[loop_e].FieldType.Name)
+            switch (localFields[i].FieldType.Name)
             {
                 case "String":
                     // A null string is stored as empty, so the fields after it are still saved.
-                    CryptoPrefs.SetString(fieldInfoName, Convert.ToString(localFields[loop_e].GetValue(o)));
+                    CryptoPrefs.SetString(fieldInfoName, Convert.ToString(localFields[i].GetValue(o)));
                     break;
                 case "Int32":
                 case "Int64":
                 case "Int":
                 case "uInt":
                     // Converted, not unboxed, so a long field is stored as an int too.
-                    CryptoPrefs.SetInt(fieldInfoName, Convert.ToInt32(localFields[loop_e].GetValue(o)));
+                    CryptoPrefs.SetInt(fieldInfoName, Convert.ToInt32(localFields[i].GetValue(o)));
                     break;
                 case "Float":
                 case "Single":
-                    CryptoPrefs.SetFloat(fieldInfoName, (float)localFields[loop_e].GetValue(o));
+                    CryptoPrefs.SetFloat(fieldInfoName, (float)localFields[i].GetValue(o));
                     break;
                 default:
                     break;
@@ -58,25 +58,24 @@ public static class PlayerPrefsExtend
         // Starts from constructor defaults, then overwrites every handled field. A field never
         // saved gets the fallback (empty string or 0), not its initializer.
         T t = new T();
-        var tt = t.GetType();
-        var localFileds = tt.GetFields();
-        for (int loop_e = 0; loop_e < localFileds.Length; loop_e++)
+        var localFields = t.GetType().GetFields();
+        for (int i = 0; i < localFields.Length; i++)
         {
-            var fieldInfoName = name + "." + localFileds[loop_e].Name;
-            switch (localFileds[loop_e].FieldType.Name)
+            var fieldInfoName = name + "." + localFields[i].Name;
+            switch (localFields[i].FieldType.Name)
             {
                 case "String":
-                    localFileds[loop_e].SetValue(t, CryptoPrefs.GetString(fieldInfoName, string.Empty));
+                    localFields[i].SetValue(t, CryptoPrefs.GetString(fieldInfoName, string.Empty));
                     break;
                 case "Int32":
                 case "Int64":
                 case "Int":
                 case "uInt":
-                    localFileds[loop_e].SetValue(t, Convert.ChangeType(CryptoPrefs.GetInt(fieldInfoName, 0), localFileds[loop_e].FieldType));
+                    localFields[i].SetValue(t, Convert.ChangeType(CryptoPrefs.GetInt(fieldInfoName, 0), localFields[i].FieldType));
                     break;
                 case "Float":
                 case "Single":
-                    localFileds[loop_e].SetValue(t, CryptoPrefs.GetFloat(fieldInfoName, 0));
+                    localFields[i].SetValue(t, CryptoPrefs.GetFloat(fieldInfoName, 0));
                     break;
                 default:
                     break;
