@@ -45,7 +45,7 @@ public class RateUsCtr : Singleton<RateUsCtr>
     /// Opens the prompt for a moment not shown before while the player has not rated, and saves
     /// the moment's flag.
     /// </summary>
-    public void OpenOnce(string ot, ref int everShown)
+    public void OpenOnce(string moment, ref int everShown)
     {
         if (GameContext.Instance.GetUserProfiles().isRated != 0 || everShown != 0)
         {
@@ -53,7 +53,7 @@ public class RateUsCtr : Singleton<RateUsCtr>
         }
         everShown = 1;
         GameContext.Instance.SaveUserProfiles();
-        Open(ot);
+        Open(moment);
     }
 
     void Update()
@@ -62,7 +62,7 @@ public class RateUsCtr : Singleton<RateUsCtr>
     }
 
     [ContextMenu("open")]
-    public void Open(string ot)
+    public void Open(string moment)
     {
         blackMask.SetActive(true);
         // Back from a close's shrink to 0, and a close still running no longer hides the prompt.
@@ -73,14 +73,14 @@ public class RateUsCtr : Singleton<RateUsCtr>
         Singleton<EscapeKeyCtr>.Instance.AddDirections(() => {
             Close();
         });
-        openType = ot;
+        openType = moment;
         GameAnalytics.NewDesignEvent("RateUsPanelOpen" + openType);
     }
 
     public void Close_DragForBtn()
     {
         blackMask.SetActive(false);
-        AudioManager.Instance.Play(0);
+        AudioManager.Instance.Play(AudioManager.ButtonClick);
         contents.transform
             .DOScale(0, closeDuration)
             .SetEase(animationCurve)
@@ -93,7 +93,7 @@ public class RateUsCtr : Singleton<RateUsCtr>
     private void Close()
     {
         blackMask.SetActive(false);
-        AudioManager.Instance.Play(0);
+        AudioManager.Instance.Play(AudioManager.ButtonClick);
         contents.transform
             .DOScale(0, closeDuration)
             .SetEase(animationCurve)
@@ -109,7 +109,7 @@ public class RateUsCtr : Singleton<RateUsCtr>
         GameContext.Instance.SaveUserProfiles();
 
         GameAnalytics.NewDesignEvent("ClickRateUsConfirm" + openType);
-        AudioManager.Instance.Play(0);
+        AudioManager.Instance.Play(AudioManager.ButtonClick);
         if (Application.platform == RuntimePlatform.Android)
         {
             // Calls a RateUs method on the Android activity; other platforms only close the panel.
