@@ -209,16 +209,16 @@ public class PlayerGetAssetDisplay : MonoBehaviour
     {
         while (flying.Count > 0)
         {
-            GameObject ts = flying.Dequeue();
+            GameObject flyer = flying.Dequeue();
             Sequence move_scale = DOTween.Sequence();
 
-            move_scale.Append(ts.transform.DOMove(target, time))
-                .Join(ts.transform.DOScale(0.5f, time))
+            move_scale.Append(flyer.transform.DOMove(target, time))
+                .Join(flyer.transform.DOScale(0.5f, time))
                 .SetEase(Ease.OutCubic)
                 .OnComplete(() => {
                     // Sound plays per copy, so 5 arrivals play it 5 times.
                     AudioManager.Instance.Play(assetType);
-                    Destroy(ts);
+                    Destroy(flyer);
                 });
             yield return new WaitForSeconds(0.06f);
         }
