@@ -45,7 +45,7 @@ public class ADButton : MonoBehaviour
     /// </summary>
     public void PlayAD()
     {
-        AudioManager.Instance.Play(0);
+        AudioManager.Instance.Play(AudioManager.ButtonClick);
         if (!GameContext.Instance.admgr.IsRewardedAdReady())
         {
             GamePopOutTips.Instance.CreatTip(4);

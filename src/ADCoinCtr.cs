@@ -101,7 +101,7 @@ public class ADCoinCtr : GameUITool
 
     public void WatchAD()
     {
-        AudioManager.Instance.Play(0);
+        AudioManager.Instance.Play(AudioManager.ButtonClick);
         if (Application.isEditor)
         {
             ShowReward();

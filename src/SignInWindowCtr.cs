@@ -45,7 +45,7 @@ public class SignInWindowCtr : GameUITool
         signInBtn.GetComponent<ButtonSpriteCtr>().SetSprite(PlayerPrefs.GetInt("SignInToday") == 0);
         signInBtn.onClick.AddListener(() =>
         {
-            AudioManager.Instance.Play(0);
+            AudioManager.Instance.Play(AudioManager.ButtonClick);
             // Today's reward is paid once; a click that still reaches the grey button pays nothing.
             if (PlayerPrefs.GetInt("SignInToday") == 1) return;
             // The list of reward ids runs 0 to 6; id reaching 7 only after the day-7 claim, then
@@ -67,7 +67,7 @@ public class SignInWindowCtr : GameUITool
         doubleRwdBtn.GetComponent<ButtonSpriteCtr>().SetSprite(PlayerPrefs.GetInt("DoubleRwdADToday") == 0);
         doubleRwdBtn.onClick.AddListener(() =>
         {
-            AudioManager.Instance.Play(0);
+            AudioManager.Instance.Play(AudioManager.ButtonClick);
             // The double reward too is claimed once a day.
             if (PlayerPrefs.GetInt("DoubleRwdADToday") == 1) return;
             if (canWatch())
@@ -285,7 +285,7 @@ public class SignInWindowCtr : GameUITool
 
     public void Open()
     {
-        AudioManager.Instance.Play(0);
+        AudioManager.Instance.Play(AudioManager.ButtonClick);
         getNextDay();
         BlackMask.SetActive(true);
         // Back from a close's shrink to 0, and a close still running no longer hides the window.
@@ -310,7 +310,7 @@ public class SignInWindowCtr : GameUITool
 
     public void Close_Drag()
     {
-        AudioManager.Instance.Play(0);
+        AudioManager.Instance.Play(AudioManager.ButtonClick);
         BlackMask.SetActive(false);
         windowObjs.transform.DOScale(0, closeDuration).SetEase(animationCloseCurve).OnComplete(() =>
         {
