@@ -35,8 +35,8 @@ public class SettigPanel : MonoBehaviour
     /// <summary>
     /// Stored as 1 (on) or -1 (off) in PlayerPrefs, defaulting to 1 when no value is saved.
     /// </summary>
-    int clickMusicCounts = 0;
-    int clickSoundCounts = 0;
+    int musicOnOff = 0;
+    int soundOnOff = 0;
 
     public MusicVolumeCtr musicBtn;
     public MusicVolumeCtr soundBtn;
@@ -90,8 +90,8 @@ public class SettigPanel : MonoBehaviour
     private void Awake()
     {
         lastLanValue = lanValue;
-        clickMusicCounts = PlayerPrefs.GetInt("Music",1);
-        clickSoundCounts = PlayerPrefs.GetInt("Sound",1);
+        musicOnOff = PlayerPrefs.GetInt("Music",1);
+        soundOnOff = PlayerPrefs.GetInt("Sound",1);
     }
 
     void Init()
@@ -159,18 +159,18 @@ public class SettigPanel : MonoBehaviour
 
             musicBtn.OnButtonClick();
             
-            if (clickMusicCounts == 1)
+            if (musicOnOff == 1)
             {
-                clickMusicCounts = -1;
-                SetMusicVolume(clickMusicCounts);
-                PlayerPrefs.SetInt("Music", clickMusicCounts);
+                musicOnOff = -1;
+                SetMusicVolume(musicOnOff);
+                PlayerPrefs.SetInt("Music", musicOnOff);
                 Debug.Log("buttonMusicOff");
             }
             else
             {
-                clickMusicCounts = 1;
-                SetMusicVolume(clickMusicCounts);
-                PlayerPrefs.SetInt("Music", clickMusicCounts);
+                musicOnOff = 1;
+                SetMusicVolume(musicOnOff);
+                PlayerPrefs.SetInt("Music", musicOnOff);
                 Debug.Log("buttonMusicOn");
             }
         });
@@ -183,20 +183,20 @@ public class SettigPanel : MonoBehaviour
             soundBtn.OnButtonClick();
 
             // Same 1 / -1 toggle as above, stored under "Sound".
-            if (clickSoundCounts == 1)
+            if (soundOnOff == 1)
             {
-                clickSoundCounts = -1;
-                SetSoundVolume(clickSoundCounts);
+                soundOnOff = -1;
+                SetSoundVolume(soundOnOff);
                 
-                PlayerPrefs.SetInt("Sound", clickSoundCounts);
+                PlayerPrefs.SetInt("Sound", soundOnOff);
                 Debug.Log("buttonSoundOff");
             }
             else
             {
-                clickSoundCounts = 1;
-                SetSoundVolume(clickSoundCounts);
+                soundOnOff = 1;
+                SetSoundVolume(soundOnOff);
                 
-                PlayerPrefs.SetInt("Sound", clickSoundCounts);
+                PlayerPrefs.SetInt("Sound", soundOnOff);
                 Debug.Log("buttonSoundOn");
             }
         });
@@ -325,7 +325,6 @@ public class SettigPanel : MonoBehaviour
         // Works only on Android; it calls a Java method on the current Unity activity.
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject unity_activity = jc.GetStatic<AndroidJavaObject>("currentActivity");
-        bool isLoggedInCurrentlyButton = unity_activity.Call<bool>("SignInPlayGamesService");
-        return isLoggedInCurrentlyButton;
+        return unity_activity.Call<bool>("SignInPlayGamesService");
     }
 }
