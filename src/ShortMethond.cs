@@ -16,7 +16,7 @@ public class ShortMethond : MonoBehaviour
         // First call flips t to -1, so it hides every object.
         t*=-1;
         for(int i=0;i<gameObjects.Length;i++){
-            gameObjects[i].SetActive( t==1?true:false);
+            gameObjects[i].SetActive( t==1);
         }
     }
 }
