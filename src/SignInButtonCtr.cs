@@ -46,8 +46,7 @@ public class SignInButtonCtr : MonoBehaviour
     {
         // Any saved int is cast without a check; values outside the enum fall through init's
         // switch and change nothing shown.
-        SignInBtnState result = (SignInBtnState)PlayerPrefs.GetInt(buttonID, 1);
-        return result;
+        return (SignInBtnState)PlayerPrefs.GetInt(buttonID, 1);
     }
 
     public void SetBtnState(SignInBtnState signInBtnState)
