@@ -83,19 +83,19 @@ public class StaticTextLanguageSelector : MonoBehaviour
         InitTextNew(text, languageItemConfig);
     }
 
-    private void InitTextNew(Text O_text, LanguageItemData O_lanCard)
+    private void InitTextNew(Text label, LanguageItemData entry)
     {
         // Stored texts hold a literal backslash-n, which is turned into a real line break here.
-        O_text.text = O_lanCard.Content.Replace("\\n", "\n");
-        string str = O_lanCard.Content.Replace("\\n", "\n");
+        label.text = entry.Content.Replace("\\n", "\n");
+        string str = entry.Content.Replace("\\n", "\n");
 
         if (hasFormatter)
         {
             // The text is used as a format string, so a literal brace in it must be doubled.
-            O_text.text = string.Format(str, textFormatter.GetParameterAtStart());
+            label.text = string.Format(str, textFormatter.GetParameterAtStart());
         }
 
-        O_text.font = StaticTextLanguagePackageManager.Instance.GetFont(O_lanCard.Font);
-        O_text.fontSize = O_lanCard.Fontsize;
+        label.font = StaticTextLanguagePackageManager.Instance.GetFont(entry.Font);
+        label.fontSize = entry.Fontsize;
     }
 }
