@@ -12,7 +12,7 @@ public class CamResize : MonoBehaviour
         // 保持高度为9:16
         float targetaspect = 9.0f / 16.0f;
 
-        float windowaspect = (float)Screen.width / (float)Screen.height;
+        float windowaspect = (float)Screen.width / Screen.height;
 
         // Example: 1080x2340 gives 0.4615 / 0.5625 = 0.82, so the view takes 82% of the height
         // with 9% bands top and bottom.

@@ -16,8 +16,8 @@ public class FullScreenImageEffect : MonoBehaviour
 		int proj_w = 640;
 		int proj_h = 1136;
 		
-		float proj_aspect = (float)proj_w / (float)proj_h;
-		float screen_aspect = (float)width / (float)height;
+		float proj_aspect = (float)proj_w / proj_h;
+		float screen_aspect = (float)width / height;
 		
 		// Stretches the 640×1136 reference along one axis to match the screen. A 1080×1920 screen
 		// (0.5625 < 0.5634) gives a height of floor(640 / 0.5625) = 1137.
@@ -26,7 +26,7 @@ public class FullScreenImageEffect : MonoBehaviour
 		else if( proj_aspect > screen_aspect )
 			proj_h = Mathf.FloorToInt(proj_w / screen_aspect);
 		
-		float ratio = (float)proj_w / (float)width;
+		float ratio = (float)proj_w / width;
 		RectTransform rt = transform as RectTransform;
 		if( rt != null )
 		{
