@@ -29,22 +29,22 @@ public class UIPanelAnimationCtr : MonoBehaviour
         // Resetting on disable keeps the next enable from flashing at full size for a frame.
         SetStartLocalScale(GetComponent<RectTransform>());
     }
-    void SetStartLocalScale(params RectTransform[] gameObject)
+    void SetStartLocalScale(params RectTransform[] rects)
     {
-        for (int i = 0; i < gameObject.Length; i++)
+        for (int i = 0; i < rects.Length; i++)
         {
-            gameObject[i].localScale = 0.2f * Vector3.one;
+            rects[i].localScale = 0.2f * Vector3.one;
         }
     }
     
     
-   void PopOutAnimation(params RectTransform[] gameObject)
+   void PopOutAnimation(params RectTransform[] rects)
    {
-       for(int i=0;i< gameObject.Length;i++)
+       for(int i=0;i< rects.Length;i++)
        {
            // The Animator is turned on only after the scale tween finishes, so it cannot fight the
            // tween over the scale.
-           gameObject[i].DOScale(1, PopOutTime).SetEase(animationCurve).OnComplete(() =>
+           rects[i].DOScale(1, PopOutTime).SetEase(animationCurve).OnComplete(() =>
            {
                // Throws if no listener object was assigned to action.
                action.Invoke();
