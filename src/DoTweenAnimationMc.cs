@@ -52,15 +52,15 @@ public class DoTweenAnimationMc : MonoBehaviour
     /// </summary>
     internal void PlayAnimation()
     {
-        Sequence s = DOTween.Sequence();
-        s.Append(text.DOColor(m_textColor, intervalT))
+        Sequence textSequence = DOTween.Sequence();
+        textSequence.Append(text.DOColor(m_textColor, intervalT))
             .Append(transform.DOScale(Vector3.one, intervalT).SetEase(animationCurve)).AppendInterval(stay)
             .Append(text.DOColor(Color.clear, dispearT));
         Outline outLine = GetComponent<Outline>();
         if (outLine)
         {
-            Sequence s2 = DOTween.Sequence();
-            s2.Append(outLine.DOColor(m_outlineColor, intervalT))
+            Sequence outlineSequence = DOTween.Sequence();
+            outlineSequence.Append(outLine.DOColor(m_outlineColor, intervalT))
                 .AppendInterval(stay)
                 .Append(outLine.DOColor(Color.clear, dispearT));
         }
