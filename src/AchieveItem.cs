@@ -190,16 +190,14 @@ public class AchieveItem : ITextFormatter, IComparable<AchieveItem>
         if (itlistItem.isAllComplete && m_type == AchievementEnum.UnlockGZ)
         {
             m_type = AchievementEnum.UnlockSpell;
-            var list2 = GameContext.Instance.achievementMgr.GetAchieveListContents();
-            itlistItem = list2.Find(x => x.achieveType.Equals(m_type));
+            itlistItem = GameContext.Instance.achievementMgr.GetAchieveListContents().Find(x => x.achieveType.Equals(m_type));
         }
         else if (itlistItem.isAllComplete && m_type == AchievementEnum.UnlockSpell)
         {
             Debug.Log("<color=green>当前升级技能为魔咒，itlistItem==null</color>");
             // Persists the switch so that Awake on a later load starts this row as UnlockSpell.
             PlayerPrefs.SetInt("ConvertToUnlockSpell", 1);
-            var list3 = GameContext.Instance.achievementMgr.GetAchieveListContents();
-            itlistItem = list3.Find(x => x.achieveType.Equals(m_type));
+            itlistItem = GameContext.Instance.achievementMgr.GetAchieveListContents().Find(x => x.achieveType.Equals(m_type));
         }
 
 
@@ -494,7 +492,6 @@ public class AchieveItem : ITextFormatter, IComparable<AchieveItem>
 
     private void OnEnable()
     {
-        PlayerGetAssetDisplay temp = FindObjectOfType<PlayerGetAssetDisplay>();
-        temp.SetTextDisplay(1);
+        FindObjectOfType<PlayerGetAssetDisplay>().SetTextDisplay(1);
     }
 }
