@@ -63,12 +63,12 @@ public class BeforeFightingUI : ITextFormatter
         parent.gameObject.SetActive(true);
         titleImage.gameObject.SetActive(true);
         // Child animations are grouped by ID: 0 for the title, 1 for start, 2 for end.
-        var temp = GetComponentsInChildren<DoTweenAnimationMc>(true);
-        for (int i = 0; i < temp.Length; i++)
+        var animations = GetComponentsInChildren<DoTweenAnimationMc>(true);
+        for (int i = 0; i < animations.Length; i++)
         {
-            if (temp[i].ID == 0)
+            if (animations[i].ID == 0)
             {
-                temp[i].PlayAnimation();
+                animations[i].PlayAnimation();
             }
         }
         float t = 0;
@@ -76,11 +76,11 @@ public class BeforeFightingUI : ITextFormatter
         {
             titleImage.gameObject.SetActive(false);
             startImage.gameObject.SetActive(true);
-            for (int i = 0; i < temp.Length; i++)
+            for (int i = 0; i < animations.Length; i++)
             {
-                if (temp[i].ID == 1)
+                if (animations[i].ID == 1)
                 {
-                    temp[i].PlayAnimation();
+                    animations[i].PlayAnimation();
                 }
             }
             float t2 = 0;
@@ -117,12 +117,12 @@ public class BeforeFightingUI : ITextFormatter
         SolbeLor.Singleton<GameStateViewer>.Instance.gameState = GameState.Clearing;
         parent.gameObject.SetActive(true);
         EndText.SetActive(true);
-        var temp = GetComponentsInChildren<DoTweenAnimationMc>(true);
-        for (int i = 0; i < temp.Length; i++)
+        var animations = GetComponentsInChildren<DoTweenAnimationMc>(true);
+        for (int i = 0; i < animations.Length; i++)
         {
-            if (temp[i].ID == 2)
+            if (animations[i].ID == 2)
             {
-                temp[i].PlayAnimation();
+                animations[i].PlayAnimation();
             }
         }
         int t = 0;
