@@ -43,7 +43,7 @@ public class GameTimeAllUICtr : MonoBehaviour
         get
         {
             // The value 100 in the Tutorial pref marks the tutorial as finished.
-            return PlayerPrefs.GetInt("Tutorial") == 100 ? true : false;
+            return PlayerPrefs.GetInt("Tutorial") == 100;
         }
     }
 
@@ -77,17 +77,17 @@ public class GameTimeAllUICtr : MonoBehaviour
     /// <returns></returns>
     Image[] GetImagesFromChildrenExceptSpecified()
     {
-        Image[] temp = GetComponentsInChildren<Image>();
+        Image[] allImages = GetComponentsInChildren<Image>();
         System.Collections.Generic.List<Image> imageList = new System.Collections.Generic.List<Image>();
-        for (int i = 0; i < temp.Length; i++)
+        for (int i = 0; i < allImages.Length; i++)
         {
-            if (temp[i].GetComponent<IgnoreThisImage>())
+            if (allImages[i].GetComponent<IgnoreThisImage>())
             {
                 continue;
             }
             else
             {
-                imageList.Add(temp[i]);
+                imageList.Add(allImages[i]);
             }
         }
         return imageList.ToArray();
