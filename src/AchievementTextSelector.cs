@@ -12,7 +12,7 @@ public class AchievementTextSelector:MonoBehaviour
         {
             // The first object shows for the UnlockGZ row and the second for any other type,
             // including after the switch to UnlockSpell.
-            return m_itemInfo.m_type == AchievementEnum.UnlockGZ ? true : false;
+            return m_itemInfo.m_type == AchievementEnum.UnlockGZ;
         }
     }
 
