@@ -103,15 +103,15 @@ public class BuyHpPanelCtr : ITextFormatter
             // meanwhile is checked against the new balance.
             Deducting(20, ref GameContext.Instance.GetUserProfiles().stamina, ref currentLimitTimes, ref GameContext.Instance.GetUserProfiles().diamond, 10);
             RefreshRemaneTimes();
-            GameObject temp = Instantiate(getStamina.datili, GameObject.Find("Canvas").transform);
+            GameObject staminaFly = Instantiate(getStamina.datili, GameObject.Find("Canvas").transform);
             // Child 0 is removed from the copy before it flies to the stamina counter.
-            Destroy(temp.transform.GetChild(0).gameObject);
+            Destroy(staminaFly.transform.GetChild(0).gameObject);
 
-            temp.transform.SetAsLastSibling();
-            GameUITool.FlyToTarget(temp.transform, topStaminaPos, () =>
+            staminaFly.transform.SetAsLastSibling();
+            GameUITool.FlyToTarget(staminaFly.transform, topStaminaPos, () =>
             {
                 AudioManager.Instance.Play(10);
-                Destroy(temp);
+                Destroy(staminaFly);
                 if (GameUIController.Instance != null)
                 {
                     GameUIController.Instance.RefreshUserInfo();
@@ -402,11 +402,11 @@ public class BuyHpPanelCtr : ITextFormatter
         Queue<GameObject> flying = new Queue<GameObject>();
         for (int i = 0; i < num; i++)
         {
-            GameObject temp = Instantiate(obj, GameObject.Find("Canvas").transform);
-            temp.transform.SetAsLastSibling();
-            temp.transform.position = startPos;
-            temp.gameObject.SetActive(true);
-            flying.Enqueue(temp);
+            GameObject flyer = Instantiate(obj, GameObject.Find("Canvas").transform);
+            flyer.transform.SetAsLastSibling();
+            flyer.transform.position = startPos;
+            flyer.gameObject.SetActive(true);
+            flying.Enqueue(flyer);
         }
         StartCoroutine(FlyOneByOne(flying, 0.3f, target, time, assetType));
     }
@@ -417,13 +417,13 @@ public class BuyHpPanelCtr : ITextFormatter
         while (flying.Count > 0)
         {
             count++;
-            GameObject temp = flying.Dequeue();
+            GameObject flyer = flying.Dequeue();
 
             Sequence move_scale = DOTween.Sequence();
-            move_scale.Append(temp.transform.DOMove(target, time, false)).OnComplete(() =>
+            move_scale.Append(flyer.transform.DOMove(target, time, false)).OnComplete(() =>
             {
                 AudioManager.Instance.Play(assetType);
-                Destroy(temp);
+                Destroy(flyer);
 
             });
             // The wait uses the flight time, not intervalTime, so each copy starts when the last
