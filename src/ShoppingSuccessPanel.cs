@@ -179,36 +179,36 @@ public class ShoppingSuccessPanel : MonoBehaviour
         // access throws.
         if (m_awardPanle.contentInfoDic.ContainsKey(AwardsForPlayer.AwardItem.coin))
         {
-            var obj = CreatContentObj(contentSprite.coin, m_awardPanle.contentInfoDic[AwardsForPlayer.AwardItem.coin]);
+            var icon = CreatContentObj(contentSprite.coin, m_awardPanle.contentInfoDic[AwardsForPlayer.AwardItem.coin]);
             // The content entry stays under content, and a copy of its image goes onto the root
             // Canvas so it can fly outside the panel's layout.
-            coinFly = Instantiate(obj, GameObject.Find("Canvas").transform);
+            coinFly = Instantiate(icon, GameObject.Find("Canvas").transform);
             coinFly.SetActive(false);
         }
 
         if (m_awardPanle.contentInfoDic.ContainsKey(AwardsForPlayer.AwardItem.diamond))
         {
-            var obj = CreatContentObj(contentSprite.diamond,
+            var icon = CreatContentObj(contentSprite.diamond,
                 m_awardPanle.contentInfoDic[AwardsForPlayer.AwardItem.diamond]);
-            diamondFly = Instantiate(obj, GameObject.Find("Canvas").transform);
+            diamondFly = Instantiate(icon, GameObject.Find("Canvas").transform);
             diamondFly.SetActive(false);
         }
 
         if (m_awardPanle.contentInfoDic.ContainsKey(AwardsForPlayer.AwardItem.stamina))
         {
-            var obj = CreatContentObj(contentSprite.stamina,
+            var icon = CreatContentObj(contentSprite.stamina,
                 m_awardPanle.contentInfoDic[AwardsForPlayer.AwardItem.stamina]);
-            staminaFly = Instantiate(obj, GameObject.Find("Canvas").transform);
+            staminaFly = Instantiate(icon, GameObject.Find("Canvas").transform);
             staminaFly.SetActive(false);
         }
 
         return this;
     }
 
-    private GameObject CreatContentObj(Sprite sprite, int text)
+    private GameObject CreatContentObj(Sprite sprite, int amount)
     {
         var target = Instantiate(contentObj.gameObject, content);
-        target.GetComponent<ContentObj>().SetImage(sprite, text.ToString());
+        target.GetComponent<ContentObj>().SetImage(sprite, amount.ToString());
         // Returns the image child only, so the fly copy shows the icon without the card around it.
         return target.GetComponent<ContentObj>().image.gameObject;
     }
