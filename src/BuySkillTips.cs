@@ -60,7 +60,7 @@ public class BuySkillTips : MonoBehaviour,IObserver {
         InitObjects();
 
         //给UseDiamondBuyBtn增加Listener
-        buyEnergy = new UnityAction(BuyEnergy);
+        buyEnergy = BuyEnergy;
         //显示/隐藏-木板
         AddMagicEnergyBtn.onClick.AddListener(() =>
         {
@@ -101,10 +101,10 @@ public class BuySkillTips : MonoBehaviour,IObserver {
 
             // FindObjectsOfTypeAll also returns inactive panels, so hidden win/lose panels refresh
             // their asset display too.
-            var array = Resources.FindObjectsOfTypeAll(typeof(WinLosePaneCallBack));
-            foreach (WinLosePaneCallBack i in array)
+            var panels = Resources.FindObjectsOfTypeAll(typeof(WinLosePaneCallBack));
+            foreach (WinLosePaneCallBack panel in panels)
             {
-                i.BackRoundRefreshAsset();
+                panel.BackRoundRefreshAsset();
             }
         }
         InitObjects();

@@ -57,7 +57,7 @@ public class BuySpellTips : MonoBehaviour, IObserver {
         InitObjects();
 
         //给UseDiamondBuyBtn增加Listener
-        buyEnergy = new UnityAction(BuyEnergy);
+        buyEnergy = BuyEnergy;
         //显示/隐藏-木板
         AddMagicEnergyBtn.onClick.AddListener(() =>
         {
@@ -96,10 +96,10 @@ public class BuySpellTips : MonoBehaviour, IObserver {
             Debug.Log("增加能量");
 
             // Includes inactive instances, so every win/lose panel updates its shown assets.
-            var array = Resources.FindObjectsOfTypeAll(typeof(WinLosePaneCallBack));
-            foreach (WinLosePaneCallBack i in array)
+            var panels = Resources.FindObjectsOfTypeAll(typeof(WinLosePaneCallBack));
+            foreach (WinLosePaneCallBack panel in panels)
             {
-                i.BackRoundRefreshAsset();
+                panel.BackRoundRefreshAsset();
             }
         }
         InitObjects();
