@@ -29,10 +29,10 @@ public class PharmacyManager : MonoBehaviour {
     {
         // The stock lives on the shared CombatItemManager, so slot 0 is only used to reach it.
         pharmacyCtr[0].getCombatItems().LuckyPotionAmount -= 1;
-        PharmacyCtr[] potionManager = GameUITool.FindObjectsInScene<PharmacyCtr>();
-        foreach (var manager in potionManager)
+        PharmacyCtr[] sceneSlots = GameUITool.FindObjectsInScene<PharmacyCtr>();
+        foreach (var slot in sceneSlots)
         {
-            manager.afterPurchase();
+            slot.afterPurchase();
         }
     }
 
@@ -40,10 +40,10 @@ public class PharmacyManager : MonoBehaviour {
     public void DeductRed()
     {
         pharmacyCtr[0].getCombatItems().DamagePotionAmount -= 1;
-        PharmacyCtr[] currentScenePotionManager = GameUITool.FindObjectsInScene<PharmacyCtr>();
-        foreach (var manager in currentScenePotionManager)
+        PharmacyCtr[] sceneSlots = GameUITool.FindObjectsInScene<PharmacyCtr>();
+        foreach (var slot in sceneSlots)
         {
-            manager.afterPurchase();
+            slot.afterPurchase();
         }
     }
 
@@ -51,10 +51,10 @@ public class PharmacyManager : MonoBehaviour {
     public void DeductGreen()
     {
         pharmacyCtr[0].getCombatItems().MagicPotionAmount -= 1;
-        PharmacyCtr[] currentScenePotionManager = GameUITool.FindObjectsInScene<PharmacyCtr>();
-        foreach (var manager in currentScenePotionManager)
+        PharmacyCtr[] sceneSlots = GameUITool.FindObjectsInScene<PharmacyCtr>();
+        foreach (var slot in sceneSlots)
         {
-            manager.afterPurchase();
+            slot.afterPurchase();
         }
     }
 
