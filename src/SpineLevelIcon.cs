@@ -60,9 +60,8 @@ public class SpineLevelIcon : MonoBehaviour
         // opening the panel.
         if(curState== LevelState.actived || curState == LevelState.completed)
         {
-			UserProfiles _user = null;
-			_user = GameContext.Instance.GetUserProfiles();
-			_user.curGameLevelIndex = levelID;
+			UserProfiles user = GameContext.Instance.GetUserProfiles();
+			user.curGameLevelIndex = levelID;
 			// 地图下次居中到这一关
 			PlayerPrefs.SetInt ("CurrentPlayingChapter" + GameInfo.ChapterID, levelID % 25);
 
