@@ -76,7 +76,7 @@ public class StoreGoodsTagCtr : MonoBehaviour
     /// The child index comes from enum order: MostPopular → child 0, BestPrice → child 1. Children
     /// must stay in that order.
     /// </summary>
-    internal void TagSetFalse(bool isDouble)
+    internal void SetTagActive(bool isDouble)
     {
         if (m_tag == TagType.None)
         {

@@ -202,24 +202,24 @@ public class StoreItemCtr : MonoBehaviour
             case ItemType.coin:
                 // The popup gets base plus bonus while isDouble is set (for example 100 + 50 =
                 // 150), but the label shows only the base amount.
-                int goldText = storeUIListItem.isDouble ? storeUIListItem.pack.goldReward + extraRewardValue : storeUIListItem.pack.goldReward;
+                int goldAmount = storeUIListItem.isDouble ? storeUIListItem.pack.goldReward + extraRewardValue : storeUIListItem.pack.goldReward;
                 text1.text = storeUIListItem.pack.goldReward.ToString();
                 text_price.text = storeUIListItem.priceString;
                 objHot.SetActive(storeUIListItem.isDouble);
                 m_extraReward.gameObject.SetActive(storeUIListItem.isDouble);
-                transform.GetComponentInChildren<StoreGoodsTagCtr>().TagSetFalse(storeUIListItem.isDouble);
+                transform.GetComponentInChildren<StoreGoodsTagCtr>().SetTagActive(storeUIListItem.isDouble);
                 awardPanleContent = new AwardsForPlayer();
-                awardPanleContent.contentInfoDic.Add(AwardsForPlayer.AwardItem.coin, goldText);
+                awardPanleContent.contentInfoDic.Add(AwardsForPlayer.AwardItem.coin, goldAmount);
                 break;
             case ItemType.diamond:
-                int diamondText = storeUIListItem.isDouble ? storeUIListItem.pack.diamondReward+ extraRewardValue : storeUIListItem.pack.diamondReward;
+                int diamondAmount = storeUIListItem.isDouble ? storeUIListItem.pack.diamondReward+ extraRewardValue : storeUIListItem.pack.diamondReward;
                 text1.text = storeUIListItem.pack.diamondReward.ToString();
                 text_price.text = storeUIListItem.priceString;
                 objHot.SetActive(storeUIListItem.isDouble);
                 m_extraReward.gameObject.SetActive(storeUIListItem.isDouble);
-                transform.GetComponentInChildren<StoreGoodsTagCtr>().TagSetFalse(storeUIListItem.isDouble);
+                transform.GetComponentInChildren<StoreGoodsTagCtr>().SetTagActive(storeUIListItem.isDouble);
                 awardPanleContent = new AwardsForPlayer();
-                awardPanleContent.contentInfoDic.Add(AwardsForPlayer.AwardItem.diamond, diamondText);
+                awardPanleContent.contentInfoDic.Add(AwardsForPlayer.AwardItem.diamond, diamondAmount);
                 break;
             case ItemType.package:
                 break;
@@ -264,7 +264,7 @@ public class StoreItemCtr : MonoBehaviour
                 awardPanleContent.contentInfoDic.Add(AwardsForPlayer.AwardItem.coin, storeUIListItem.pack.goldReward);
                 objHot.SetActive(storeUIListItem.isDouble);
                 m_extraReward.gameObject.SetActive(storeUIListItem.isDouble);
-                transform.GetComponentInChildren<StoreGoodsTagCtr>().TagSetFalse(storeUIListItem.isDouble);
+                transform.GetComponentInChildren<StoreGoodsTagCtr>().SetTagActive(storeUIListItem.isDouble);
                 break;
             case ItemType.diamond:
                 text1.text = storeUIListItem.pack.diamondReward.ToString();
@@ -273,7 +273,7 @@ public class StoreItemCtr : MonoBehaviour
                 awardPanleContent.contentInfoDic.Add(AwardsForPlayer.AwardItem.diamond, storeUIListItem.pack.diamondReward);
                 objHot.SetActive(storeUIListItem.isDouble);
                 m_extraReward.gameObject.SetActive(storeUIListItem.isDouble);
-                transform.GetComponentInChildren<StoreGoodsTagCtr>().TagSetFalse(storeUIListItem.isDouble);
+                transform.GetComponentInChildren<StoreGoodsTagCtr>().SetTagActive(storeUIListItem.isDouble);
                 break;
             case ItemType.package:
                 break;
