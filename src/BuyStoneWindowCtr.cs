@@ -213,8 +213,8 @@ public class BuyStoneWindowCtr : MonoBehaviour
         Debug.Log("看完石头广告倒计时" + countDownTime);
         // The label keeps its current text and adds the time to it, so the prefix comes from the
         // text set in the scene.
-        string t = nextTime.text + " ";
-        time.text = string.Format(@"{0}{1:00}:{2:00}", t, countDownTime.Minutes, countDownTime.Seconds);
+        string prefix = nextTime.text + " ";
+        time.text = string.Format(@"{0}{1:00}:{2:00}", prefix, countDownTime.Minutes, countDownTime.Seconds);
         reSetWatchAd = false;
     }
 
@@ -306,9 +306,7 @@ public class BuyStoneWindowCtr : MonoBehaviour
         PlayerGetAssetDisplay canvasToDisplay = GameUITool.FindObjectInScene<PlayerGetAssetDisplay>();
         canvasToDisplay.SetTextDisplay(PlayerInfo.PIECE);
 
-        AwardsForPlayer awards = null;
-
-        awards = new AwardsForPlayer();
+        AwardsForPlayer awards = new AwardsForPlayer();
         awards.contentInfoDic.Add(stoneItem, count);
 
         switch (stoneItem)
