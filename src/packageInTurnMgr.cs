@@ -88,8 +88,7 @@ public class packageInTurnMgr : MonoBehaviour
     {
         // Values are limited to -2, -1, 1 and 2, so the product is -1 only for the pair (1, -1) or
         // (-1, 1). Once either pack is bought, rotation stops for good.
-        bool result = LightningEnable * ResourcesEnable == -1;
-        return result;
+        return LightningEnable * ResourcesEnable == -1;
     }
 
 
@@ -103,8 +102,7 @@ public class packageInTurnMgr : MonoBehaviour
         {
             // The key has a leading space. IfHasBuyNovicePack writes the same literal directly, so
             // both must change together.
-            int value = PlayerPrefs.GetInt(" NewBiePackageEnable");
-            return value;
+            return PlayerPrefs.GetInt(" NewBiePackageEnable");
         }
         set
         {
@@ -248,23 +246,17 @@ public class packageInTurnMgr : MonoBehaviour
 
     private bool newBiePackageEnable()
     {
-        bool result;
-        result = NewBiePackageEnable == 0 ? true : false;
-        return result;
+        return NewBiePackageEnable == 0;
     }
 
     private bool resourcesEnable()
     {
-        bool result = false;
-        result = ResourcesEnable == 1 ? true : false;
-        return result;
+        return ResourcesEnable == 1;
     }
 
     private bool lightningEnable()
     {
-        bool result = false;
-        result = LightningEnable == 1 ? true : false;
-        return result;
+        return LightningEnable == 1;
     }
 
     /// <summary>
@@ -410,10 +402,10 @@ public class packageInTurnMgr : MonoBehaviour
                 }
             }
 
-            PlayerAttributeContentCtr[] content = GameUITool.FindObjectsInScene<PlayerAttributeContentCtr>();
-            foreach (var item in content)
+            PlayerAttributeContentCtr[] panels = GameUITool.FindObjectsInScene<PlayerAttributeContentCtr>();
+            foreach (var panel in panels)
             {
-                item.RefreshUpgradePanel();
+                panel.RefreshUpgradePanel();
             }
         });
     }
