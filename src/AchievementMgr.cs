@@ -125,19 +125,18 @@ public class AchievementMgr : ScriptableObject
         // so nothing further can be claimed.
         if (completedIndex >= achieveItemArray.Length-1)
         {
-            var tempAchieveItem = achieveItemArray[achieveItemArray.Length - 1];
-            var tempResult = new AchieveListItem()
+            var lastAchieveItem = achieveItemArray[achieveItemArray.Length - 1];
+            return new AchieveListItem()
             {
-                achieveType = tempAchieveItem.GetAchieveType(),
+                achieveType = lastAchieveItem.GetAchieveType(),
                 level = completedIndex,
-                currentValue = tempAchieveItem.GetCurrentValue(),
-                demandValue = tempAchieveItem.GetDemandValue(),
+                currentValue = lastAchieveItem.GetCurrentValue(),
+                demandValue = lastAchieveItem.GetDemandValue(),
                 desc = "ALL COMPLETED",
                 reward = null,
                 isComplete = false,
                 isAllComplete = true
             };
-            return tempResult;
         }
         var demandAchieveItem = achieveItemArray[demandIndex];
 
