@@ -114,8 +114,6 @@ public class SelectSkillPanel : ITextFormatter, ITextFormatterDynamic
         // The panel hides itself on its first Start, so it stays hidden until something activates
         // it again.
         gameObject.SetActive(false);
-
-        int curBullet= GameContext.Instance.GetUserProfiles().curBullet;
     }
     void Update()
     {
