@@ -426,8 +426,8 @@ public class GameUIController : MonoBehaviour
         }
         if (hasNewUpgradeItem)
         {
-            Transform pos = GameUITool.Find(GameObjectIdentifier.IDName.characterBottom);
-            RedPointPoolManager.Instance.AddRedPointInList("RedPointCharacter", pos);
+            Transform parent = GameUITool.Find(GameObjectIdentifier.IDName.characterBottom);
+            RedPointPoolManager.Instance.AddRedPointInList("RedPointCharacter", parent);
         }
     }
 
@@ -563,14 +563,14 @@ public class GameUIController : MonoBehaviour
     }
 
     //弹出的面板
-    public void OpenPanel(GameObject gameObject)
+    public void OpenPanel(GameObject panel)
     {
-        gameObject.SetActive(true);
+        panel.SetActive(true);
         //保留当前弹出的gameobject有两个作用
         //1. 用于收起当前的hide后的gameObject
         //2. 在外部的体力的小加号按钮控制buy体力的gameObject
         popOutPanel.BgPanel.SetActive(true);
-        currentOpenPanel = gameObject;
+        currentOpenPanel = panel;
     }
 
     /// <summary>
@@ -623,12 +623,12 @@ public class GameUIController : MonoBehaviour
     /// <summary>
     /// 不从池中弹出页面使用该方法
     /// </summary>
-    /// <param name="transform"></param>
+    /// <param name="target"></param>
     /// <param name="onComplete"></param>
     /// <param name="click">false表示只是关闭</param>
-    public void CloseAnime(Transform transform, UnityAction onComplete, bool click) 
+    public void CloseAnime(Transform target, UnityAction onComplete, bool click) 
     {
-        transform.DOScale(0, closeDuration)
+        target.DOScale(0, closeDuration)
             .SetEase(animationCloseCurve)
                 .OnComplete(() => onComplete.Invoke());
         AudioManager.Instance.Play(AudioManager.ButtonClick);
