@@ -117,7 +117,7 @@ public class UpgradeWindowInfoPack
         // Upgrade data is indexed 0 to 4; level 5 means max and has no next-step cost of its own.
         HPIncreItem hpInfo = hpLevel < 5 ? ctx.GetHPUpgradeItem(type,hpLevel): ctx.GetHPUpgradeItem(type, 4);
         BulletUpgradeItem ammoInfo = dmgLevel < 5 ? ctx.GetBulletUpgradeItem(type,dmgLevel) : ctx.GetBulletUpgradeItem(type, 4);
-        EffectUpgradeItem effecctInfo = effectLevel < 5 ? ctx.GetEffectUpgradeItem(type,effectLevel) : ctx.GetEffectUpgradeItem(type, 4);
+        EffectUpgradeItem effectInfo = effectLevel < 5 ? ctx.GetEffectUpgradeItem(type,effectLevel) : ctx.GetEffectUpgradeItem(type, 4);
 
         UpgradeCardInfo hpCard = new UpgradeCardInfo
         {
@@ -225,9 +225,9 @@ public class UpgradeWindowInfoPack
         effectCard.type = type;
         effectCard.value = info.GetTriggerRateofLevel(effectLevel);
         effectCard.valueStr = $"{effectCard.name}{effectCard.value}";
-        effectCard.goldCost = effecctInfo.goldCost;
+        effectCard.goldCost = effectInfo.goldCost;
         effectCard.goldPossessed = profile.Gold;
-        effectCard.stoneCost = effecctInfo.magicStoneCost;
+        effectCard.stoneCost = effectInfo.magicStoneCost;
         effectCard.stonePossessed = profile.effectStone;
         if (profile.effectStone >= effectCard.stoneCost && !isEffectMax)
         {
