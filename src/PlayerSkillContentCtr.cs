@@ -55,7 +55,7 @@ public class PlayerSkillContentCtr : MonoBehaviour
     private void Awake()
     {
         skillStarCtr = GetComponentInChildren<UpgradeStarCtr>();
-        rolesManager = RolesManager.FindObjectOfType<RolesManager>();
+        rolesManager = FindObjectOfType<RolesManager>();
     }
 
     private void Start()
