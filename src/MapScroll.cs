@@ -46,11 +46,11 @@ public class MapScroll : MonoBehaviour ,IBeginDragHandler,IEndDragHandler{
 		float offset = 1;
 		for (int i = 0; i < pageArray.Length; i++)
 		{
-			float offsetTemp = Mathf.Abs(pageArray[i] - posY);
-			if (offsetTemp < offset)
+			float distance = Mathf.Abs(pageArray[i] - posY);
+			if (distance < offset)
 			{
 				index = i;
-				offset = offsetTemp;
+				offset = distance;
 			}
 		}
 		targetPosition = pageArray[index];
