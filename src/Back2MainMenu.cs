@@ -13,8 +13,6 @@ public class Back2MainMenu : MonoBehaviour {
 
     private Transform DiamondNotEnoughPanel;
 
-    private static UnityAction ii;
-
     private void Awake() {
 
         DiamondNotEnoughPanel = transform.Find("DiamondNotEnough");
