@@ -25,15 +25,13 @@ public class ADCoinCtr : GameUITool
     [SerializeField]
     private Text coinNum;
 
-    private TimeSpan _mTimeSpan;
-
     /// <summary>
     /// Indexed by reward.Length - WatchTimes, so with 4 watches left the first reward is 150 and
     /// the last is 300.
     /// </summary>
     readonly int[] reward = new[] { 150, 200, 250, 300 };
 
-    readonly int time = 1;
+    readonly int cooldownMinutes = 1;
 
     private int WatchTimes
     {
@@ -125,7 +123,7 @@ public class ADCoinCtr : GameUITool
 
         // Decrement after paying so the reward index above uses the current count.
         WatchTimes -= 1;
-        LastTimeStamp = (int)(DateTime.Now.AddMinutes(time) - DateTime.MinValue).TotalMinutes;
+        LastTimeStamp = (int)(DateTime.Now.AddMinutes(cooldownMinutes) - DateTime.MinValue).TotalMinutes;
     }
 
     void refreshAsset()
