@@ -85,9 +85,9 @@ public class AdMgr
 
     public static int GetADGoldAmount()
     {
-        GameContext gtCtx = GameContext.Instance;
-        int chapter = gtCtx.GetChapter(gtCtx.GetUserProfiles().curGameLevelIndex);
-        return gtCtx.AdGoldReward[chapter];
+        GameContext gmCtx = GameContext.Instance;
+        int chapter = gmCtx.GetChapter(gmCtx.GetUserProfiles().curGameLevelIndex);
+        return gmCtx.AdGoldReward[chapter];
     }
 
     public static void PayGold()
