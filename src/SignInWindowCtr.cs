@@ -106,9 +106,9 @@ public class SignInWindowCtr : GameUITool
             }
         });
 
-        foreach (var ctrs in signInButtonCtrs)
+        foreach (var buttonCtr in signInButtonCtrs)
         {
-            ctrs.init();
+            buttonCtr.init();
         }
     }
 
@@ -180,10 +180,9 @@ public class SignInWindowCtr : GameUITool
     /// </summary>
     private void CheckDays()
     {
-        DateTime now = DateTime.Today;
         // An unset key reads as 0, and 0 never equals a DayOfYear from 1 to 366, so the first run
         // counts as a new day.
-        if (now.DayOfYear != PlayerPrefs.GetInt(LastSignDayNormal))
+        if (DateTime.Today.DayOfYear != PlayerPrefs.GetInt(LastSignDayNormal))
         {
             PlayerPrefs.SetInt("SignInToday", 0);
         }
@@ -331,8 +330,8 @@ public class SignInWindowCtr : GameUITool
     private void PropRwdTipsAnima(int propId, int num)
     {
         // Loaded from Resources on each call; the prefab must have a GetPropTips component.
-        var rwd = Resources.Load("Prefabs/GetPropTips") as GameObject;
-        GameObject anima = Instantiate(rwd, GameObject.Find("Canvas").transform);
+        var tipsPrefab = Resources.Load("Prefabs/GetPropTips") as GameObject;
+        GameObject anima = Instantiate(tipsPrefab, GameObject.Find("Canvas").transform);
         anima.GetComponent<GetPropTips>().SetContent(propId, num, 0.8f);
     }
 }
