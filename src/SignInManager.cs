@@ -218,18 +218,18 @@ public class SignInRecord
     public DateTime signedDay;
     public int index;
 
-    public SignInRecord(object r)
+    public SignInRecord(object reward)
     {
-        rewardObject = r;
+        rewardObject = reward;
         IsSigned = false;
     }
 
     /// <summary>
     /// 标记为已签到，并记录时间
     /// </summary>
-    public void SignIn(DateTime d)
+    public void SignIn(DateTime date)
     {
-        signedDay = d;
+        signedDay = date;
         IsSigned = true;
     }
 
