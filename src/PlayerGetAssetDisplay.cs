@@ -54,7 +54,7 @@ public class PlayerGetAssetDisplay : MonoBehaviour
     /// Guards closing; false while the one second from Wait runs so an early tap or back key is
     /// ignored.
     /// </summary>
-    bool echo = true;
+    bool canClose = true;
 
     #endregion
 
@@ -86,10 +86,10 @@ public class PlayerGetAssetDisplay : MonoBehaviour
     /// </summary>
     public PlayerGetAssetDisplay Wait()
     {
-        echo = false;
+        canClose = false;
 
         DOTween.Sequence().AppendInterval(1f).AppendCallback(() => {
-            echo = true;
+            canClose = true;
         });
         return this;
     }
@@ -105,7 +105,7 @@ public class PlayerGetAssetDisplay : MonoBehaviour
         // event after the raycast lock.
         screenBtn.onClick.AddListener(() => {
 
-            if (!echo)
+            if (!canClose)
                 return;
 
             transform.GetChild(0).gameObject.SetActive(false);
@@ -127,7 +127,7 @@ public class PlayerGetAssetDisplay : MonoBehaviour
 
     private void EscapeClose()
     {
-        if (!echo)
+        if (!canClose)
             return;
         transform.GetChild(0).gameObject.SetActive(false);
         for (int i = 0; i < content.childCount; i++)
@@ -297,11 +297,11 @@ public class PlayerGetAssetDisplay : MonoBehaviour
     /// <summary>
     /// Returns the entry's image object, not the entry, so the fly template is only the icon.
     /// </summary>
-    private GameObject CreatContentObj(Sprite sprite, int text, Transform container)
+    private GameObject CreatContentObj(Sprite sprite, int amount, Transform container)
     {
         GameObject go = Instantiate(contentObj.gameObject, container);
 
-        go.GetComponent<ContentObj>().SetImage(sprite, text.ToString());
+        go.GetComponent<ContentObj>().SetImage(sprite, amount.ToString());
 
         return go.GetComponent<ContentObj>().image.gameObject;
     }
