@@ -125,10 +125,10 @@ public class PanelContentCtr : MonoBehaviour
     /// 创建奖励的对象
     /// </summary>
     /// <returns></returns>
-    private GameObject CreatContentObj(Sprite sprite, int text)
+    private GameObject CreatContentObj(Sprite sprite, int amount)
     {
         GameObject go = Instantiate(contentObj.gameObject, content);
-        go.GetComponent<ContentObj>().SetImage(sprite, text.ToString());
+        go.GetComponent<ContentObj>().SetImage(sprite, amount.ToString());
         // Returns the icon child, not the row, so only the image is copied for the flight.
         return go.GetComponent<ContentObj>().image.gameObject;
     }
