@@ -74,14 +74,14 @@ public class GameUITool : MonoBehaviour {
     public static Transform Find(GameObjectIdentifier.IDName Name) {
         // Includes inactive children; returns the first match, or null when none carries the tag.
         GameObjectIdentifier[] gameObjectIdentifiers = CanvasRoot.Instance.GetComponentsInChildren<GameObjectIdentifier>(true);
-        Transform transform = null;
+        Transform found = null;
         foreach (var item in gameObjectIdentifiers) {
             if (item.m_name == Name) {
-                transform = item.transform;
+                found = item.transform;
                 break;
             }
         }
-        return transform;
+        return found;
     }
     /// <summary>
     /// 打开失败界面
@@ -91,17 +91,17 @@ public class GameUITool : MonoBehaviour {
 
         FightHandle.ShowGameEnd(
         () => {
-            WinLosePaneCallBack result = null;
+            WinLosePaneCallBack losePane = null;
             // FindObjectsOfTypeAll also returns inactive panes; the last one with PanelID 0 wins,
             // and none found throws.
             var allPane = Resources.FindObjectsOfTypeAll<WinLosePaneCallBack>();
 
             foreach (var pane in allPane) {
                 if (pane.PanelID == 0) {
-                    result = pane;
+                    losePane = pane;
                 }
             }
-            result.OpenLose().PopOutObjects();
+            losePane.OpenLose().PopOutObjects();
         });
     }
     /// <summary>
@@ -165,11 +165,11 @@ public class GameUITool : MonoBehaviour {
     /// 生成飞舞一些游戏物体,逐个轮流飞
     /// </summary>
     /// <param name="obj">竞飞舞的物体</param>
-    /// <param name="starPos">开始位置</param>
+    /// <param name="startPos">开始位置</param>
     /// <param name="num">飞几个</param>
     /// <param name="target">目标位置</param>
     /// <param name="time">飞行耗时</param>
-    protected void MoreFlyingGameobject(GameObject obj, Vector3 starPos, int num, Vector3 target, float time, int assetType = 21, bool isSingleImage = false) {
+    protected void MoreFlyingGameobject(GameObject obj, Vector3 startPos, int num, Vector3 target, float time, int assetType = 21, bool isSingleImage = false) {
         System.Collections.Generic.Queue<GameObject> flying = new System.Collections.Generic.Queue<GameObject>();
         if (!isSingleImage) {
             for (int i = 0; i < num; i++) {
@@ -178,7 +178,7 @@ public class GameUITool : MonoBehaviour {
                 // Multi-part prefabs have a child that is hidden while flying; single images skip
                 // this.
                 flyer.transform.GetChild(0).GetChild(0).gameObject.SetActive(false);
-                flyer.transform.position = starPos;
+                flyer.transform.position = startPos;
                 flyer.gameObject.SetActive(true);
                 flying.Enqueue(flyer);
             }
@@ -187,7 +187,7 @@ public class GameUITool : MonoBehaviour {
             for (int i = 0; i < num; i++) {
                 var flyer = Object.Instantiate(obj, GameObject.Find("Canvas").transform);
                 flyer.transform.SetAsLastSibling();
-                flyer.transform.position = starPos;
+                flyer.transform.position = startPos;
                 flyer.gameObject.SetActive(true);
                 flying.Enqueue(flyer);
             }
