@@ -17,9 +17,9 @@ public class ButtonSpriteCtr : MonoBehaviour
         mBtn.image.raycastTarget = enable;
         // Outlines on the button and its children are turned off for both states and never turned
         // back on here.
-        Outline[] mOutline = mBtn.GetComponentsInChildren<Outline>();
-        if (mOutline != null)
-            foreach (Outline o in mOutline)
-                o.enabled = false;
+        Outline[] outlines = mBtn.GetComponentsInChildren<Outline>();
+        if (outlines != null)
+            foreach (Outline outline in outlines)
+                outline.enabled = false;
     }
 }
