@@ -42,9 +42,7 @@ public class CenteringUITool : MonoBehaviour
 
         // Maps the chapter to a vertical scroll position, with 1 at the top. Example: 10 elements
         // and chapter 3 gives 0.7. Zero elements gives NaN.
-        float normalizedpos = (ChapterCount - curChapter) / ChapterCount;
-
-        return normalizedpos;
+        return (ChapterCount - curChapter) / ChapterCount;
     }
 
     private void OnEnable()
