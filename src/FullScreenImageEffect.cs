@@ -26,7 +26,6 @@ public class FullScreenImageEffect : MonoBehaviour
 		else if( proj_aspect > screen_aspect )
 			proj_h = Mathf.FloorToInt(proj_w / screen_aspect);
 		
-		float ratio = (float)proj_w / width;
 		RectTransform rt = transform as RectTransform;
 		if( rt != null )
 		{
