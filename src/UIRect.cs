@@ -38,10 +38,10 @@ public class UIRect : MonoBehaviour
             Debug.Log("改变AspectRatio");
             
             //UI背景图自适应
-            var objs = Resources.FindObjectsOfTypeAll<UIBGAdjust>();
-            foreach (var obj in objs)
+            var backgrounds = Resources.FindObjectsOfTypeAll<UIBGAdjust>();
+            foreach (var background in backgrounds)
             {
-                obj.FullBgSize();
+                background.FullBgSize();
             }
         }
     }
