@@ -36,45 +36,45 @@ public class DebugTest : MonoBehaviour
         {
             // int.Parse throws on empty or non-numeric text, so nothing changes or saves then;
             // negative numbers subtract.
-            int t = int.Parse(stoneInput.text);
-            userInfo.hpStone += t;
-            userInfo.dmgStone += t;
-            userInfo.effectStone += t;
+            int amount = int.Parse(stoneInput.text);
+            userInfo.hpStone += amount;
+            userInfo.dmgStone += amount;
+            userInfo.effectStone += amount;
             ctx.SaveAll();
             GameUIController.Instance.RefreshUserInfo();
         });
         combo.onClick.AddListener(() =>
         {
-            int t = int.Parse(comboInput.text);
-            achieveInfo.comboTimes += t;
+            int amount = int.Parse(comboInput.text);
+            achieveInfo.comboTimes += amount;
             ctx.SaveAll();
             GameUIController.Instance.RefreshUserInfo();
         });
         kill.onClick.AddListener(() =>
         {
-            int t = int.Parse(killInput.text);
-            achieveInfo.killMonsters += t;
+            int amount = int.Parse(killInput.text);
+            achieveInfo.killMonsters += amount;
             ctx.SaveAll();
             GameUIController.Instance.RefreshUserInfo();
         });
         upgrade.onClick.AddListener(() =>
         {
-            int t = int.Parse(upgradeInput.text);
-            achieveInfo.upGradeTimes += t;
+            int amount = int.Parse(upgradeInput.text);
+            achieveInfo.upGradeTimes += amount;
             ctx.SaveAll();
             GameUIController.Instance.RefreshUserInfo();
         });
         coin.onClick.AddListener(() => {
-            int t = int.Parse(coinInput.text);
+            int amount = int.Parse(coinInput.text);
             // Granted gold is also added to the gainGold achievement counter.
-            achieveInfo.gainGold += t;
-            GameContext.Instance.GetUserProfiles().gold += t;
+            achieveInfo.gainGold += amount;
+            GameContext.Instance.GetUserProfiles().gold += amount;
             GameContext.Instance.SaveAll();
             GameUIController.Instance.RefreshUserInfo();
         });
         diamond.onClick.AddListener(() => {
-            int t = int.Parse(diamondInput.text);
-            GameContext.Instance.GetUserProfiles().diamond += t;
+            int amount = int.Parse(diamondInput.text);
+            GameContext.Instance.GetUserProfiles().diamond += amount;
             GameContext.Instance.SaveAll();
             GameUIController.Instance.RefreshUserInfo();
         });
