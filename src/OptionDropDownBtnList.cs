@@ -23,14 +23,14 @@ public class OptionDropDownBtnList : MonoBehaviour
         SoundManager.instance.SoundOn = isOn;
     }
 
-    public void SetMusicVolume(float v)
+    public void SetMusicVolume(float volume)
     {
-        Camera.main.GetComponent<AudioSource>().volume = v;
-        GameContext.Instance.GetGameConfigProfiles().musicVolume = v;
+        Camera.main.GetComponent<AudioSource>().volume = volume;
+        GameContext.Instance.GetGameConfigProfiles().musicVolume = volume;
     }
-    public void SetSoundVolume(float v)
+    public void SetSoundVolume(float volume)
     {
-        GameContext.Instance.GetGameConfigProfiles().soundVolume = v;
+        GameContext.Instance.GetGameConfigProfiles().soundVolume = volume;
     }
     /// <summary>
     /// Both load scenes by build index, so reordering the build scene list changes where they go.
