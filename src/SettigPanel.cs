@@ -227,14 +227,14 @@ public class SettigPanel : MonoBehaviour
     /// <summary>
     /// Leaves lastLanValue unchanged, so Update invokes lanValueChanged on the next frame.
     /// </summary>
-    public void SetLangueValue(int v)
+    public void SetLangueValue(int languageId)
     {
-        lanValue = v;
+        lanValue = languageId;
         // Also finds inactive buttons, so hidden panels get the new language too.
         MutiLanButtonCtr[] buttons = Resources.FindObjectsOfTypeAll<MutiLanButtonCtr>();
-        foreach (MutiLanButtonCtr b in buttons)
+        foreach (MutiLanButtonCtr button in buttons)
         {
-            b.SetButton(lanValue);
+            button.SetButton(lanValue);
         }
     }
 
