@@ -46,17 +46,16 @@ public class GamePushNotification : MonoBehaviour
 
 	private void AddNotifications()
 	{
-		GameContext instance = GameContext.Instance;
-		UserProfiles userProfiles = instance.GetUserProfiles();
+		GameContext context = GameContext.Instance;
+		UserProfiles userProfiles = context.GetUserProfiles();
 		// The energy reminder is only sent when stamina is below the cap; each missing point
 		// counts as one hour, so 3 missing points fire in 3 hours.
-		if (userProfiles.Stamina < instance.MAX_STAMINA)
+		if (userProfiles.Stamina < context.MAX_STAMINA)
 		{
-			int value = instance.MAX_STAMINA - userProfiles.Stamina;
-			TimeSpan timeSpan = new TimeSpan(value, 0, 0);
+			int missingStamina = context.MAX_STAMINA - userProfiles.Stamina;
+			TimeSpan timeSpan = new TimeSpan(missingStamina, 0, 0);
 			LocalNotification.SendNotification(1, timeSpan, msgEnergy, title, color, isSound: true, isVibrate: true, isIcon: true, string.Empty, null, "default", new LocalNotification.Action("Energy", "title", this));
-			DateTime now = DateTime.Now;
-			PushLog(now.Add(timeSpan), timeSpan, msgEnergy);
+			PushLog(DateTime.Now.Add(timeSpan), timeSpan, msgEnergy);
 		}
 		// Tomorrow at 19:00 local time; the delay is measured from now, so pausing at 23:00 gives
 		// 20 hours.
