@@ -59,6 +59,6 @@ public class EnergyParticle : MonoBehaviour {
 
     private Vector3 CalcCurrentPoint()
     {
-        return AlneLinUtils.CalculateCubicBezierPoint((float)segmentCount / segment, startPoint, controlPoint, endPoint);
+        return AlneLinUtils.CalculateQuadraticBezierPoint((float)segmentCount / segment, startPoint, controlPoint, endPoint);
     }
 }
