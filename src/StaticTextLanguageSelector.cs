@@ -87,12 +87,12 @@ public class StaticTextLanguageSelector : MonoBehaviour
     {
         // Stored texts hold a literal backslash-n, which is turned into a real line break here.
         label.text = entry.Content.Replace("\\n", "\n");
-        string str = entry.Content.Replace("\\n", "\n");
+        string content = entry.Content.Replace("\\n", "\n");
 
         if (hasFormatter)
         {
             // The text is used as a format string, so a literal brace in it must be doubled.
-            label.text = string.Format(str, textFormatter.GetParameterAtStart());
+            label.text = string.Format(content, textFormatter.GetParameterAtStart());
         }
 
         label.font = StaticTextLanguagePackageManager.Instance.GetFont(entry.Font);
