@@ -88,7 +88,8 @@ public class packageInTurnMgr : MonoBehaviour
     {
         // Values are limited to -2, -1, 1 and 2, so the product is -1 only for the pair (1, -1) or
         // (-1, 1). Once either pack is bought, rotation stops for good.
-        return LightningEnable * ResourcesEnable == -1;
+        bool result = LightningEnable * ResourcesEnable == -1;
+        return result;
     }
 
 
@@ -102,7 +103,8 @@ public class packageInTurnMgr : MonoBehaviour
         {
             // The key has a leading space. IfHasBuyNovicePack writes the same literal directly, so
             // both must change together.
-            return PlayerPrefs.GetInt(" NewBiePackageEnable");
+            int value = PlayerPrefs.GetInt(" NewBiePackageEnable");
+            return value;
         }
         set
         {
@@ -246,17 +248,23 @@ public class packageInTurnMgr : MonoBehaviour
 
     private bool newBiePackageEnable()
     {
-        return NewBiePackageEnable == 0;
+        bool result;
+        result = NewBiePackageEnable == 0 ? true : false;
+        return result;
     }
 
     private bool resourcesEnable()
     {
-        return ResourcesEnable == 1;
+        bool result = false;
+        result = ResourcesEnable == 1 ? true : false;
+        return result;
     }
 
     private bool lightningEnable()
     {
-        return LightningEnable == 1;
+        bool result = false;
+        result = LightningEnable == 1 ? true : false;
+        return result;
     }
 
     /// <summary>
