@@ -125,7 +125,7 @@ public class GridManager : MonoBehaviour
     /// </summary>
     public void SpawnNewRow()
     {
-        int v = 0;
+        int row = 0;
 
         //得到随机新的行排布
         bool[] bs = getNewRow();
@@ -134,14 +134,14 @@ public class GridManager : MonoBehaviour
             if (bs[i] == true)
             {
                 //生成物体
-                GameObject g = Instantiate(getRandomMobPrefab());
-                g.name = "enemy" + v + "_" + i;
-                g.transform.SetParent(enemies.transform);
-                g.transform.localScale = g.transform.localScale * mobScale;
+                GameObject enemy = Instantiate(getRandomMobPrefab());
+                enemy.name = "enemy" + row + "_" + i;
+                enemy.transform.SetParent(enemies.transform);
+                enemy.transform.localScale = enemy.transform.localScale * mobScale;
 
-                enemyList.Add(g.GetComponent<BaseUnit>());
+                enemyList.Add(enemy.GetComponent<BaseUnit>());
 
-                g.transform.localPosition = new Vector3(i * gridDistanceFactor * TestGameManager.instance.globalMobScale, v * gridDistanceFactor * TestGameManager.instance.globalMobScale, 0);
+                enemy.transform.localPosition = new Vector3(i * gridDistanceFactor * TestGameManager.instance.globalMobScale, row * gridDistanceFactor * TestGameManager.instance.globalMobScale, 0);
             }
         }
     }
@@ -152,8 +152,8 @@ public class GridManager : MonoBehaviour
         // Calls made after the last round do nothing.
         if (currentRound >= mobDeploy.Count) return;
 
-        GameContext g = GameContext.Instance;
-        int curLevelIndex = g.GetUserProfiles().curGameLevelIndex;
+        GameContext context = GameContext.Instance;
+        int curLevelIndex = context.GetUserProfiles().curGameLevelIndex;
         //deploy
         List<int> deploy = mobDeploy[currentRound];
 
@@ -163,7 +163,7 @@ public class GridManager : MonoBehaviour
             // overlaps the boss.
             if (deploy[i] == BOSS_OCCUPY) continue;
             //Ninja Sky 特殊处理，如果是宝箱，那么检查是否已领取
-            if(deploy[i] == 15 && g.chestMgr.IsChestRedeemed(curLevelIndex)) continue;
+            if(deploy[i] == 15 && context.chestMgr.IsChestRedeemed(curLevelIndex)) continue;
 
             GameObject mob = getMobPrefabByIndex(deploy[i]);
 
@@ -194,25 +194,25 @@ public class GridManager : MonoBehaviour
 
 
                 //生成object
-                GameObject g1 = Instantiate(mob);
-                g1.name = "enemy" + currentRound + "_" + i;
-                g1.transform.SetParent(enemies.transform);
+                GameObject enemy = Instantiate(mob);
+                enemy.name = "enemy" + currentRound + "_" + i;
+                enemy.transform.SetParent(enemies.transform);
 
-                g1.transform.localScale = g1.transform.localScale * mobScale;
+                enemy.transform.localScale = enemy.transform.localScale * mobScale;
 
-                enemyList.Add(g1.GetComponent<BaseUnit>());
+                enemyList.Add(enemy.GetComponent<BaseUnit>());
 
-                g1.transform.localPosition = new Vector3(i * gridDistanceFactor * TestGameManager.instance.globalMobScale, 0, 0);
+                enemy.transform.localPosition = new Vector3(i * gridDistanceFactor * TestGameManager.instance.globalMobScale, 0, 0);
 
                 if (IsBossPrefab(mob))
                 {
                     // Moves the boss half a cell right and up so it sits centred on its 2x2 block.
                     float offsetX = gridDistanceFactor * TestGameManager.instance.globalMobScale / 2f;
                     float offsetY = gridDistanceFactor * TestGameManager.instance.globalMobScale / 2f;
-                    g1.transform.localPosition += new Vector3(offsetX, offsetY);
+                    enemy.transform.localPosition += new Vector3(offsetX, offsetY);
                 }
 
-                HitEffectManager.instance.PlayMobSpawn(g1.transform.position);
+                HitEffectManager.instance.PlayMobSpawn(enemy.transform.position);
                 GameContext.Instance.UpdateMobEnterTips(deploy[i]);
             }
 
@@ -221,10 +221,10 @@ public class GridManager : MonoBehaviour
 
         // New-enemy tips collected while spawning open once per round, and then the flag is
         // cleared to -1.
-        if (g.MobTipsFlag >= 0)
+        if (context.MobTipsFlag >= 0)
         {
-            NewEnemyTipsCtr.Instance.OpenNewEnemyWindow(g.MobTipsFlag); 
-            g.MobTipsFlag = -1;
+            NewEnemyTipsCtr.Instance.OpenNewEnemyWindow(context.MobTipsFlag); 
+            context.MobTipsFlag = -1;
         }    
 
         currentRound++;
@@ -233,14 +233,14 @@ public class GridManager : MonoBehaviour
     //生成stub指定的内容
     public BaseUnit SpawnOnStub(StubUnit stub, GameObject unitPrefab)
     {
-        GameObject g = Instantiate(unitPrefab);
-        g.name = "enemy_" + stub.name;
-        g.transform.SetParent(enemies.transform);
-        g.transform.localScale = g.transform.localScale * mobScale;
-        g.transform.position = stub.transform.position;
-        enemyList.Add(g.GetComponent<BaseUnit>());
+        GameObject enemy = Instantiate(unitPrefab);
+        enemy.name = "enemy_" + stub.name;
+        enemy.transform.SetParent(enemies.transform);
+        enemy.transform.localScale = enemy.transform.localScale * mobScale;
+        enemy.transform.position = stub.transform.position;
+        enemyList.Add(enemy.GetComponent<BaseUnit>());
 
-        HitEffectManager.instance.PlayMobSpawn(g.transform.position);
+        HitEffectManager.instance.PlayMobSpawn(enemy.transform.position);
 
         if (stubMobList.Contains(stub))
         {
@@ -248,7 +248,7 @@ public class GridManager : MonoBehaviour
             Destroy(stub.gameObject);
         }
 
-        return g.GetComponent<BaseUnit>();
+        return enemy.GetComponent<BaseUnit>();
 
     }
 
@@ -276,27 +276,27 @@ public class GridManager : MonoBehaviour
                 }
 
 
-                GameObject g1 = Instantiate(mob);
-                g1.name = "enemy" + rows + "_" + i;
-                g1.transform.SetParent(enemies.transform);
-                g1.transform.localScale = g1.transform.localScale * mobScale;
+                GameObject enemy = Instantiate(mob);
+                enemy.name = "enemy" + rows + "_" + i;
+                enemy.transform.SetParent(enemies.transform);
+                enemy.transform.localScale = enemy.transform.localScale * mobScale;
                 //                预先生成的怪值
-                enemyList.Add(g1.GetComponent<BaseUnit>());
+                enemyList.Add(enemy.GetComponent<BaseUnit>());
                 //计算怪物在屏幕的位置
                 int shrink = (preSpawnedMobs.Count - rows);
-                float v = -shrink * gridDistanceFactor * TestGameManager.instance.globalMobScale;
-                g1.transform.localPosition = new Vector3(i * gridDistanceFactor * TestGameManager.instance.globalMobScale, v, 0);
+                float y = -shrink * gridDistanceFactor * TestGameManager.instance.globalMobScale;
+                enemy.transform.localPosition = new Vector3(i * gridDistanceFactor * TestGameManager.instance.globalMobScale, y, 0);
 
                 if (IsBossPrefab(mob))
                 {
                     float offsetX = gridDistanceFactor * TestGameManager.instance.globalMobScale / 2f;
                     float offsetY = gridDistanceFactor * TestGameManager.instance.globalMobScale / 2f;
-                    g1.transform.localPosition += new Vector3(offsetX, offsetY);
+                    enemy.transform.localPosition += new Vector3(offsetX, offsetY);
                 }
 
-                HitEffectManager.instance.PlayMobSpawn(g1.transform.position);
+                HitEffectManager.instance.PlayMobSpawn(enemy.transform.position);
                 GameContext.Instance.UpdateMobEnterTips(deploy[i]);
-                BaseUnit unit = g1.GetComponent<BaseUnit>();
+                BaseUnit unit = enemy.GetComponent<BaseUnit>();
                 if (unit != null)
                 {
                     if (unit.PreCheckAttackCondition())
@@ -307,12 +307,12 @@ public class GridManager : MonoBehaviour
             }
         }
 
-        GameContext g = GameContext.Instance;
+        GameContext context = GameContext.Instance;
 
-        if (g.MobTipsFlag >= 0)
+        if (context.MobTipsFlag >= 0)
         {
-            NewEnemyTipsCtr.Instance.OpenNewEnemyWindow(g.MobTipsFlag);
-            g.MobTipsFlag = -1;
+            NewEnemyTipsCtr.Instance.OpenNewEnemyWindow(context.MobTipsFlag);
+            context.MobTipsFlag = -1;
         }
     }
 
@@ -348,8 +348,8 @@ public class GridManager : MonoBehaviour
 
     private bool IsBossPrefab(GameObject go)
     {
-        BaseBossUnit temp = go.GetComponent<BaseBossUnit>();
-        if(temp != null)
+        BaseBossUnit boss = go.GetComponent<BaseBossUnit>();
+        if(boss != null)
         {
             return true;
         }
