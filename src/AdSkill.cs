@@ -26,10 +26,10 @@ public class AdSkill : MonoBehaviour
     static AdSkill()
     {
         indexArrays = new List<int[]>();
-        int[] array0 = { 0, 1, 2, 3, 4, 5 };
-        int[] array1 = { 5, 4, 3, 2, 1, 0 };
-        indexArrays.Add(array0);
-        indexArrays.Add(array1);
+        int[] leftToRight = { 0, 1, 2, 3, 4, 5 };
+        int[] rightToLeft = { 5, 4, 3, 2, 1, 0 };
+        indexArrays.Add(leftToRight);
+        indexArrays.Add(rightToLeft);
     }
 
     public void Init()
