@@ -196,8 +196,8 @@ public class BulletsManager : MonoBehaviour
         //第一个出界子弹，保存out坐标
         if (NoneBulletsRecycled())
         {
-            // The first bullet out in a round sets the saved position and rotation.
-            TestGameManager.instance.saveInitPosRot(bullet.transform);
+            // The first bullet out in a round sets the saved position.
+            TestGameManager.instance.saveOutPos(bullet.transform);
         }
         //运动中的子弹出界会导致，子弹出界又发射
         if (bullet.IsLaunch)

@@ -299,7 +299,7 @@ public class TestGameManager : MonoBehaviour
         }
     }
 
-    public void saveInitPosRot(Transform ball)
+    public void saveOutPos(Transform ball)
     {
         outPos = ball.position;
     }
