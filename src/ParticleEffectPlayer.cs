@@ -69,9 +69,9 @@ public class ParticleEffectPlayer : MonoBehaviour
 	/// </summary>
 	public float GetDuration()
     {
-		float res = 0f;
+		float duration = 0f;
 		if (effects == null || effects.Length == 0) {
-            return res;
+            return duration;
         }
 
         for(int i=0; i<effects.Length; i++)
@@ -80,17 +80,17 @@ public class ParticleEffectPlayer : MonoBehaviour
 			if (main.loop == true) {
                 return -1f;
             }
-			if (main.duration > res) {
-				res = main.duration;
+			if (main.duration > duration) {
+				duration = main.duration;
             }
 			// Each child longer than 1 s takes 0.3 s off the running result; for durations 2 and
-			// 1.5, res goes 2 → 1.7 → 1.7 → 1.4.
+			// 1.5, duration goes 2 → 1.7 → 1.7 → 1.4.
 			if (main.duration > 1f) {
-                res -= 0.3f;
+                duration -= 0.3f;
             }
         }
 
-        return res;
+        return duration;
     }
 
 
