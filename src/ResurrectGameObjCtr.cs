@@ -38,12 +38,12 @@ public class ResurrectGameObjCtr : MonoBehaviour,IObservable
     {
         // FindObjectsOfTypeAll also finds inactive panels, so the hidden defeat panel (PanelID 0)
         // can be reached.
-        WinLosePaneCallBack[] Panes = Resources.FindObjectsOfTypeAll<WinLosePaneCallBack>();
-        foreach(WinLosePaneCallBack temp in Panes)
+        WinLosePaneCallBack[] panes = Resources.FindObjectsOfTypeAll<WinLosePaneCallBack>();
+        foreach(WinLosePaneCallBack pane in panes)
         {
-            if(temp.PanelID == 0)
+            if(pane.PanelID == 0)
             {
-                lose = temp;
+                lose = pane;
             }
         }
     }
@@ -110,19 +110,19 @@ public class ResurrectGameObjCtr : MonoBehaviour,IObservable
         //方便链接
         BuySpellTips[] spellTips = Resources.FindObjectsOfTypeAll<BuySpellTips>();
         // Only the first BuySpellTips found is subscribed.
-        foreach(BuySpellTips temp in spellTips)
+        foreach(BuySpellTips tips in spellTips)
         {
            
-                AddObserver(temp);
+                AddObserver(tips);
                 break;
             
         }
 
         BuySkillTips[] skillTips = Resources.FindObjectsOfTypeAll<BuySkillTips>();
-        foreach (BuySkillTips temp in skillTips)
+        foreach (BuySkillTips tips in skillTips)
         {
            
-                AddObserver(temp);
+                AddObserver(tips);
                 break;
           
         }
