@@ -383,13 +383,13 @@ public class WinLosePaneCallBack : MonoBehaviour
         }
     }
     // 初始化看广告按钮
-    void InitADButton(GameObject gameObject)
+    void InitADButton(GameObject panel)
     {
         if (goldRwdBtn)
         {
             goldRwdBtn.Init();
         }
-        ADButton[] adBtns = gameObject.transform.GetComponentsInChildren<ADButton>(true);
+        ADButton[] adBtns = panel.transform.GetComponentsInChildren<ADButton>(true);
         foreach (var adBtn in adBtns)
         {
             adBtn.InitADBtn();
@@ -413,10 +413,10 @@ public class WinLosePaneCallBack : MonoBehaviour
         // The background music is muted while the result sound plays and restored after 3s on a
         // loss, or 7.4s in PlaySongOfWin. The int tween only acts as a timer.
         AudioSource audio = Camera.main.GetComponent<AudioSource>();
-        float v = audio.volume;
+        float volume = audio.volume;
         audio.volume = 0;
         int t = 0;
-        DOTween.To(() => t, x => t = x, 1, 3f).OnComplete(() => { audio.volume = v; });
+        DOTween.To(() => t, x => t = x, 1, 3f).OnComplete(() => { audio.volume = volume; });
 
         GameStateViewer.Instance.gameState = GameState.WaitingBack2MainMenu;
         return this;
@@ -424,10 +424,10 @@ public class WinLosePaneCallBack : MonoBehaviour
 
     internal void PlaySongOfWin() {
         AudioSource audio = Camera.main.GetComponent<AudioSource>();
-        float v = audio.volume;
+        float volume = audio.volume;
         audio.volume = 0;
         int t = 0;
-        DOTween.To(() => t, x => t = x, 1, 7.4f).OnComplete(() => { audio.volume = v; });
+        DOTween.To(() => t, x => t = x, 1, 7.4f).OnComplete(() => { audio.volume = volume; });
 
         SoundManager.instance.PlayAt(Vector3.zero, openSound, true);
     }
@@ -611,8 +611,8 @@ public class WinLosePaneCallBack : MonoBehaviour
     /// A reward of 0 hides its row; the index follows the order diamond, coin, book, green, yellow,
     /// purple.
     /// </summary>
-    void ControlContentElements(int v,int index) {
-        if (v == 0) {
+    void ControlContentElements(int amount,int index) {
+        if (amount == 0) {
             contentElements[index].gameObject.SetActive(false);
         }else {
             contentElements[index].gameObject.SetActive(true);
@@ -731,7 +731,7 @@ public class WinLosePaneCallBack : MonoBehaviour
     /// <value><c>true</c> if this instance is infinite stamina; otherwise, <c>false</c>.</value>
     public bool IsInfiniteStamina
     {
-	    get { return GameContext.Instance.GetUserProfiles().isInfinitePower == 1 ? true : false; }
+	    get { return GameContext.Instance.GetUserProfiles().isInfinitePower == 1; }
     }
 
     #region 本节点用到的运营任务重做包含的动画
