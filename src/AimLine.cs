@@ -63,11 +63,11 @@ public class AimLine : MonoBehaviour
         line2.transform.localPosition = line2StartPoint;
     }
 
-    public void setLength(float l)
+    public void setLength(float length)
     {
-        currentLength = l;
+        currentLength = length;
         // Moves the end mask along local Y, so length is in the line's local units.
-        endMask.transform.localPosition = new Vector3(0, l, 0);
+        endMask.transform.localPosition = new Vector3(0, length, 0);
     }
 
     public void setDirection(float angle)
