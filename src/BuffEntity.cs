@@ -22,9 +22,9 @@ public class BuffEntity
     private BaseUnit target;
     private GameObject caster;
 
-    public BuffEntity( BuffTemplate t )
+    public BuffEntity( BuffTemplate template )
     {
-        buffTempl = t;
+        buffTempl = template;
         type = buffTempl.type;
         // The countdown starts at the template's TTL, so OnEffect applies the effect TTL times
         // before removal.

@@ -15,11 +15,11 @@ public class BuffMgr
   /// <summary>
   /// 初始化
   /// </summary>
-  /// <param name="t">目标</param>
+  /// <param name="target">目标</param>
   /// <param name="len">最大Buff数量</param>
-    public BuffMgr(BaseUnit t, int len)
+    public BuffMgr(BaseUnit target, int len)
     {
-        this.target = t;
+        this.target = target;
         this.lenth = len;
         buffArray = new BuffEntity[lenth];
     }
