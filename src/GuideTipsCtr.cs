@@ -134,15 +134,15 @@ public class GuideTipsCtr : MonoBehaviour
         Image[] childImage = GetComponentsInChildren<Image>(true);
         for (int i = 0; i < childImage.Length; i++)
         {
-            Color tempC = childImage[i].color;
+            Color color = childImage[i].color;
             // The alpha is an int, so only 0 or 1 give sensible opacity; 1 is fully opaque.
-            childImage[i].color = new Color(tempC.r, tempC.g, tempC.b, alpha);
+            childImage[i].color = new Color(color.r, color.g, color.b, alpha);
         }
         Text[] childText = GetComponentsInChildren<Text>(true);
         for (int i = 0; i < childText.Length; i++)
         {
-            Color tempC = childText[i].color;
-            childText[i].color = new Color(tempC.r, tempC.g, tempC.b, alpha);
+            Color color = childText[i].color;
+            childText[i].color = new Color(color.r, color.g, color.b, alpha);
         }
     }
 }
