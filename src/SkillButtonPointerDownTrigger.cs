@@ -122,9 +122,9 @@ public class SkillButtonPointerDownTrigger : MonoBehaviour, IPointerDownHandler
     {
         icon.material = null;
         effect.enabled = true;
-        var t= effect.AnimationState.SetAnimation(0, "ready_birth", false);
+        var track = effect.AnimationState.SetAnimation(0, "ready_birth", false);
         // The looping "ready" animation is queued to start after "ready_birth" finishes.
-        effect.AnimationState.AddAnimation(0, "ready", true, t.Animation.Duration);
+        effect.AnimationState.AddAnimation(0, "ready", true, track.Animation.Duration);
         fillMask.fillAmount = 0f;
     }
 
@@ -132,8 +132,8 @@ public class SkillButtonPointerDownTrigger : MonoBehaviour, IPointerDownHandler
     {
         icon.material = null;
         effect.enabled = true;
-        var t = effect.AnimationState.SetAnimation(0, "ready_birth", false);
-        effect.AnimationState.AddAnimation(0, "ready", true, t.Animation.Duration);
+        var track = effect.AnimationState.SetAnimation(0, "ready_birth", false);
+        effect.AnimationState.AddAnimation(0, "ready", true, track.Animation.Duration);
         fillMask.fillAmount = 0f;
         fullEffect.PlayOnce();
     }
@@ -148,8 +148,8 @@ public class SkillButtonPointerDownTrigger : MonoBehaviour, IPointerDownHandler
         fillMask.fillAmount = 0f;
         icon.material = null;
         effect.enabled = true;
-        var t = effect.AnimationState.SetAnimation(0, "ready_birth", false);
-        effect.AnimationState.AddAnimation(0, "ready", true, t.Animation.Duration);
+        var track = effect.AnimationState.SetAnimation(0, "ready_birth", false);
+        effect.AnimationState.AddAnimation(0, "ready", true, track.Animation.Duration);
     }
 
     public void CanNotUseState()
