@@ -183,9 +183,9 @@ public class NewGuoZaiBtn : MonoBehaviour,IPointerDownHandler {
         return GameContext.Instance.GetUserProfiles().guoZaiAmount > 0;
     }
 
-    private void AddGZAmount(int i)
+    private void AddGZAmount(int amount)
     {
-        profiles.guoZaiAmount += i;
+        profiles.guoZaiAmount += amount;
         // Extra uses past 3 are dropped, and the leftover energy does not bring them back.
         if (profiles.guoZaiAmount > 3)
             profiles.guoZaiAmount = 3;
