@@ -128,7 +128,7 @@ public class TutorialManager : MonoBehaviour
     {
         get
         {
-            return PlayerPrefs.GetInt("Tutorial") == 3 ? true : false;
+            return PlayerPrefs.GetInt("Tutorial") == 3;
         }
     }
     private bool hasExecuteUpgradeTTR = false;
@@ -136,7 +136,7 @@ public class TutorialManager : MonoBehaviour
     {
         get
         {
-            return PlayerPrefs.GetInt("Tutorial") == 4 ? true : false;
+            return PlayerPrefs.GetInt("Tutorial") == 4;
         }
     }
     private bool hasExecuteGo2Level2TTR = false;
@@ -144,7 +144,7 @@ public class TutorialManager : MonoBehaviour
     {
         get
         {
-            return PlayerPrefs.GetInt("Tutorial") == 5 ? true : false;
+            return PlayerPrefs.GetInt("Tutorial") == 5;
         }
     }
     private bool hasShowUnlockSkillAtLevel3 = false;
@@ -153,7 +153,7 @@ public class TutorialManager : MonoBehaviour
     {
         get
         {
-            return PlayerPrefs.GetInt("Tutorial") == 6 ? true : false;
+            return PlayerPrefs.GetInt("Tutorial") == 6;
         }
     }
     private bool hasShowUnlockSkillAtLevel10 = false;
@@ -165,7 +165,7 @@ public class TutorialManager : MonoBehaviour
     {
         get
         {
-            return PlayerPrefs.GetInt("Tutorial") == 8 && PlayerPrefs.GetString("Level10") == "Passed" && StageState.stageName == StageState.StageName.ChooseLevel ? true : false;
+            return PlayerPrefs.GetInt("Tutorial") == 8 && PlayerPrefs.GetString("Level10") == "Passed" && StageState.stageName == StageState.StageName.ChooseLevel;
         }
     }
     private bool hasShowMagicBallTTR = false;
@@ -173,21 +173,21 @@ public class TutorialManager : MonoBehaviour
     {
         get
         {
-            return PlayerPrefs.GetInt("Tutorial") == 7 ? true : false;
+            return PlayerPrefs.GetInt("Tutorial") == 7;
         }
     }
     public bool ChooseLevelStage
     {
         get
         {
-            return StageState.stageName == StageState.StageName.ChooseLevel ? true : false;
+            return StageState.stageName == StageState.StageName.ChooseLevel;
         }
     }
     public bool Level4Stage
     {
         get
         {
-            return StageState.stageName == StageState.StageName.BattleTimeLevel4 ? true : false;
+            return StageState.stageName == StageState.StageName.BattleTimeLevel4;
         }
     }
 
@@ -199,7 +199,7 @@ public class TutorialManager : MonoBehaviour
     {
         get
         {
-            return GameContext.Instance.GetUserProfiles().curLevelIndex > GameContext.Instance.UnlockMagicSkillLevel ? true : false;
+            return GameContext.Instance.GetUserProfiles().curLevelIndex > GameContext.Instance.UnlockMagicSkillLevel;
         }
     }
 
@@ -207,7 +207,7 @@ public class TutorialManager : MonoBehaviour
     {
         get
         {
-            return StageState.stageName == StageState.StageName.BattleTimeLevel11 ? true : false;
+            return StageState.stageName == StageState.StageName.BattleTimeLevel11;
         }
     }
 
@@ -217,7 +217,7 @@ public class TutorialManager : MonoBehaviour
     {
         get
         {
-            return PlayerPrefs.GetInt("Tutorial") == 9 ? true : false;
+            return PlayerPrefs.GetInt("Tutorial") == 9;
         }
     }
 
@@ -250,7 +250,7 @@ public class TutorialManager : MonoBehaviour
     {
         get
         {
-            return Mathf.Abs(PlayerPrefs.GetInt("Tutorial")) <= 4 ? true : false;
+            return Mathf.Abs(PlayerPrefs.GetInt("Tutorial")) <= 4;
         }
     }
 
