@@ -583,11 +583,11 @@ public class TutorialManager : MonoBehaviour
         return tips;
     }
 
-    void SetActive(bool active, params GameObject[] gameObject)
+    void SetActive(bool active, params GameObject[] objects)
     {
-        for (int i = 0; i < gameObject.Length; i++)
+        for (int i = 0; i < objects.Length; i++)
         {
-            gameObject[i].SetActive(active);
+            objects[i].SetActive(active);
         }
     }
 
@@ -628,7 +628,7 @@ public class TutorialManager : MonoBehaviour
     {
         var tipsPackage = GetTipsPackage();
         //对应findfield好象得让下面的字段食public才能实现
-        System.Array contents = ((System.Array)tipsPackage.GetType().GetField("dataArray").GetValue(tipsPackage));
+        System.Array contents = (System.Array)tipsPackage.GetType().GetField("dataArray").GetValue(tipsPackage);
         var len = contents.Length;
         string[] tipsContents = new string[len];
         for (int i = 0; i < len; i++)
@@ -751,8 +751,7 @@ public class TutorialManager : MonoBehaviour
         if (path == null)
             return null;
         ClearRedArrowChildren();
-        GameObject go = Instantiate(Resources.Load(TutorialUIData.RedArrow + path), ArrowTipsPos.transform) as GameObject;
-        return go;
+        return Instantiate(Resources.Load(TutorialUIData.RedArrow + path), ArrowTipsPos.transform) as GameObject;
     }
 
     internal void ClearRedArrowChildren()
