@@ -13,12 +13,12 @@ public class ComboCtrl : MonoBehaviour {
 	public  AudioClip[] ComboLevelAudio;
 	public Color[] textColors;
 	private readonly string[] LevelLan = new string[] { "LEVEL {0}" , "",""," ","","","",""};
-	private string lan;
+	private string levelFormat;
 	private int curLevel;
 	// Use this for initialization
 	void Start () {
 		Hide ();
-		lan = "LEVEL {0}";
+		levelFormat = "LEVEL {0}";
 	}
 	
 	// Update is called once per frame
@@ -65,7 +65,7 @@ public class ComboCtrl : MonoBehaviour {
 		}
 
 		comboBarFill.fillAmount = fill;
-		comboLevelText.text =  string.Format (lan, level);
+		comboLevelText.text =  string.Format (levelFormat, level);
 
 		curLevel = level;
 
