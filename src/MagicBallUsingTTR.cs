@@ -28,8 +28,8 @@ public class MagicBallUsingTTR : TutorialClass
         {
             //提示点击过载按钮
             case 0:
-                GameUITool.SetActive(true, manager.FullScreenTranslucentBlack, manager.GuideTips.gameObject, tto.Thumb);
-                GameUITool.SetRectPosAndSize(tto.ThumbParent, TutorialUIData.thumbPosOnMagicBall, Vector2.zero);
+                GameUITool.SetActive(true, manager.FullScreenTranslucentBlack, manager.GuideTips.gameObject, tutorialObjects.Thumb);
+                GameUITool.SetRectPosAndSize(tutorialObjects.ThumbParent, TutorialUIData.thumbPosOnMagicBall, Vector2.zero);
                 // The mask lets the press through to the button itself; GraphicRaycasterCtr sees the
                 // press land on the magic ball skill and moves on.
                 FullScreenButon.image.raycastTarget = false;
@@ -42,7 +42,7 @@ public class MagicBallUsingTTR : TutorialClass
                 };
                 break;
             case 1:
-                GameUITool.SetActive(false, manager.FullScreenTranslucentBlack, manager.GuideTips.gameObject, tto.Thumb);
+                GameUITool.SetActive(false, manager.FullScreenTranslucentBlack, manager.GuideTips.gameObject, tutorialObjects.Thumb);
                 TestGameManager.instance.SetInteractable(true);
                 EnterNextTutorial(new UnlockSpellSkill_MainScene(manager), 8);
                 break;

@@ -27,8 +27,8 @@ public class SpellSkillUseTTR : TutorialClass
         {
             //提示点击法术按钮
             case 0:
-                GameUITool.SetActive(true, manager.FullScreenTranslucentBlack, manager.GuideTips.gameObject, tto.Thumb);
-                GameUITool.SetRectPosAndSize(tto.ThumbParent, TutorialUIData.thumbPosOnSpell, Vector2.zero);
+                GameUITool.SetActive(true, manager.FullScreenTranslucentBlack, manager.GuideTips.gameObject, tutorialObjects.Thumb);
+                GameUITool.SetRectPosAndSize(tutorialObjects.ThumbParent, TutorialUIData.thumbPosOnSpell, Vector2.zero);
                 FullScreenButon.image.raycastTarget = false;
                 manager.GuideTips.PlayAnimation(true);
                 manager.AddContentsToDialogue(manager.dialogueContent[15]);
@@ -40,8 +40,8 @@ public class SpellSkillUseTTR : TutorialClass
                 break;
             //演示施放到敌人身上
             case 1:
-                GameUITool.SetActive(false, manager.FullScreenTranslucentBlack, manager.GuideTips.gameObject, tto.Thumb);
-                SpellAnimation spell = tto.SpellAnimation.GetComponent<SpellAnimation>();
+                GameUITool.SetActive(false, manager.FullScreenTranslucentBlack, manager.GuideTips.gameObject, tutorialObjects.Thumb);
+                SpellAnimation spell = tutorialObjects.SpellAnimation.GetComponent<SpellAnimation>();
                 if (GridManager.instance.enemyList.Count > 0)
                 {
                     Vector2 enemyScreenPos = GameUITool.WorldPoint2ScreenPoint(GridManager.instance.enemyList[0].transform);

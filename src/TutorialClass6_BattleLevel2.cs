@@ -57,14 +57,14 @@ public class TutorialClass6_BattleLevel2 : TutorialClass
     void PointAt(GameObject target)
     {
         manager.SetGameobjectOnTop(target.transform);
-        tto.Thumb.SetActive(true);
-        tto.ThumbParent.transform.position = target.transform.position;
+        tutorialObjects.Thumb.SetActive(true);
+        tutorialObjects.ThumbParent.transform.position = target.transform.position;
         Button button = target.GetComponent<Button>();
         UnityAction onClick = null;
         onClick = () =>
         {
             button.onClick.RemoveListener(onClick);
-            GameUITool.SetActive(false, tto.Thumb, manager.GuideTips.gameObject);
+            GameUITool.SetActive(false, tutorialObjects.Thumb, manager.GuideTips.gameObject);
             manager.RevertToOriginalPos();
             manager.ChangeNextStep();
         };

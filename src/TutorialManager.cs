@@ -871,7 +871,7 @@ public class TutorialClass
 
     protected TutorialManager manager;
     protected Button FullScreenButon;
-    public TutorialObject tto;
+    public TutorialObject tutorialObjects;
     public TutorialClass(TutorialManager tutorialManager)
     {
         manager = tutorialManager;
@@ -888,20 +888,20 @@ public class TutorialClass
     }
 
     /// <summary>
-    /// Fills tto with the manager's shared objects, hides them all, and makes the mask take
+    /// Fills tutorialObjects with the manager's shared objects, hides them all, and makes the mask take
     /// raycasts, so steps start from a blank screen that blocks input.
     /// </summary>
     public virtual void Init()
     {
         //注意清空，下面是引用
-        tto.BounceTrack = manager.BounceTrack;
-        tto.FullScreenBlackMask = manager.FullScreenTranslucentBlack;
-        tto.GameTipsParent = manager.GuideTips.gameObject;
-        tto.ShootTrack = manager.shootTrackTutorial;
-        tto.SlidingFinger = manager.FingerSliding;
-        tto.Thumb = manager.animaThumbSpine.transform.GetChild(0).gameObject;
-        tto.ThumbParent = manager.animaThumbSpine.gameObject;
-        tto.SpellAnimation = manager.GetComponentInChildren<SpellAnimation>(true).gameObject;
+        tutorialObjects.BounceTrack = manager.BounceTrack;
+        tutorialObjects.FullScreenBlackMask = manager.FullScreenTranslucentBlack;
+        tutorialObjects.GameTipsParent = manager.GuideTips.gameObject;
+        tutorialObjects.ShootTrack = manager.shootTrackTutorial;
+        tutorialObjects.SlidingFinger = manager.FingerSliding;
+        tutorialObjects.Thumb = manager.animaThumbSpine.transform.GetChild(0).gameObject;
+        tutorialObjects.ThumbParent = manager.animaThumbSpine.gameObject;
+        tutorialObjects.SpellAnimation = manager.GetComponentInChildren<SpellAnimation>(true).gameObject;
         InActiveAllTutorialObjects();
         FullScreenButon.image.raycastTarget = true;
         // TestGameManager may be absent outside battle scenes. When it exists, its input is turned
