@@ -286,7 +286,7 @@ public class BaseUnit : MonoBehaviour
     {
         tryWalk();
         SoundManager.instance.PlayAt(transform.position, BuffChargeSound);
-        this.animationController.GetComponent<MeshRenderer>().sortingOrder = ((int)(SortingLayerIndex.Mobs + 2));
+        this.animationController.GetComponent<MeshRenderer>().sortingOrder = (int)(SortingLayerIndex.Mobs + 2);
         StartCoroutine(_charge());
         isChargeing = true;
     }

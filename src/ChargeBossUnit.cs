@@ -60,7 +60,7 @@ public class ChargeBossUnit : BaseBossUnit
     {
         SoundManager.instance.PlayAt(transform.position, chargeSound);
 
-        this.animationController.GetComponent<MeshRenderer>().sortingOrder = ((int)(SortingLayerIndex.Mobs + 2));
+        this.animationController.GetComponent<MeshRenderer>().sortingOrder = (int)(SortingLayerIndex.Mobs + 2);
         //只执行下移动
         StartCoroutine(_charge());
         // The flag is never cleared, so the boss keeps charging until it is removed.

@@ -57,7 +57,7 @@ public class ChargeUnit : BaseUnit
     {
         SoundManager.instance.PlayAt(transform.position, chargeSound);
 
-        this.animationController.GetComponent<MeshRenderer>().sortingOrder = ((int)(SortingLayerIndex.Mobs + 2));
+        this.animationController.GetComponent<MeshRenderer>().sortingOrder = (int)(SortingLayerIndex.Mobs + 2);
         //只执行下移动
         StartCoroutine(_charge());
         // The flag is never cleared, so the charge runs until the unit is removed.
