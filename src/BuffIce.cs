@@ -1,6 +1,6 @@
 using UnityEngine;
 
-[CreateAssetMenuAttribute(menuName = "AbilitySystem/buff/ice")]
+[CreateAssetMenu(menuName = "AbilitySystem/buff/ice")]
 public class BuffIce : BuffTemplate
 {
     public int damage; // bullet damage
