@@ -33,9 +33,9 @@ public class MobSkill : MonoBehaviour
         {
             // 离施法者最近的 targetNum 个同伴
             List<BaseUnit> targets = new List<BaseUnit>();
-            foreach (Collider2D c in Physics2D.OverlapCircleAll(position, owner.AiblityRadius))
+            foreach (Collider2D collider in Physics2D.OverlapCircleAll(position, owner.AiblityRadius))
             {
-                BaseUnit unit = c.GetComponent<BaseUnit>();
+                BaseUnit unit = collider.GetComponent<BaseUnit>();
                 if (unit != null && unit != owner && !unit.IsDead() && !targets.Contains(unit))
                 {
                     targets.Add(unit);
