@@ -22,9 +22,9 @@ public class skillEnergyMask : MonoBehaviour
 
     bool isUp=false ;
 
-    public void SetProgress(float p)
+    public void SetProgress(float progress)
     {
-        value = p;
+        value = progress;
         // Lerp from empty to full, e.g. with the defaults and value 0.5, the target is -60 + 0.5 *
         // 53 = -33.5.
         currentTargetY = Mathf.Lerp(Y_empty, Y_full, value);
