@@ -52,7 +52,7 @@ public class ChestMobMgr : MonoBehaviour
 
     public bool IsLevelHasChest(int level)
     {
-        return (chestMobDict.ContainsKey(level));
+        return chestMobDict.ContainsKey(level);
     }
 
     /// <summary>
