@@ -362,7 +362,7 @@ public class GridManager : MonoBehaviour
     /// </summary>
     private bool IsBossInstantiateLegal(int x)
     {
-        return (x < 5);
+        return x < 5;
     }
 
     private void OnInstantiateBoss(int row, int col)
