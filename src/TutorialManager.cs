@@ -128,7 +128,7 @@ public class TutorialManager : MonoBehaviour
     {
         get
         {
-            return PlayerPrefs.GetInt("Tutorial") == 3 ? true : false;
+            return PlayerPrefs.GetInt("Tutorial") == 3;
         }
     }
     private bool hasExecuteUpgradeTTR = false;
@@ -136,7 +136,7 @@ public class TutorialManager : MonoBehaviour
     {
         get
         {
-            return PlayerPrefs.GetInt("Tutorial") == 4 ? true : false;
+            return PlayerPrefs.GetInt("Tutorial") == 4;
         }
     }
     private bool hasExecuteGo2Level2TTR = false;
@@ -144,7 +144,7 @@ public class TutorialManager : MonoBehaviour
     {
         get
         {
-            return PlayerPrefs.GetInt("Tutorial") == 5 ? true : false;
+            return PlayerPrefs.GetInt("Tutorial") == 5;
         }
     }
     private bool hasShowUnlockSkillAtLevel3 = false;
@@ -153,7 +153,7 @@ public class TutorialManager : MonoBehaviour
     {
         get
         {
-            return PlayerPrefs.GetInt("Tutorial") == 6 ? true : false;
+            return PlayerPrefs.GetInt("Tutorial") == 6;
         }
     }
     private bool hasShowUnlockSkillAtLevel10 = false;
@@ -165,7 +165,7 @@ public class TutorialManager : MonoBehaviour
     {
         get
         {
-            return PlayerPrefs.GetInt("Tutorial") == 8 && PlayerPrefs.GetString("Level10") == "Passed" && StageState.stageName == StageState.StageName.ChooseLevel ? true : false;
+            return PlayerPrefs.GetInt("Tutorial") == 8 && PlayerPrefs.GetString("Level10") == "Passed" && StageState.stageName == StageState.StageName.ChooseLevel;
         }
     }
     private bool hasShowMagicBallTTR = false;
@@ -173,21 +173,21 @@ public class TutorialManager : MonoBehaviour
     {
         get
         {
-            return PlayerPrefs.GetInt("Tutorial") == 7 ? true : false;
+            return PlayerPrefs.GetInt("Tutorial") == 7;
         }
     }
     public bool ChooseLevelStage
     {
         get
         {
-            return StageState.stageName == StageState.StageName.ChooseLevel ? true : false;
+            return StageState.stageName == StageState.StageName.ChooseLevel;
         }
     }
     public bool Level4Stage
     {
         get
         {
-            return StageState.stageName == StageState.StageName.BattleTimeLevel4 ? true : false;
+            return StageState.stageName == StageState.StageName.BattleTimeLevel4;
         }
     }
 
@@ -199,7 +199,7 @@ public class TutorialManager : MonoBehaviour
     {
         get
         {
-            return GameContext.Instance.GetUserProfiles().curLevelIndex > GameContext.Instance.UnlockMagicSkillLevel ? true : false;
+            return GameContext.Instance.GetUserProfiles().curLevelIndex > GameContext.Instance.UnlockMagicSkillLevel;
         }
     }
 
@@ -207,7 +207,7 @@ public class TutorialManager : MonoBehaviour
     {
         get
         {
-            return StageState.stageName == StageState.StageName.BattleTimeLevel11 ? true : false;
+            return StageState.stageName == StageState.StageName.BattleTimeLevel11;
         }
     }
 
@@ -217,7 +217,7 @@ public class TutorialManager : MonoBehaviour
     {
         get
         {
-            return PlayerPrefs.GetInt("Tutorial") == 9 ? true : false;
+            return PlayerPrefs.GetInt("Tutorial") == 9;
         }
     }
 
@@ -250,7 +250,7 @@ public class TutorialManager : MonoBehaviour
     {
         get
         {
-            return Mathf.Abs(PlayerPrefs.GetInt("Tutorial")) <= 4 ? true : false;
+            return Mathf.Abs(PlayerPrefs.GetInt("Tutorial")) <= 4;
         }
     }
 
@@ -583,11 +583,11 @@ public class TutorialManager : MonoBehaviour
         return tips;
     }
 
-    void SetActive(bool active, params GameObject[] gameObject)
+    void SetActive(bool active, params GameObject[] objects)
     {
-        for (int i = 0; i < gameObject.Length; i++)
+        for (int i = 0; i < objects.Length; i++)
         {
-            gameObject[i].SetActive(active);
+            objects[i].SetActive(active);
         }
     }
 
@@ -628,7 +628,7 @@ public class TutorialManager : MonoBehaviour
     {
         var tipsPackage = GetTipsPackage();
         //对应findfield好象得让下面的字段食public才能实现
-        System.Array contents = ((System.Array)tipsPackage.GetType().GetField("dataArray").GetValue(tipsPackage));
+        System.Array contents = (System.Array)tipsPackage.GetType().GetField("dataArray").GetValue(tipsPackage);
         var len = contents.Length;
         string[] tipsContents = new string[len];
         for (int i = 0; i < len; i++)
@@ -751,8 +751,7 @@ public class TutorialManager : MonoBehaviour
         if (path == null)
             return null;
         ClearRedArrowChildren();
-        GameObject go = Instantiate(Resources.Load(TutorialUIData.RedArrow + path), ArrowTipsPos.transform) as GameObject;
-        return go;
+        return Instantiate(Resources.Load(TutorialUIData.RedArrow + path), ArrowTipsPos.transform) as GameObject;
     }
 
     internal void ClearRedArrowChildren()
@@ -872,7 +871,7 @@ public class TutorialClass
 
     protected TutorialManager manager;
     protected Button FullScreenButon;
-    public TutorialObject tto;
+    public TutorialObject tutorialObjects;
     public TutorialClass(TutorialManager tutorialManager)
     {
         manager = tutorialManager;
@@ -889,20 +888,20 @@ public class TutorialClass
     }
 
     /// <summary>
-    /// Fills tto with the manager's shared objects, hides them all, and makes the mask take
+    /// Fills tutorialObjects with the manager's shared objects, hides them all, and makes the mask take
     /// raycasts, so steps start from a blank screen that blocks input.
     /// </summary>
     public virtual void Init()
     {
         //注意清空，下面是引用
-        tto.BounceTrack = manager.BounceTrack;
-        tto.FullScreenBlackMask = manager.FullScreenTranslucentBlack;
-        tto.GameTipsParent = manager.GuideTips.gameObject;
-        tto.ShootTrack = manager.shootTrackTutorial;
-        tto.SlidingFinger = manager.FingerSliding;
-        tto.Thumb = manager.animaThumbSpine.transform.GetChild(0).gameObject;
-        tto.ThumbParent = manager.animaThumbSpine.gameObject;
-        tto.SpellAnimation = manager.GetComponentInChildren<SpellAnimation>(true).gameObject;
+        tutorialObjects.BounceTrack = manager.BounceTrack;
+        tutorialObjects.FullScreenBlackMask = manager.FullScreenTranslucentBlack;
+        tutorialObjects.GameTipsParent = manager.GuideTips.gameObject;
+        tutorialObjects.ShootTrack = manager.shootTrackTutorial;
+        tutorialObjects.SlidingFinger = manager.FingerSliding;
+        tutorialObjects.Thumb = manager.animaThumbSpine.transform.GetChild(0).gameObject;
+        tutorialObjects.ThumbParent = manager.animaThumbSpine.gameObject;
+        tutorialObjects.SpellAnimation = manager.GetComponentInChildren<SpellAnimation>(true).gameObject;
         InActiveAllTutorialObjects();
         FullScreenButon.image.raycastTarget = true;
         // TestGameManager may be absent outside battle scenes. When it exists, its input is turned
