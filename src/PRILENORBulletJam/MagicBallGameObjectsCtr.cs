@@ -76,7 +76,7 @@ namespace PRILENORBulletJam
         /// 钻石足够购买
         /// </summary>
         public bool EnoughDiamondBuyMagicEnergy =>
-            GameContext.Instance.GetUserProfiles().Diamond - costDiamond >= 0;
+            (GameContext.Instance.GetUserProfiles().Diamond - costDiamond < 0) ? false : true;
 
         /// <summary>
         /// Rebuilds every visible state from the profile; it is called again after each purchase so
