@@ -86,8 +86,8 @@ public class StaticTextLanguageSelector : MonoBehaviour
     private void InitTextNew(Text label, LanguageItemData entry)
     {
         // Stored texts hold a literal backslash-n, which is turned into a real line break here.
-        label.text = entry.Content.Replace("\\n", "\n");
         string content = entry.Content.Replace("\\n", "\n");
+        label.text = content;
 
         if (hasFormatter)
         {
